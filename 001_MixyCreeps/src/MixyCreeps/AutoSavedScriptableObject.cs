@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace MixyCreeps
+{
+    public class AutoSavedScriptableObject : ScriptableObject
+    {
+
+
+    }
+}

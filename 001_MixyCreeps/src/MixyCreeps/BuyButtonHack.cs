@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace MixyCreeps
+{
+    public class BuyButtonHack : CardSlot
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace MixyCreeps
+{
+    public class EssenceGraphic : MonoBehaviour
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+namespace MixyCreeps
+{
+    public class InventorySlot : CardSlot
+    {
+    }
+}

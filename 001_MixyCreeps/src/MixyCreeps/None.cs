@@ -1,0 +1,6 @@
+namespace MixyCreeps
+{
+    public class None : RandomnessOperator
+    {
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+namespace MixyCreeps {
+    public class PaperDragonCollisionPolicy : CreatureCollisionPolicy {
+
+        [SerializeField] ConditionType conditionType;
+        [SerializeField] float conditionValue;
+
+        public enum ConditionType {
+            None,
+            SpeedX,
+            SpeedY,
+            Speed,
+            Attacking
+        }
+
+        
+
+        protected override void OnStartCollidingWithHandler(CreatureHitBox hitbox, Item item, bool isCollision, Collider2D itemCollider, ContactPoint2D[] contacts) {
+            // Breaks walls by Paper Dragon
+            if (item is Wall && ConditionFulfilled())
+            {
+                ((Wall)item).Break(Utilities.AverageContactPoint(contacts));
+            }
+
+            else if(item is Door)
+            {
+                creatureMovement.Die(new CauseOfEndLevel(CauseType.Item, item));
+            }
+
+            // Valid stuff for other items
+            base.OnStartCollidingWithHandler(hitbox, item, isCollision, itemCollider, contacts);
+        }
+
+        bool ConditionFulfilled()
+        {
+            switch (conditionType)
+            {
+                case ConditionType.SpeedX:
+                    return creatureMovement.TargetToFollow.GetComponent<Rigidbody2D>().velocity.x >= conditionValue;
+                case ConditionType.SpeedY:
+                    return creatureMovement.TargetToFollow.GetComponent<Rigidbody2D>().velocity.y >= conditionValue;
+                case ConditionType.Speed:
+                    return creatureMovement.TargetToFollow.GetComponent<Rigidbody2D>().velocity.magnitude >= conditionValue;
+                default:
+                    return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * Contract for objects that can be picked up, taking no arguments.
+ */
+namespace MixyCreeps
+{
+    public interface Pickable
+    {
+        void PickUp();
+    }
+}

@@ -1,0 +1,11 @@
+/*
+ * Declares an empty component with no fields or behaviour of its own.
+ */
+using UnityEngine;
+
+namespace MixyCreeps
+{
+    public class RateUs : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace MixyCreeps
+{
+    public abstract class WayPointPosition : MonoBehaviour
+    {
+        public abstract Vector3 Position { get; }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace MixyCreeps {
+    public class WoodenStatueCollisionPolicy : CreatureCollisionPolicy {
+       
+    }
+}
