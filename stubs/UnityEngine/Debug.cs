@@ -10,6 +10,7 @@ namespace UnityEngine
 
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine(message); }
+        public static void LogError(object message) { Console.WriteLine(message); }
         public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
 
         public static void DrawLine(Vector3 start, Vector3 end) { }

@@ -55,9 +55,9 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (_activeSelf == value) return;
-            bool was = activeInHierarchy;
+            bool wasOn = IsLive && activeInHierarchy;
             _activeSelf = value;
-            PlayerLoop.ActiveChanged(this, was);
+            PlayerLoop.Transition(this, wasOn);
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

@@ -4,8 +4,7 @@ namespace UnityEngine
 {
     public struct LayerMask
     {
-        internal static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" }
-            .Concat32();
+        internal static readonly string[] names = LayerNames.Concat32(new[] { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" });
 
         public int value { get; set; }
 
@@ -35,7 +34,7 @@ namespace UnityEngine
 
     static class LayerNames
     {
-        internal static string[] Concat32(this string[] builtIn)
+        internal static string[] Concat32(string[] builtIn)
         {
             var all = new string[32];
             for (int i = 0; i < 32; i++) all[i] = i < builtIn.Length ? builtIn[i] : "";

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -178,8 +179,8 @@ namespace UnityEngine
             get
             {
                 Rect pr = ParentRect;
-                Vector2 a = Vector2.Lerp(_anchorMin, _anchorMax, _pivot);
-                return new Vector2(pr.x + pr.width * a.x, pr.y + pr.height * a.y);
+                float ax = Mathf.Lerp(_anchorMin.x, _anchorMax.x, _pivot.x), ay = Mathf.Lerp(_anchorMin.y, _anchorMax.y, _pivot.y);
+                return new Vector2(pr.x + pr.width * ax, pr.y + pr.height * ay);
             }
         }
 

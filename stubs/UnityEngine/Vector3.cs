@@ -23,6 +23,9 @@ namespace UnityEngine
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+        public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
+
+        public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
         public float magnitude { get { return MathF.Sqrt(x * x + y * y + z * z); } }
 
