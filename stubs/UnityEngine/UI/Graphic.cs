@@ -1,15 +1,30 @@
-// Stand-ins for UnityEngine.EventSystems.UIBehaviour and UnityEngine.UI.Graphic, Image and Text:
-// UI components keeping their state (colour, sprite, string); nothing is drawn.
-namespace UnityEngine.EventSystems
+// Stand-ins for UnityEngine.UI.Graphic, MaskableGraphic, Image and Text, and UnityEngine.Canvas:
+// UI components keeping their state (colour, sprite, fill, string, material); nothing is drawn
+// and nothing is laid out.
+using System;
+
+namespace UnityEngine
 {
-    public class UIBehaviour : MonoBehaviour { }
+    [RequireComponent(typeof(RectTransform))]
+    public sealed class Canvas : Behaviour { }
 }
 
 namespace UnityEngine.UI
 {
+    [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : EventSystems.UIBehaviour
     {
+        /// <summary>Shared by every graphic given no material of its own, as the engine's default UI material.</summary>
+        static Material defaultMaterial;
+
         public Color color = Color.white;
+        Material m_Material;
+
+        public Material material
+        {
+            get { return m_Material != null ? m_Material : defaultMaterial ?? (defaultMaterial = new Material()); }
+            set { m_Material = value; }
+        }
     }
 
     public abstract class MaskableGraphic : Graphic { }
@@ -17,6 +32,9 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite;
+        float m_FillAmount = 1;
+
+        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
 
     public class Text : MaskableGraphic
