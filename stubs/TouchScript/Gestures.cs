@@ -28,8 +28,6 @@ namespace TouchScript.Gestures
             activeTouches.Clear();
         }
 
-        internal override void EngineDestroy() { TouchManager.Remove(this); }
-
         internal void Begin(TouchPoint touch)
         {
             if (!enableCalled) return;
