@@ -22,7 +22,7 @@ namespace UnityEngine.UI
 
         public Material material
         {
-            get { return m_Material != null ? m_Material : defaultMaterial ?? (defaultMaterial = new Material()); }
+            get { return m_Material != null ? m_Material : defaultMaterial ?? (defaultMaterial = new Material(Shader.Find("UI/Default"))); }
             set { m_Material = value; }
         }
     }
