@@ -13,7 +13,7 @@ namespace MixyCreeps
 {
     public class LandscapeGroup : MonoBehaviour
     {
-        private List<Pooling.Pool<LandscapeElement>> layerPool = new List<Pooling.Pool<LandscapeElement>>();
+        private List<global::Pooling.Pool<LandscapeElement>> layerPool = new List<global::Pooling.Pool<LandscapeElement>>();
         private List<List<LandscapeElement>> layersInScene = new List<List<LandscapeElement>>();
 
         void Start()

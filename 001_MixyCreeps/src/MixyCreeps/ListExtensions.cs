@@ -1,8 +1,10 @@
 /*
- * List and array helpers the game calls: Shuffle reorders in place, Random picks one element and
- * Last returns the final element (default when empty). Draws come from the engine's random
- * generator, so a seeded level stays the same.
+ * List and array helpers the game calls: Shuffle reorders in place, Random picks one element,
+ * WeightedRandom picks one with a chance proportional to its weight, Last returns the final
+ * element (throwing on an empty list, as LINQ's does) and IsEmpty tells whether there is none.
+ * Draws come from the engine's random generator, so a seeded level stays the same.
  */
+using System;
 using System.Collections.Generic;
 
 namespace MixyCreeps
@@ -25,9 +27,46 @@ namespace MixyCreeps
             return list[UnityEngine.Random.Range(0, list.Count)];
         }
 
+        /// <summary>
+        /// Elements of weight 0 or less are never picked; with no positive weight, default.
+        /// </summary>
+        public static T WeightedRandom<T>(this IList<T> list, Func<T, float> weight)
+        {
+            float total = 0f;
+            foreach (T item in list)
+            {
+                total += Math.Max(0f, weight(item));
+            }
+
+            float draw = UnityEngine.Random.Range(0f, total);
+            T chosen = default(T);
+            foreach (T item in list)
+            {
+                float w = weight(item);
+                if (w <= 0f)
+                    continue;
+
+                chosen = item;
+                if (draw <= w)
+                    break;
+
+                draw -= w;
+            }
+
+            return chosen;
+        }
+
         public static T Last<T>(this IList<T> list)
         {
-            return list.Count > 0 ? list[list.Count - 1] : default(T);
+            if (list.Count == 0)
+                throw new InvalidOperationException("Sequence contains no elements");
+
+            return list[list.Count - 1];
+        }
+
+        public static bool IsEmpty<T>(this IList<T> list)
+        {
+            return list.Count == 0;
         }
     }
 }

@@ -43,12 +43,12 @@ namespace MixyCreeps
 
         private void OnEnable()
         {
-            EventManager.Instance.AddListener(Constants.Notification.SHOCK, this, OnShake);
+            EventManager.Instance.AddListener(EventNames.SHOCK, this, OnShake);
         }
 
         private void OnDisable()
         {
-            EventManager.Instance.RemoveListener(Constants.Notification.SHOCK, this);
+            EventManager.Instance.RemoveListener(EventNames.SHOCK, this);
         }
 
         private void OnShake(object sender, params object[] args)

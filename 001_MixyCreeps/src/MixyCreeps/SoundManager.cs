@@ -38,7 +38,7 @@ namespace MixyCreeps
         /// <summary>
         /// Play Fx or Music clip by Name
         /// </summary>
-        public void PlayClip(string clipName, bool loop, bool isFx, UnityEngine.Events.UnityEvent OnCLipEnd = null)
+        public void PlayClip(string clipName, bool loop = false, bool isFx = true, UnityEngine.Events.UnityEvent OnCLipEnd = null)
         {
             //Find the clip to play by name
             AudioClip clip = FindClipByName(clipName);
