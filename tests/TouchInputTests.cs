@@ -63,7 +63,7 @@ public class TouchInputTests
         SwipeGesture swipe = GestureSingleton.Instance.SwipeGesture;
         var seen = new List<string>();
         swipe.Swiped += (sender, e) =>
-            seen.Add(((SwipeGesture)sender).ScreenSwipeVector + " " + (sender == swipe) + " " + (tracking.currentTouch != null));
+            seen.Add(((SwipeGesture)sender).ScreenSwipeVector + " " + (sender == (object)swipe) + " " + (tracking.currentTouch != null));
 
         Pointer(500, 500, true);
         Pointer(510, 500, true);

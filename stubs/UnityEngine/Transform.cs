@@ -35,6 +35,9 @@ namespace UnityEngine
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
+        /// <summary>Turns by the given Euler angles about the transform's own axes.</summary>
+        public void Rotate(Vector3 eulers) { _localRotation = _localRotation * Quaternion.Euler(eulers); }
+
         public Vector3 lossyScale { get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); } }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
