@@ -63,6 +63,9 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) { position += TransformDirection(translation); }
 
+        /// <summary>Turns by the Euler angles about the local axes.</summary>
+        public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
+
         public Transform parent { get { return _parent; } set { SetParent(value, true); } }
 
         public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
