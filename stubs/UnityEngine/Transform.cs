@@ -83,6 +83,7 @@ namespace UnityEngine
             SceneData oldScene = go.SceneOf;
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
+            Vector2 size = this is RectTransform rect ? rect.rect.size : Vector2.zero;
             DetachFromParent();
             if (p != null)
             {
@@ -96,6 +97,7 @@ namespace UnityEngine
                 rotation = rot;
                 Vector3 parentScale = _parent == null ? Vector3.one : _parent.lossyScale;
                 _localScale = Divide(scale, parentScale);
+                if (this is RectTransform keep) keep.KeepSize(size);
             }
             PlayerLoop.Transition(go, wasOn);
         }
@@ -165,6 +167,15 @@ namespace UnityEngine
         {
             get { return _sizeDelta; }
             set { Keep(() => _sizeDelta = value); DimensionsChanged(); }
+        }
+
+        /// <summary>Sets sizeDelta so the rect keeps this size under the current parent (SetParent keeping the world rect).</summary>
+        internal void KeepSize(Vector2 size)
+        {
+            Rect pr = ParentRect;
+            Vector3 p = localPosition;
+            _sizeDelta = size - new Vector2((_anchorMax.x - _anchorMin.x) * pr.width, (_anchorMax.y - _anchorMin.y) * pr.height);
+            localPosition = p;
         }
 
         /// <summary>Changes an anchor or the pivot while the anchored position stays.</summary>

@@ -1,0 +1,48 @@
+/*
+ * The creatures: per creature its metadata, its controller prefab, its thumbnail and tutorial
+ * art, registered at the paths CreatureSettings' folders give. Each creature of the mixing rules
+ * has an entry here.
+ */
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace MixyCreeps.Start
+{
+    public static partial class Creatures
+    {
+        struct Entry
+        {
+            public CreatureMetadata.CameraType Camera;
+            public float CameraOffset;
+            public Vector2 Size;
+            public float Speed;
+            public Func<CreatureController> Prefab;
+        }
+
+        static readonly Dictionary<string, Entry> All = new Dictionary<string, Entry>
+        {
+            { "Lizard", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = -20, Size = new Vector2(2, 2), Speed = 8, Prefab = () => null } },
+        };
+
+        public static void Register()
+        {
+            CreatureSettings settings = CreatureSettings.Instance;
+            foreach (KeyValuePair<string, Entry> creature in All)
+            {
+                string id = creature.Key;
+                var metadata = ScriptableObject.CreateInstance<CreatureMetadata>();
+                metadata.name = id + "Metadata";
+                metadata.cameraType = creature.Value.Camera;
+                metadata.CameraOffset = creature.Value.CameraOffset;
+                metadata.size = creature.Value.Size;
+                metadata.speed = creature.Value.Speed;
+                Engine.RegisterResource(string.Format(settings.CreatureMetadatas.Format, id), metadata);
+                Engine.RegisterResource(string.Format(settings.CreatureThumbnails.Format, id), Build.ArtSprite(id + " thumbnail"));
+                Engine.RegisterResource(string.Format(settings.CreatureTutorials.Format, id), Build.ArtSprite(id + " tutorial"));
+                CreatureController controller = Engine.BuildPrefab(creature.Value.Prefab);
+                if (controller != null) Engine.RegisterResource(string.Format(settings.CreatureControllers.Format, id), controller.gameObject);
+            }
+        }
+    }
+}

@@ -1,0 +1,165 @@
+/*
+ * The typed commands that stand in for the touch screen and the device keys, one a line:
+ *   wait S            run S seconds of frames
+ *   tap X Y           a touch down and up at screen pixel (X, Y), origin bottom left
+ *   down X Y / move X Y / up     a touch held, moved, lifted
+ *   tapon NAME        a tap where the named object is on screen (UI handlers on it get the press)
+ *   click NAME        press the named UI button
+ *   drag NAME TARGET  a touch dragging the named UI object onto another
+ *   back              the device back key
+ *   pause / resume    the app goes to the background and comes back
+ *   screen            what a player would see: loaded scene groups, the texts, art and buttons on
+ *                     screen (a button that cannot be pressed is marked off)
+ *   quit              quits the game
+ * Each command runs the frames it needs; the run stops at the end of input or when the game quits.
+ */
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace MixyCreeps.Start
+{
+    public class Host
+    {
+        const float FrameTime = 1f / 60f;
+        readonly TextReader input;
+        Vector2 pointer;
+
+        public Host(TextReader input) { this.input = input; }
+
+        public void Run()
+        {
+            string line;
+            while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                Console.WriteLine("> " + line);
+                Execute(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            }
+        }
+
+        void Frames(int count)
+        {
+            for (int i = 0; i < count && !Engine.QuitRequested; i++) Engine.Step(FrameTime);
+        }
+
+        static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+        void Execute(string[] c)
+        {
+            switch (c[0])
+            {
+                case "wait": Frames(Mathf.RoundToInt(Number(c[1]) / FrameTime)); break;
+                case "tap": Touch(new Vector2(Number(c[1]), Number(c[2])), null); break;
+                case "down": Pointer(new Vector2(Number(c[1]), Number(c[2])), true); break;
+                case "move": Pointer(new Vector2(Number(c[1]), Number(c[2])), true); break;
+                case "up": Pointer(pointer, false); break;
+                case "tapon":
+                case "click":
+                    GameObject target = Find(c[1]);
+                    if (target != null) Touch(ScreenPosition(target), target);
+                    break;
+                case "drag":
+                    GameObject source = Find(c[1]), onto = Find(c[2]);
+                    if (source != null && onto != null) Drag(source, ScreenPosition(onto));
+                    break;
+                case "back": Engine.TapKey(KeyCode.Escape); Frames(1); break;
+                case "pause": Engine.SetApplicationPaused(true); Frames(1); break;
+                case "resume": Engine.SetApplicationPaused(false); Frames(1); break;
+                case "screen": PrintScreen(); break;
+                case "quit": Application.Quit(); break;
+                default: Console.WriteLine("unknown command: " + c[0]); break;
+            }
+        }
+
+        void Pointer(Vector2 position, bool pressed)
+        {
+            pointer = position;
+            Engine.SetPointer(position, pressed);
+            Frames(1);
+        }
+
+        /// <summary>A touch down for one frame, then up; the UI object under it, if any, gets the press.</summary>
+        void Touch(Vector2 position, GameObject ui)
+        {
+            PointerEventData press = ui != null ? EventSystemHost.Down(ui, position) : null;
+            Pointer(position, true);
+            if (press != null) EventSystemHost.Up(press, position);
+            Pointer(position, false);
+        }
+
+        void Drag(GameObject source, Vector2 to)
+        {
+            Vector2 from = ScreenPosition(source);
+            PointerEventData press = EventSystemHost.Down(source, from);
+            Pointer(from, true);
+            const int steps = 10;
+            for (int i = 1; i <= steps; i++)
+            {
+                Vector2 p = Vector2.Lerp(from, to, (float)i / steps);
+                EventSystemHost.Move(press, p);
+                Pointer(p, true);
+            }
+            EventSystemHost.Up(press, to);
+            Pointer(to, false);
+        }
+
+        static GameObject Find(string name)
+        {
+            GameObject found = Engine.AllObjects.Where(g => g.name == name)
+                .OrderByDescending(g => g.activeInHierarchy).FirstOrDefault();
+            if (found == null) Console.WriteLine("no object named " + name);
+            return found;
+        }
+
+        /// <summary>Where an object is on the screen: a UI rect's centre, or a world object's position.</summary>
+        public static Vector2 ScreenPosition(GameObject go)
+        {
+            Vector3 world = go.transform.position;
+            if (go.transform is RectTransform rt)
+            {
+                var corners = new Vector3[4];
+                rt.GetWorldCorners(corners);
+                world = (corners[0] + corners[2]) / 2;
+            }
+            Canvas canvas = go.GetComponentsInParent<Canvas>().LastOrDefault();
+            if (canvas != null && Build.OverlayCanvases.Contains(canvas)) return world;
+            Camera camera = canvas != null ? canvas.GetComponentInParent<Camera>() ?? Camera.main : Camera.main;
+            return camera == null ? (Vector2)world : (Vector2)camera.WorldToScreenPoint(world);
+        }
+
+        /// <summary>Active, enabled, not scaled to nothing, and on the screen.</summary>
+        static bool Visible(Component c)
+        {
+            Vector3 scale = c.transform.lossyScale;
+            if (!c.gameObject.activeInHierarchy || !((Behaviour)c).enabled || scale.x == 0 || scale.y == 0) return false;
+            Vector2 p = ScreenPosition(c.gameObject);
+            return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+        }
+
+        static void PrintScreen()
+        {
+            Console.WriteLine("scene groups: " + string.Join(", ", Engine.LoadedScenes.Select(s => s.name).Where(n => n != "Untitled")));
+            foreach (GameObject go in Engine.AllObjects)
+            {
+                foreach (Text text in go.GetComponents<Text>())
+                    if (Visible(text) && text.color.a > 0 && !string.IsNullOrEmpty(text.text))
+                        Console.WriteLine("text " + go.name + ": " + text.text.Replace("\n", " / "));
+                foreach (Image image in go.GetComponents<Image>())
+                    if (Visible(image) && Build.ContentArt.Contains(image.sprite))
+                        Console.WriteLine("image " + go.name + ": " + image.sprite.name);
+                foreach (Button button in go.GetComponents<Button>())
+                {
+                    Image image = go.GetComponent<Image>();
+                    if (Visible(button) && (image == null || image.enabled))
+                        Console.WriteLine("button " + go.name + (button.interactable ? "" : " (off)"));
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+// JOBS 1 and 11 through the start: launch shows the mix panel with the coin total and the owned
+// essence cards; back on child selection asks to exit.
+using Xunit;
+
+public class LaunchTests
+{
+    [Fact]
+    public void LaunchShowsTheMixPanelWithCoinsAndEssences()
+    {
+        using var game = new GameProcess();
+        string output = game.Run("wait 8", "screen");
+        string screen = output.Substring(output.IndexOf("> screen"));
+
+        Assert.Contains("scene groups: mix_select", screen);
+        Assert.Contains("text Coins: 199", screen);
+        Assert.Contains("button MixButton (off)", screen);
+        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(screen, "image \\w+Essence\\(Clone\\)").Count);
+        Assert.Contains("Audio: play MenuMusic", output);
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void BackOnChildSelectionAsksToExitAndYesQuits()
+    {
+        using var game = new GameProcess();
+        string output = game.Run("wait 8", "back", "wait 2", "back", "wait 1", "screen", "click OkButton", "screen");
+
+        Assert.Contains("text ConfirmationText: Quit the game?", output);
+        Assert.Contains("button OkButton", output);
+        Assert.EndsWith("> click OkButton\n", output);
+    }
+}
