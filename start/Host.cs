@@ -66,7 +66,7 @@ namespace MixyCreeps.Start
                     break;
                 case "drag":
                     GameObject source = Find(c[1]), onto = Find(c[2]);
-                    if (source != null && onto != null) Drag(source, ScreenPosition(onto));
+                    if (source != null && onto != null) Drag(source, onto);
                     break;
                 case "back": Engine.TapKey(KeyCode.Escape); Frames(1); break;
                 case "pause": Engine.SetApplicationPaused(true); Frames(1); break;
@@ -93,17 +93,18 @@ namespace MixyCreeps.Start
             Pointer(position, false);
         }
 
-        void Drag(GameObject source, Vector2 to)
+        /// <summary>The finger follows the target, which may move (a button sliding in) while it goes.</summary>
+        void Drag(GameObject source, GameObject target)
         {
-            Vector2 from = ScreenPosition(source);
+            Vector2 from = ScreenPosition(source), to = from;
             PointerEventData press = EventSystemHost.Down(source, from);
             Pointer(from, true);
-            const int steps = 10;
+            const int steps = 20;
             for (int i = 1; i <= steps; i++)
             {
-                Vector2 p = Vector2.Lerp(from, to, (float)i / steps);
-                EventSystemHost.Move(press, p);
-                Pointer(p, true);
+                to = Vector2.Lerp(from, ScreenPosition(target), (float)i / steps);
+                EventSystemHost.Move(press, to);
+                Pointer(to, true);
             }
             EventSystemHost.Up(press, to);
             Pointer(to, false);

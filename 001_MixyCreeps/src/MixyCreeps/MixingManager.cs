@@ -145,7 +145,7 @@ namespace MixyCreeps
       CheckMixing();
     }
 
-    private void CheckMixing()
+    internal void CheckMixing()
     {
       bool canMix = (mixDone == false);
 

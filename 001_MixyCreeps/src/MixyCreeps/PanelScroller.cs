@@ -65,7 +65,7 @@ namespace MixyCreeps
 
     private void Start()
     {
-      if (Global.Goto == Global.Panel.ChildSelection || (Global.Goto == Global.Panel.Mix && DataCenter.LocalData.UnlockedChildrenCount > 0))
+      if (Global.Goto == Global.Panel.ChildSelection || (Global.Goto == Global.Panel.Default && DataCenter.LocalData.UnlockedChildrenCount > 0))
       {
         GoToChildSelection();
       }

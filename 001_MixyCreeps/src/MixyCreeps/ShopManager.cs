@@ -43,6 +43,8 @@ namespace MixyCreeps
             {
                 DataCenter.LocalData.RemoveParent(parentCard.EssenceOwned);
                 DataCenter.LocalData.TotalCoins += DataCenter.ShopData.SellingPrice;
+                parentCard.Slot.Clear();
+                mixingManager.CheckMixing();
 
                 EventManager.Instance.PostNotification("SELL_ESSENCE", this, parentCard, DataCenter.ShopData.SellingPrice);
             }

@@ -1,7 +1,7 @@
 // Stand-ins for UnityEngine.AudioClip, UnityEngine.AudioSource and UnityEngine.Audio.AudioMixerGroup:
 // nothing is heard. A clip is a name and a length; a source is playing from Play until its clip's
-// length has passed in unscaled time (for ever when it loops), and prints one line as it starts; a
-// mixer group is an asset compared by identity.
+// length has passed in unscaled time (for ever when it loops), and prints one line as it starts
+// and as its mute or volume changes while playing; a mixer group is an asset compared by identity.
 using System;
 using System.Globalization;
 
@@ -27,8 +27,8 @@ namespace UnityEngine
     {
         AudioClip _clip;
         public bool loop;
-        public bool mute;
-        public float volume = 1f;
+        bool _mute;
+        float _volume = 1f;
         public bool playOnAwake = true;
         public float spatialBlend;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
@@ -39,6 +39,23 @@ namespace UnityEngine
         [NonSerialized] float startTime;
         /// <summary>Seconds into the clip where it was paused.</summary>
         [NonSerialized] float pausedAt;
+
+        /// <summary>A change heard on a playing source prints a line.</summary>
+        public bool mute
+        {
+            get { return _mute; }
+            set { if (value != _mute && isPlaying) Console.WriteLine("Audio: " + _clip.name + (value ? " muted" : " unmuted")); _mute = value; }
+        }
+
+        public float volume
+        {
+            get { return _volume; }
+            set
+            {
+                if (value != _volume && isPlaying) Console.WriteLine("Audio: " + _clip.name + " volume " + value.ToString(CultureInfo.InvariantCulture));
+                _volume = value;
+            }
+        }
 
         /// <summary>Giving the source another clip stops it.</summary>
         public AudioClip clip
