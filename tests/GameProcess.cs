@@ -21,9 +21,12 @@ public sealed class GameProcess : IDisposable
         }));
     }
 
+    /// <summary>Start arguments, such as --debug.</summary>
+    public string Arguments = "";
+
     public string Run(params string[] commands)
     {
-        var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "MixyCreeps.Start.dll"))
+        var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "MixyCreeps.Start.dll") + " " + Arguments)
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,

@@ -1,5 +1,5 @@
-// JOBS 1 and 11 through the start: launch shows the mix panel with the coin total and the owned
-// essence cards; back on child selection asks to exit.
+// JOBS 1, 11 and 17 through the start: launch shows the mix panel with the coin total and the owned
+// essence cards; back on child selection asks to exit; a development build logs every event.
 using Xunit;
 
 public class LaunchTests
@@ -28,5 +28,17 @@ public class LaunchTests
         Assert.Contains("text ConfirmationText: Quit the game?", output);
         Assert.Contains("button OkButton", output);
         Assert.EndsWith("> click OkButton\n", output);
+    }
+
+    [Fact]
+    public void ADevelopmentBuildLogsEveryEvent()
+    {
+        using var debug = new GameProcess { Arguments = "--debug" };
+        using var release = new GameProcess();
+        string output = debug.Run("wait 8");
+
+        Assert.Contains("event GOTO triggered by", output);
+        Assert.Contains("event ON_LOAD_COMPLETE triggered by", output);
+        Assert.DoesNotContain("event GOTO", release.Run("wait 8"));
     }
 }

@@ -40,6 +40,7 @@ namespace MixyCreeps.Start
                 .Set("fxClips", GameAssets.MenuClips)
                 .Set("musicGroup", GameAssets.MusicGroup)
                 .Set("fxGroup", GameAssets.FxGroup);
+            if (Debug.isDebugBuild) managers.Add<EventDebugger>();
         }
 
         /// <summary>The loading screen drawn over the other groups, with its default and run variants.</summary>

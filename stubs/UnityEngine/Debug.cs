@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool isDebugBuild { get { return false; } }
+        public static bool isDebugBuild { get; internal set; }
 
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine(message); }

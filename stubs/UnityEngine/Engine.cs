@@ -34,6 +34,9 @@ namespace UnityEngine
 
         public static void RegisterResource(string path, Object asset) { Resources.registry[path] = asset; }
 
+        /// <summary>A development build: Debug.isDebugBuild is true.</summary>
+        public static void SetDevelopmentBuild(bool development) { Debug.isDebugBuild = development; }
+
         public static void SetLayerName(int layer, string name) { LayerMask.names[layer] = name; }
 
         /// <summary>Objects created inside build belong to no scene: nothing runs on them.</summary>

@@ -20,7 +20,7 @@ namespace MixyCreeps.LevelGeneration
 
     void Start()
     {
-      levelGeneration = GetComponent<LevelGenerator>();
+      levelGeneration = GetComponent<LevelBuilder>().levelGenerator;
     }
 
     void Update()
