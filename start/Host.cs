@@ -8,8 +8,9 @@
  *   drag NAME TARGET  a touch dragging the named UI object onto another
  *   back              the device back key
  *   pause / resume    the app goes to the background and comes back
- *   screen            what a player would see: loaded scene groups, the texts, art and buttons on
- *                     screen (a button that cannot be pressed is marked off)
+ *   screen            what a player would see: loaded scene groups, the texts, art (UI images and
+ *                     world sprites), bars (how full) and buttons on screen (a button that cannot
+ *                     be pressed is marked off)
  *   quit              quits the game
  * Each command runs the frames it needs; the run stops at the end of input or when the game quits.
  */
@@ -137,7 +138,8 @@ namespace MixyCreeps.Start
         static bool Visible(Component c)
         {
             Vector3 scale = c.transform.lossyScale;
-            if (!c.gameObject.activeInHierarchy || !((Behaviour)c).enabled || scale.x == 0 || scale.y == 0) return false;
+            bool enabled = c is Renderer renderer ? renderer.enabled : ((Behaviour)c).enabled;
+            if (!c.gameObject.activeInHierarchy || !enabled || scale.x == 0 || scale.y == 0) return false;
             Vector2 p = ScreenPosition(c.gameObject);
             return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
         }
@@ -153,6 +155,12 @@ namespace MixyCreeps.Start
                 foreach (Image image in go.GetComponents<Image>())
                     if (Visible(image) && Build.ContentArt.Contains(image.sprite))
                         Console.WriteLine("image " + go.name + ": " + image.sprite.name);
+                foreach (SpriteRenderer sprite in go.GetComponents<SpriteRenderer>())
+                    if (Visible(sprite) && Build.ContentArt.Contains(sprite.sprite))
+                        Console.WriteLine("sprite " + go.name + ": " + sprite.sprite.name);
+                foreach (Slider slider in go.GetComponents<Slider>())
+                    if (Visible(slider) && slider.maxValue > slider.minValue)
+                        Console.WriteLine("bar " + go.name + ": " + (100 * (slider.value - slider.minValue) / (slider.maxValue - slider.minValue)).ToString("0.0", CultureInfo.InvariantCulture) + "%");
                 foreach (Button button in go.GetComponents<Button>())
                 {
                     Image image = go.GetComponent<Image>();

@@ -1,7 +1,7 @@
 /*
  * The creatures: per creature its metadata, its controller prefab, its thumbnail and tutorial
  * art, registered at the paths CreatureSettings' folders give. Each creature of the mixing rules
- * has an entry here.
+ * has an entry here; its prefab builder is a method in its own file under Creatures/.
  */
 using System;
 using System.Collections.Generic;
@@ -22,7 +22,7 @@ namespace MixyCreeps.Start
 
         static readonly Dictionary<string, Entry> All = new Dictionary<string, Entry>
         {
-            { "Lizard", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = -20, Size = new Vector2(2, 2), Speed = 8, Prefab = () => null } },
+            { "Lizard", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 3), Speed = 12, Prefab = Lizard } },
         };
 
         public static void Register()

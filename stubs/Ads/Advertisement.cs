@@ -1,6 +1,6 @@
 // Stand-in for the Unity Ads service (UnityEngine.Advertisements). No real ad is shown: a placement
-// is ready once the service is initialized, and a shown video prints a line and finishes, its
-// result arriving on the next frame as the service's answer would come later.
+// is ready once the service is initialized, and a shown video prints a line and finishes (or ends
+// as a test sets), its result arriving on the next frame as the service's answer would come later.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -9,6 +9,9 @@ namespace UnityEngine.Advertisements
     {
         static bool initialized;
 
+        /// <summary>How a shown video ends: the host's setting for tests (not a Unity API).</summary>
+        public static ShowResult Outcome = ShowResult.Finished;
+
         public static void Initialize(string gameId, bool testMode) { initialized = true; }
 
         public static bool IsReady(string placementId) { return initialized; }
@@ -16,7 +19,7 @@ namespace UnityEngine.Advertisements
         /// <summary>Before Initialize the show fails.</summary>
         public static void Show(string placementId, ShowOptions showOptions)
         {
-            ShowResult result = initialized ? ShowResult.Finished : ShowResult.Failed;
+            ShowResult result = initialized ? Outcome : ShowResult.Failed;
             Debug.Log("Advertisement: video " + placementId + " " + result);
             Action<ShowResult> callback = showOptions?.resultCallback;
             if (callback != null) Engine.NextFrame(() => callback(result));

@@ -92,8 +92,6 @@ namespace MixyCreeps
         private void OnLoadComplete(object Sender, object[] Params)
         {
             Rect cameraBounds = Camera.main.WorldSpaceCameraRect();
-            // Resets the layout cursor so the first chunk starts at world x 0.
-            currentX = 0;
 
             int[] doorPositions = levelGenerator.DoorPositions; // in grid positions
             // Door grid positions are scaled into world x, e.g. grid 10 with worldScale 4 becomes

@@ -1,0 +1,153 @@
+// JOBS 6, 7, 9 and 10 through the start, with the Lizard on the run's fixed level: loading a run,
+// a run the shut first door ends, a won run, the pause popup, and the end-run popup's video and
+// retry. The player's saved data (the Lizard unlocked and selected, 150 coins, a coins record of
+// 500) is written before launch.
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using MixyCreeps;
+using Xunit;
+
+public class RunTests
+{
+    private static string Play(GameProcess game, params string[] commands)
+    {
+        Directory.CreateDirectory(game.DataPath);
+        File.WriteAllText(Path.Combine(game.DataPath, "local.json"), "{\"coins\":150,\"essences\":[\"Fantasy\"],\"unlocked\":[\"Lizard\"]," +
+            "\"selected\":\"Lizard\",\"records\":[{\"id\":\"Lizard\",\"coins\":500,\"distance\":10,\"stars\":0}]}");
+        string[] toRun = { "wait 8", "click GoToChildSelectionButton", "wait 2", "click PlayButton", "wait 3" };
+        return game.Run(toRun.Concat(commands).ToArray());
+    }
+
+    /// <summary>The finger down ahead of the Lizard, moved up and down so the laser sweeps, a screen after each 2.3 s sweep.</summary>
+    private static string[] Sweep(int sweeps)
+    {
+        int[] heights = Enumerable.Range(0, 20).Select(i => 540 + 108 * (i <= 5 ? i : i <= 15 ? 10 - i : i - 20)).ToArray();
+        return new[] { "down 1000 540" }.Concat(Enumerable.Repeat(heights, sweeps)
+            .SelectMany(sweep => sweep.SelectMany(y => new[] { "move 1000 " + y, "wait 0.1" }).Append("screen"))).ToArray();
+    }
+
+    private static JsonElement Saved(GameProcess game, string field)
+    {
+        return JsonDocument.Parse(File.ReadAllText(Path.Combine(game.DataPath, "local.json"))).RootElement.GetProperty(field);
+    }
+
+    /// <summary>What the first screen command after the given command's last use printed.</summary>
+    private static string ScreenAfter(string output, string command)
+    {
+        string rest = output.Substring(output.LastIndexOf("> " + command) + 1);
+        rest = rest.Substring(rest.IndexOf("> screen"));
+        return rest.Substring(0, rest.IndexOf("\n> ", 1) < 0 ? rest.Length : rest.IndexOf("\n> ", 1));
+    }
+
+    private static void Shows(string screen, params string[] lines)
+    {
+        foreach (string line in lines)
+            Assert.Contains(line, screen);
+    }
+
+    private static int[] Numbers(string output, string pattern)
+    {
+        return Regex.Matches(output, pattern).Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+    }
+
+    [Fact]
+    public void LoadingARunShowsTheTutorialThenATapStartsTheLizardUnderItsCamera()
+    {
+        using var game = new GameProcess();
+        string output = Play(game, "screen", "tap 900 500", "wait 5", "screen");
+
+        string loading = ScreenAfter(output, "click PlayButton");
+        Shows(loading, "scene groups: loading, run\n", "text TutorialText: Hold to fire the laser and break the walls ahead.",
+            "text TapToStartText: Tap to start");
+        Assert.DoesNotContain("LoadingText", loading);
+        // 60 units on, the Lizard is still in the view: the camera scrolls with it.
+        Shows(ScreenAfter(output, "wait 5"), "scene groups: run\n", "sprite Body: Lizard", "bar ProgressBar: 2.");
+        Assert.Contains("Audio: play RunMusic", output);
+    }
+
+    [Fact]
+    public void TheShutFirstDoorEndsTheRunAndOnlyBetterRecordsAreKept()
+    {
+        using var game = new GameProcess();
+        string output = Play(game, "tap 900 500", "wait 0.5", "down 1900 555", "wait 58", "screen",
+            "click GoToChildSelectionButton", "wait 3", "screen");
+
+        // The straight laser misses the first key: the door at chunk 10 stays shut and kills.
+        Shows(output, "Cause Death=Item (Door)", "Chunk=9.9", "Audio: play EndMusicDie");
+        string popup = ScreenAfter(output, "wait 58");
+        Shows(popup, "button RetryButton", "button GoToChildSelectionButton");
+        Assert.DoesNotContain("PauseButton", popup);
+        Assert.Equal(150, Saved(game, "coins").GetInt32());
+        JsonElement record = Saved(game, "records")[0];
+        Assert.Equal((500, 63, 0), (record.GetProperty("coins").GetInt32(), record.GetProperty("distance").GetInt32(), record.GetProperty("stars").GetInt32()));
+        Shows(ScreenAfter(output, "click GoToChildSelectionButton"), "scene groups: mix_select\n", "button PlayButton");
+    }
+
+    [Fact]
+    public void PassingTheLastDoorWinsThroughTheBigChestAndTheCoinsCountUp()
+    {
+        using var game = new GameProcess();
+        string output = Play(game, new[] { "tap 900 500", "wait 0.5" }.Concat(Sweep(84)).Concat(new[] { "click GoToMixButton", "wait 3", "screen" }).ToArray());
+
+        Assert.Contains("Cause Death=Win", output);
+        int coins = Numbers(output, "EndGameRun \\{Creature ID=Lizard, Coins=(\\d+)").Single();
+        Assert.True(coins > Global.BigChestValue);
+        Assert.Equal(coins, Numbers(output, "text CoinCounter: (\\d+)").Last());
+        Assert.Equal(3, Regex.Matches(output, "Audio: play OpenDoor").Count);
+        Assert.Contains("Audio: play EndMusicWin", output);
+
+        int[] totals = Numbers(output, "text TotalCoins: (\\d+)");
+        Assert.InRange(totals.First(), 151, 150 + coins - 1);
+        Assert.Equal(150 + coins, totals.Last());
+        Shows(output, "image Star3: Star", "image DoorMark3: Star", "button GoToMixButton");
+        Assert.Equal(150 + coins, Saved(game, "coins").GetInt32());
+        Assert.Equal(3, Saved(game, "records")[0].GetProperty("stars").GetInt32());
+        Assert.Contains("scene groups: mix_select\n", ScreenAfter(output, "click GoToMixButton"));
+    }
+
+    [Fact]
+    public void PauseStopsTimeTogglesSoundRestartsAndAbandonAsksFirst()
+    {
+        using var game = new GameProcess();
+        string output = Play(game, new[] { "tap 900 500", "wait 3", "back", "screen", "wait 2.0", "screen",
+            "click EffectsButton", "click MusicButton", "click ContinueButton", "wait 1", "screen", "pause", "resume", "screen",
+            "click RestartButton", "wait 3", "screen", "tap 900 500", "wait 0.5" }.Concat(Sweep(4))
+            .Concat(new[] { "up", "click PauseButton", "click AbandonButton", "screen", "click OkButton", "wait 3", "screen" }).ToArray());
+
+        string paused = ScreenAfter(output, "back");
+        Assert.Contains("button ContinueButton", paused);
+        string bar = Regex.Match(paused, "bar ProgressBar: .*").Value;
+        Assert.Contains(bar, ScreenAfter(output, "wait 2.0"));
+        string resumed = ScreenAfter(output, "click ContinueButton");
+        Assert.DoesNotContain("ContinueButton", resumed);
+        Assert.DoesNotContain(bar, resumed);
+        Assert.Contains("button ContinueButton", ScreenAfter(output, "resume"));
+
+        Assert.Contains("text TapToStartText: Tap to start", ScreenAfter(output, "click RestartButton"));
+        Shows(output, "Audio: play RunMusic (volume 1, muted)", "Audio: play DemolishWall (volume 1, muted)");
+        Assert.Contains("text ConfirmationText: Abandon this run?", ScreenAfter(output, "click AbandonButton"));
+        Shows(ScreenAfter(output, "click OkButton"), "scene groups: mix_select\n", "button PlayButton");
+    }
+
+    [Fact]
+    public void TheEndRunPopupPaysAWatchedVideoAndRetries()
+    {
+        using var game = new GameProcess();
+        string output = Play(game, "tap 900 500", "wait 28", "screen", "click VideoButton", "wait 1", "screen",
+            "click RewardOkButton", "wait 3", "screen", "click RetryButton", "wait 3", "screen");
+
+        // Left idle, the Lizard is pushed by the camera's left edge against a wall.
+        Assert.Contains("Cause Death=Squeezed", output);
+        string popup = ScreenAfter(output, "wait 28");
+        Shows(popup, "text TotalCoins: 150", "button VideoButton");
+        Assert.DoesNotContain("GoToMixButton", popup);
+        Shows(output, "Analytics: Available Video", "Advertisement: video rewardedVideoZone Finished",
+            "Analytics: Watch Video {Completely Watched=True}");
+        Assert.Contains("text RewardText: +50", ScreenAfter(output, "click VideoButton"));
+        Assert.Contains("text TotalCoins: 200", ScreenAfter(output, "click RewardOkButton"));
+        Assert.Equal(200, Saved(game, "coins").GetInt32());
+        Assert.Contains("text TapToStartText: Tap to start", ScreenAfter(output, "click RetryButton"));
+    }
+}
