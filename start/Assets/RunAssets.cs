@@ -13,7 +13,7 @@ namespace MixyCreeps.Start
 {
     public static partial class GameAssets
     {
-        public const string ThemeFolder = "Themes", ThemeName = "Hills";
+        const string ThemeFolder = "Themes", ThemeName = "Hills";
 
         /// <summary>The run's effects, one clip per FX_CLIP name.</summary>
         public static readonly AudioClip[] RunClips = Clips(0.5f, typeof(FX_CLIP).GetFields()
@@ -100,8 +100,9 @@ namespace MixyCreeps.Start
         {
             GameObject go = Build.Obj("Explosion");
             go.layer = Layers.DAMAGE_ITEM.Layer;
-            go.Add<CircleCollider2D>().isTrigger = true;
-            go.GetComponent<CircleCollider2D>().radius = 2.5f;
+            var blast = go.Add<CircleCollider2D>();
+            blast.isTrigger = true;
+            blast.radius = 2.5f;
             go.Add<Explosion>();
             return go.Add<ParticleSystem>();
         }
