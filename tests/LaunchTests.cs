@@ -1,5 +1,6 @@
 // JOBS 1, 11 and 17 through the start: launch shows the mix panel with the coin total and the owned
-// essence cards; back on child selection asks to exit; a development build logs every event.
+// essence cards; back on child selection asks to exit; a development build logs every event and
+// draws the generated level.
 using Xunit;
 
 public class LaunchTests
@@ -40,5 +41,16 @@ public class LaunchTests
         Assert.Contains("event GOTO triggered by", output);
         Assert.Contains("event ON_LOAD_COMPLETE triggered by", output);
         Assert.DoesNotContain("event GOTO", release.Run("wait 8"));
+    }
+
+    [Fact]
+    public void ADevelopmentBuildDrawsTheGeneratedLevel()
+    {
+        using var game = new GameProcess(0, new[] { "Bird" }, new[] { "Lizard" }) { Arguments = "--debug" };
+        string output = game.Run("wait 8", "click PlayButton", "wait 3", "tapon x:160|y:4|Door", "wait 1");
+
+        // One object per cell, named by its position and type: the first door stands at chunk 10.
+        Assert.DoesNotContain("no object named", output);
+        Assert.Contains("Audio: play RunMusic", output);
     }
 }

@@ -16,7 +16,7 @@ public class RunTests
         Directory.CreateDirectory(game.DataPath);
         File.WriteAllText(Path.Combine(game.DataPath, "local.json"), "{\"coins\":150,\"essences\":[\"Fantasy\"],\"unlocked\":[\"Lizard\"]," +
             "\"selected\":\"Lizard\",\"records\":[{\"id\":\"Lizard\",\"coins\":500,\"distance\":10,\"stars\":0}]}");
-        string[] toRun = { "wait 8", "click GoToChildSelectionButton", "wait 2", "click PlayButton", "wait 3" };
+        string[] toRun = { "wait 8", "click PlayButton", "wait 3" };
         return game.Run(toRun.Concat(commands).ToArray());
     }
 
@@ -104,7 +104,8 @@ public class RunTests
         Shows(output, "image Star3: Star", "image DoorMark3: Star", "button GoToMixButton");
         Assert.Equal(150 + coins, Saved(game, "coins").GetInt32());
         Assert.Equal(3, Saved(game, "records")[0].GetProperty("stars").GetInt32());
-        Assert.Contains("scene groups: mix_select\n", ScreenAfter(output, "click GoToMixButton"));
+        // Go to mix opens the mix panel, not child selection.
+        Shows(ScreenAfter(output, "click GoToMixButton"), "scene groups: mix_select\n", "button MixButton");
     }
 
     [Fact]

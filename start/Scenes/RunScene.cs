@@ -44,6 +44,7 @@ namespace MixyCreeps.Start
             parameters.doorChunkTexture = ChunkTextures.Door;
             parameters.endChunkTexture = ChunkTextures.End;
             level.Add<LevelBuilder>().Set("generationParameters", parameters);
+            if (Debug.isDebugBuild) level.Add<LevelGeneration.DebugRenderer>();
 
             RectTransform canvas = Build.CameraCanvas("HUDCanvas", camera);
             Hud(canvas, game);
