@@ -23,6 +23,16 @@ namespace MixyCreeps.Start
         static readonly Dictionary<string, Entry> All = new Dictionary<string, Entry>
         {
             { "Lizard", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = -20, Size = new Vector2(2, 2), Speed = 8, Prefab = () => null } },
+            { "Mammoth", new Entry { Camera = CreatureMetadata.CameraType.Follow, CameraOffset = 0.3f, Size = new Vector2(6, 5), Speed = 10, Prefab = Mammoth } },
+            { "AncientGod", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(10, 28), Speed = 8, Prefab = AncientGod } },
+            { "WoodenStatue", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 5), Speed = 8, Prefab = WoodenStatue } },
+            { "CuteRex", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 3), Speed = 10, Prefab = CuteRex } },
+            { "Nautilus", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(4, 4), Speed = 6, Prefab = Nautilus } },
+            { "Astronaut", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(2, 3), Speed = 10, Prefab = Astronaut } },
+            { "WheelwayRider", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 7), Speed = 6, Prefab = WheelwayRider } },
+            { "HornRocket", new Entry { Camera = CreatureMetadata.CameraType.Follow, CameraOffset = 0.3f, Size = new Vector2(4, 2), Speed = 10, Prefab = HornRocket } },
+            { "UFO", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(4, 2), Speed = 10, Prefab = UFO } },
+            { "CoinEater", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 3), Speed = 10, Prefab = CoinEater } },
         };
 
         public static void Register()
