@@ -15,15 +15,15 @@ namespace MixyCreeps.Start
         static CreatureController AncientGod()
         {
             GameObject root = Root<GodCollisionPolicy>("AncientGod");
-            Rigidbody2D body = Body("Body", root.transform, 0, 20);
+            Rigidbody2D body = Body("Body", root.transform, 0, 24);
             body.isKinematic = true;
-            body.Shape<BoxCollider2D>(true, "ignore-camera").size = new Vector2(10, 16);
+            body.Shape<BoxCollider2D>(true, "ignore-camera").size = new Vector2(10, 24);
             body.gameObject.Add<TouchTracking>();
 
             for (int i = 0; i < 4; i++)
             {
                 // Hanging from the body's bottom edge, 12 units long.
-                Rigidbody2D tentacle = Body("Tentacle" + (i + 1), body.transform, -3.75f + 2.5f * i, -8, gravityScale: 0, turns: true);
+                Rigidbody2D tentacle = Body("Tentacle" + (i + 1), body.transform, -3.75f + 2.5f * i, -12, gravityScale: 0, turns: true);
                 var arm = tentacle.Shape<BoxCollider2D>(true, "ignore-camera");
                 arm.size = new Vector2(1.5f, 12);
                 arm.offset = new Vector2(0, -6);

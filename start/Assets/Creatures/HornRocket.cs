@@ -40,6 +40,8 @@ namespace MixyCreeps.Start
             Image barBG = Build.Image("PowerBarBG", hud, 0, 0, 300, 40);
             Image bar = Build.Image("PowerBar", barBG.transform, 0, 0, 300, 40);
             Button launch = Build.Button("LaunchButton", hud, 0, -120);
+            Image phase = Build.Image("PhaseButton", hud, 0, 220, 120, 120);
+            phase.sprite = Build.ArtSprite("PhaseButton");
 
             var movement = rocket.gameObject.Add<HornRocketMovement>()
                 .Set("targetToFollow", rocket.transform)
@@ -47,7 +49,7 @@ namespace MixyCreeps.Start
                 .Set("cachedTransform", rocket.transform)
                 .Set("countdownDisplay", Build.Label("Countdown", hud, 0, 120))
                 .Set("launchButton", launch)
-                .Set("phaseButton", Build.Image("PhaseButton", hud, 0, 220, 120, 120))
+                .Set("phaseButton", phase)
                 .Set("imageBar", bar)
                 .Set("barBG", barBG);
             launch.onClick.AddPersistentListener(movement, "IncrementSize");

@@ -1,7 +1,7 @@
 /*
  * What the creatures' prefabs are made of, in code: a root with its collision policy, stored
- * inactive (GameManager sets its data and position before it wakes); bodies with their
- * rigidbody and placeholder sprite; the controller that drives the movement.
+ * inactive (GameManager sets its data and position before it wakes); bodies with their rigidbody
+ * and placeholder art (the screen command lists it); the controller that drives the movement.
  */
 using UnityEngine;
 
@@ -21,7 +21,7 @@ namespace MixyCreeps.Start
         static Rigidbody2D Body(string name, Transform parent, float x, float y, float mass = 1, float gravityScale = 1, float drag = 0, bool turns = false)
         {
             GameObject go = Build.Obj(name, parent, x, y);
-            go.Add<SpriteRenderer>().sprite = Build.Blank(name);
+            go.Add<SpriteRenderer>().sprite = Build.ArtSprite(name);
             Rigidbody2D rb = go.Add<Rigidbody2D>();
             rb.mass = mass;
             rb.gravityScale = gravityScale;
