@@ -6,7 +6,8 @@
  * sends it up again. It breaks what can break and ends its run on the ground
  * (MissileColisionPolicy), in its own explosion. The stages are tagged Ignore, so a dropped one
  * lands harmlessly; all its parts are on the internal-creature-collision layer. Its countdown,
- * charge bar, launch and phase buttons ride with it on a canvas of its own.
+ * charge bar, launch and phase buttons ride with it on a canvas of its own, which does not turn
+ * with it (DontRotate).
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,6 +38,7 @@ namespace MixyCreeps.Start
             hud.localPosition = new Vector3(0, 5, 0);
             hud.localScale = Vector3.one * 0.02f;
             hud.gameObject.Add<Canvas>();
+            hud.gameObject.Add<DontRotate>();
             Image barBG = Build.Image("PowerBarBG", hud, 0, 0, 300, 40);
             Image bar = Build.Image("PowerBar", barBG.transform, 0, 0, 300, 40);
             Button launch = Build.Button("LaunchButton", hud, 0, -120);
