@@ -8,9 +8,9 @@
  *   drag NAME TARGET  a touch dragging the named UI object onto another
  *   back              the device back key
  *   pause / resume    the app goes to the background and comes back
- *   screen            what a player would see: loaded scene groups, the texts, art (UI images and
- *                     world sprites), bars (how full) and buttons on screen (a button that cannot
- *                     be pressed is marked off)
+ *   screen            what a player would see: loaded scene groups, the creature where it is in the
+ *                     level, the texts, art (UI images and world sprites), bars (how full) and
+ *                     buttons on screen (a button that cannot be pressed is marked off)
  *   quit              quits the game
  * Each command runs the frames it needs; the run stops at the end of input or when the game quits.
  */
@@ -148,6 +148,9 @@ namespace MixyCreeps.Start
         static void PrintScreen()
         {
             Console.WriteLine("scene groups: " + string.Join(", ", Engine.LoadedScenes.Select(s => s.name).Where(n => n != "Untitled")));
+            foreach (CreatureController creature in UnityEngine.Object.FindObjectsOfType<CreatureController>())
+                if (creature.CreatureData != null && creature.PositionToFollow is Vector2 at)
+                    Console.WriteLine(FormattableString.Invariant($"creature {creature.CreatureData.Id} at ({at.x:F1}, {at.y:F1})"));
             foreach (GameObject go in Engine.AllObjects)
             {
                 foreach (Text text in go.GetComponents<Text>())

@@ -23,6 +23,16 @@ namespace MixyCreeps.Start
         static readonly Dictionary<string, Entry> All = new Dictionary<string, Entry>
         {
             { "Lizard", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 3), Speed = 12, Prefab = Lizard } },
+            { "GlassDonut", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(4, 4), Speed = 8, Prefab = GlassDonut } },
+            { "ToyHorse", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(5, 5), Speed = 6, Prefab = ToyHorse } },
+            { "PizzaCat", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(4, 3), Speed = 8, Prefab = PizzaCat } },
+            { "PaperDragon", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.4f, Size = new Vector2(3, 3), Speed = 8, Prefab = PaperDragon } },
+            { "OtakuGirl", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(2, 5), Speed = 8, Prefab = OtakuGirl } },
+            { "CarnivorousPlant", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 3), Speed = 6, Prefab = CarnivorousPlant } },
+            { "SpaceWarrior", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(2, 4), Speed = 8, Prefab = SpaceWarrior } },
+            { "Skateboarder", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(5, 6), Speed = 6, Prefab = Skateboarder } },
+            { "Wanyudo", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.5f, Size = new Vector2(5, 5), Speed = 6, Prefab = Wanyudo } },
+            { "Mecha", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.5f, Size = new Vector2(6, 6), Speed = 4, Prefab = Mecha } },
         };
 
         public static void Register()

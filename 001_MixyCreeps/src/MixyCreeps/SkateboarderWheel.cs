@@ -18,6 +18,7 @@ namespace MixyCreeps
 		// Use this for initialization
 		void Awake ()
 		{
+			mainRb2d = GetComponent<Rigidbody2D>();
 			wheel = GetComponent<WheelJoint2D>();
 			jointMotor = wheel.motor;
 			groundYOffset = GetComponent<CircleCollider2D>().radius + groundDistance;

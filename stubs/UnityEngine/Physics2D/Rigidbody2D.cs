@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Rigidbody2D and its enums: a 2D body whose velocity, gravity, forces,
 // impulses and torque Simulation2D integrates each fixed step, moving the body's transform
-// (position and z rotation). A kinematic body moves by its velocity but takes no forces or gravity.
+// (position and z rotation), slowed by its linear drag. A kinematic body moves by its velocity but
+// takes no forces, gravity or drag.
 using System;
 
 namespace UnityEngine
@@ -13,6 +14,7 @@ namespace UnityEngine
     {
         public float mass = 1f;
         public float gravityScale = 1f;
+        public float drag;
         public bool isKinematic;
         public bool freezeRotation;
         public RigidbodyInterpolation2D interpolation;

@@ -153,6 +153,7 @@ namespace UnityEngine
                 if (b.torque != 0f || b.angularImpulse != 0f)
                     b.angularVelocity += (b.torque * dt + b.angularImpulse) / Inertia(b, mass) * Mathf.Rad2Deg;
                 b.angularVelocity /= 1f + dt * AngularDrag;
+                b.velocity /= 1f + dt * b.drag;
             }
             b.force = b.impulse = Vector2.zero;
             b.torque = b.angularImpulse = 0f;
