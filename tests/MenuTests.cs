@@ -74,14 +74,14 @@ public class MenuTests
     [Fact]
     public void MixStaysOffWithoutARecipeOrForAnUnlockedChild()
     {
-        using var game = new GameProcess(100, new[] { "Bird", "Rubber", "Legend" }, new[] { "Lizard" });
-        string output = game.Run("wait 8", ToMix, "wait 2", "drag BirdCard InputSlotLeft", "drag LegendCard InputSlotRight",
-            "wait 1", "screen", "drag RubberCard InputSlotRight", "wait 1", "screen");
+        using var game = new GameProcess(100, new[] { "Fire", "Nature", "Bird" }, new[] { "Lizard", "Origami" });
+        string output = game.Run("wait 8", ToMix, "wait 2", "drag FireCard InputSlotLeft", "drag NatureCard InputSlotRight",
+            "wait 1", "screen", "drag BirdCard InputSlotRight", "wait 1", "screen");
 
         string[] screens = output.Split("> screen");
         Assert.Contains("text MixStatus: These essences cannot mix", screens[1]);
         Assert.Contains("text MixStatus: Already mixed", screens[2]);
-        Assert.Contains("text MixCreatureName: Lizard / The Laser Eye", screens[2]);
+        Assert.Contains("text MixCreatureName: Origami / The Paper Bird", screens[2]);
         Assert.All(screens.Skip(1), s => Assert.Contains("button MixButton (off)", s));
     }
 

@@ -23,6 +23,17 @@ namespace MixyCreeps.Start
         static readonly Dictionary<string, Entry> All = new Dictionary<string, Entry>
         {
             { "Lizard", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = -20, Size = new Vector2(2, 2), Speed = 8, Prefab = () => null } },
+            { "FlappyHorn", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 2.5f), Speed = 10, Prefab = FlappyHorn } },
+            { "Pterodactyl", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(4, 2), Speed = 10, Prefab = Pterodactyl } },
+            { "CuckooClock", new Entry { Camera = CreatureMetadata.CameraType.Follow, CameraOffset = 0.3f, Size = new Vector2(2, 2), Speed = 10, Prefab = CuckooClock } },
+            { "Ostrich", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 4), Speed = 10, Prefab = Ostrich } },
+            { "ChickMinion", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(2, 2), Speed = 10, Prefab = ChickMinion } },
+            { "RubberChicken", new Entry { Camera = CreatureMetadata.CameraType.Follow, CameraOffset = 0.3f, Size = new Vector2(3, 3), Speed = 10, Prefab = RubberChicken } },
+            { "Origami", new Entry { Camera = CreatureMetadata.CameraType.Follow, CameraOffset = 0.3f, Size = new Vector2(3, 2), Speed = 10, Prefab = Origami } },
+            { "Balloon", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 4), Speed = 8, Prefab = Balloon } },
+            { "Puppet", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 5), Speed = 8, Prefab = Puppet } },
+            { "SportCar", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(6, 4), Speed = 8, Prefab = SportCar } },
+            { "MutantVine", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(2, 6), Speed = 5, Prefab = MutantVine } },
         };
 
         public static void Register()

@@ -149,12 +149,13 @@ namespace UnityEngine
             if (m.dynamic)
             {
                 float mass = Mathf.Max(b.mass, 1e-4f);
-                b.velocity += (Physics2D.gravity * b.gravityScale + b.force / mass) * dt + b.impulse / mass;
+                b.velocity += (Physics2D.gravity * b.gravityScale + b.force / mass) * dt;
                 if (b.torque != 0f || b.angularImpulse != 0f)
                     b.angularVelocity += (b.torque * dt + b.angularImpulse) / Inertia(b, mass) * Mathf.Rad2Deg;
                 b.angularVelocity /= 1f + dt * AngularDrag;
+                b.velocity /= 1f + dt * b.drag;
             }
-            b.force = b.impulse = Vector2.zero;
+            b.force = Vector2.zero;
             b.torque = b.angularImpulse = 0f;
             if (b.freezeRotation) b.angularVelocity = 0f;
             m.move = b.velocity * dt;

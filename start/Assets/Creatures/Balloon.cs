@@ -1,0 +1,55 @@
+/*
+ * The Balloon's controller prefab: a balloon the finger steers (BalloonMovement). While a finger
+ * is down away from the balloon, impulses pull it toward the finger; with the finger on it, it
+ * drifts ahead at the creature's speed. Each touch throws sparks from the head and plays its
+ * sound. In the game the head hangs from the balloon and the body from the head on target joints
+ * and the strings stretch between them (BallonHeadString); joints do not pull here, so head and
+ * body stay where they were built, out of the camera's edges' reach. A balloon is weak: any solid
+ * contact pops it and ends the run (WeakCreatureCollisionPolicy).
+ */
+using System.Linq;
+using UnityEngine;
+
+namespace MixyCreeps.Start
+{
+    public static partial class Creatures
+    {
+        static CreatureController Balloon()
+        {
+            GameObject root = Root<WeakCreatureCollisionPolicy>("Balloon");
+            GameObject balloon = Piece("BalloonBody", root.transform, 0, 24);
+            Rigidbody2D rb = Body(balloon, 3, 4, 0);
+            rb.freezeRotation = true;
+            rb.drag = 3;
+            GameObject target = Piece("Target", balloon.transform, 0, 0);
+
+            GameObject head = Piece("Head", root.transform, 0, 18);
+            GameObject body = Piece("Body", root.transform, 0, 15);
+            foreach (GameObject part in new[] { head, body })
+            {
+                Body(part, 2, 2, 0).freezeRotation = true;
+                part.layer = Layers.IGNORE_CAMERA.Layer;
+            }
+            Transform[] Pivots(GameObject part, float dy) => new[] { -0.5f, 0.5f }
+                .Select(x => Build.Obj("StringPivot", part.transform, x, dy).transform).ToArray();
+            Transform[] heads = Pivots(head, 1);
+            root.Add<BallonHeadString>()
+                .Set("bodyPivots", Pivots(body, 1))
+                .Set("headPivots", heads)
+                .Set("crossPivots", Pivots(balloon, -2));
+
+            GameObject control = Build.Obj("Control", root.transform);
+            control.Add<TouchTracking>();
+            var movement = control.Add<BalloonMovement>()
+                .Set("targetToFollow", balloon.transform)
+                .Set("force", 1f)
+                .Set("headTargetJoint", head.Add<TargetJoint2D>())
+                .Set("targetJoint", body.Add<TargetJoint2D>())
+                .Set("target", target.transform)
+                .Set("targetBody", rb)
+                .Set("sparks", Burst("Sparks", 0.5f))
+                .Set("positionSparks", heads);
+            return Controller(movement);
+        }
+    }
+}

@@ -1,0 +1,58 @@
+/*
+ * The Chick Minion's controller prefab: a flock of four chicks (MiniClonesMovement makes them from
+ * the Minion prefab). The first flies under gravity at the creature's speed and flaps up on each
+ * tap (a release cuts the flap short); the others follow its path a few frames behind. Any solid
+ * contact, hazard or door kills the leading chick (ChickMinionCollisionPolicy): the next one takes
+ * its place mid-screen and blinks, invulnerable, for two seconds; the run ends with the last chick
+ * or at a door. The chicks' eyes roll (ChickMinionEye); the "flutter" animation ends with its
+ * EndAnimation event.
+ */
+using UnityEngine;
+
+namespace MixyCreeps.Start
+{
+    public static partial class Creatures
+    {
+        static CreatureController ChickMinion()
+        {
+            GameObject root = Root<ChickMinionCollisionPolicy>("ChickMinion");
+            GameObject flock = Build.Obj("Minions", root.transform, 0, Global.CeilY / 2);
+            flock.Add<TouchTapping>();
+            // The camera is placed before the creature wakes: it looks at the flock until the first chick leads.
+            var movement = flock.Add<MiniClonesMovement>()
+                .Set("targetToFollow", flock.transform)
+                .Set("minion", Engine.BuildPrefab(Minion))
+                .Set("feather", Burst("Feather", 1));
+            return Controller(movement);
+        }
+
+        /// <summary>One chick: its body, wings and two rolling eyes, each chick's eyes drawn apart.</summary>
+        static Minion Minion()
+        {
+            GameObject chick = Piece("Minion", null, 0, 0);
+            Rigidbody2D rb = chick.Add<Rigidbody2D>();
+            rb.gravityScale = 3;
+            rb.freezeRotation = true;
+            chick.Add<CircleCollider2D>().radius = 1;
+            chick.Add<Animator>().AddEvent("flutter", true, "EndAnimation", 0.3f);
+
+            var eyes = new SpriteRenderer[2];
+            for (int i = 0; i < eyes.Length; i++)
+            {
+                GameObject socket = Build.Obj("EyeSocket" + (i + 1), chick.transform, 0.3f + 0.4f * i, 0.3f);
+                eyes[i] = Piece("Eye", socket.transform, 0, 0).GetComponent<SpriteRenderer>();
+                eyes[i].gameObject.Add<ChickMinionEye>();
+            }
+            var eyeSprites = new Sprite[4];
+            for (int i = 0; i < eyeSprites.Length; i++) eyeSprites[i] = Build.Blank("ChickEyes" + (i + 1));
+
+            return chick.Add<Minion>()
+                .Set("spriteEyes", eyeSprites)
+                .Set("spriteRenderEyes", eyes)
+                .Set("wingLeft", Piece("WingLeft", chick.transform, -0.6f, 0).GetComponent<SpriteRenderer>())
+                .Set("wingRight", Piece("WingRight", chick.transform, 0.6f, 0).GetComponent<SpriteRenderer>())
+                .Set("jumpImpulse", 20f)
+                .Set("jumpImpulseShort", 8f);
+        }
+    }
+}

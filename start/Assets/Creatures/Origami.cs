@@ -1,0 +1,28 @@
+/*
+ * The Origami's controller prefab: a paper bird that drifts down slowly (low gravity) after the
+ * lift it gets when it wakes. A swipe blows it along the swipe (OrigamiMovement, once per touch),
+ * as does a drag held for a second; the wind shows where the finger is. Paper is weak: any solid
+ * contact, the floor too, ends its run (WeakCreatureCollisionPolicy). The camera follows it.
+ */
+using UnityEngine;
+
+namespace MixyCreeps.Start
+{
+    public static partial class Creatures
+    {
+        static CreatureController Origami()
+        {
+            Rigidbody2D rb = MainBody<WeakCreatureCollisionPolicy, TouchTracking>("Origami", Global.CeilY / 2, 3, 2, 0.5f);
+            ParticleSystem wind = Build.Obj("Wind", rb.transform.parent).Add<ParticleSystem>();
+            ParticleSystem.MainModule main = wind.main;
+            main.playOnAwake = false;
+
+            var movement = rb.gameObject.Add<OrigamiMovement>()
+                .Set("targetToFollow", rb.transform)
+                .Set("rigidBody2d", rb)
+                .Set("windParticles", wind)
+                .Set("maxStrength", 15f);
+            return Controller(movement);
+        }
+    }
+}
