@@ -6,11 +6,12 @@
  *   tapon NAME        a tap where the named object is on screen (UI handlers on it get the press)
  *   click NAME        press the named UI button
  *   drag NAME TARGET  a touch dragging the named UI object onto another
+ *   tilt X Y Z        the device's tilt from now on (Input.acceleration, in g; flat is 0 0 -1)
  *   back              the device back key
  *   pause / resume    the app goes to the background and comes back
- *   screen            what a player would see: loaded scene groups, the texts, art (UI images and
- *                     world sprites), bars (how full) and buttons on screen (a button that cannot
- *                     be pressed is marked off)
+ *   screen            what a player would see: loaded scene groups, the creature where it is in the
+ *                     level, the texts, art (UI images and world sprites), bars (how full) and
+ *                     buttons on screen (a button that cannot be pressed is marked off)
  *   quit              quits the game
  * Each command runs the frames it needs; the run stops at the end of input or when the game quits.
  */
@@ -69,6 +70,7 @@ namespace MixyCreeps.Start
                     GameObject source = Find(c[1]), onto = Find(c[2]);
                     if (source != null && onto != null) Drag(source, onto);
                     break;
+                case "tilt": Engine.SetAcceleration(new Vector3(Number(c[1]), Number(c[2]), Number(c[3]))); Frames(1); break;
                 case "back": Engine.TapKey(KeyCode.Escape); Frames(1); break;
                 case "pause": Engine.SetApplicationPaused(true); Frames(1); break;
                 case "resume": Engine.SetApplicationPaused(false); Frames(1); break;
@@ -148,6 +150,9 @@ namespace MixyCreeps.Start
         static void PrintScreen()
         {
             Console.WriteLine("scene groups: " + string.Join(", ", Engine.LoadedScenes.Select(s => s.name).Where(n => n != "Untitled")));
+            foreach (CreatureController creature in UnityEngine.Object.FindObjectsOfType<CreatureController>())
+                if (creature.CreatureData != null && creature.PositionToFollow is Vector2 at)
+                    Console.WriteLine(FormattableString.Invariant($"creature {creature.CreatureData.Id} at ({at.x:F1}, {at.y:F1})"));
             foreach (GameObject go in Engine.AllObjects)
             {
                 foreach (Text text in go.GetComponents<Text>())

@@ -28,7 +28,7 @@ namespace MixyCreeps.Start
             { "CuckooClock", new Entry { Camera = CreatureMetadata.CameraType.Follow, CameraOffset = 0.3f, Size = new Vector2(2, 2), Speed = 10, Prefab = CuckooClock } },
             { "Ostrich", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 4), Speed = 10, Prefab = Ostrich } },
             { "ChickMinion", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(2, 2), Speed = 10, Prefab = ChickMinion } },
-            { "RubberChicken", new Entry { Camera = CreatureMetadata.CameraType.Follow, CameraOffset = 0.3f, Size = new Vector2(3, 3), Speed = 10, Prefab = RubberChicken } },
+            { "RubberChicken", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 3), Speed = 10, Prefab = RubberChicken } },
             { "Origami", new Entry { Camera = CreatureMetadata.CameraType.Follow, CameraOffset = 0.3f, Size = new Vector2(3, 2), Speed = 10, Prefab = Origami } },
             { "Balloon", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 4), Speed = 8, Prefab = Balloon } },
             { "Puppet", new Entry { Camera = CreatureMetadata.CameraType.AutoScroll, CameraOffset = 0.3f, Size = new Vector2(3, 5), Speed = 8, Prefab = Puppet } },

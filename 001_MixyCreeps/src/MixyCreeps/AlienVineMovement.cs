@@ -231,7 +231,7 @@ namespace MixyCreeps
         
         private void EndTeletransportation(Action callback)
         {
-            tentaclePivot.GetComponentInChildren<SpriteRenderer>().enabled = false;
+            tentaclePivot.GetComponentInChildren<SpriteRenderer>(true).enabled = false;
             flowerAnimator.SetBool("isTransporting", false);
             spriteStem.enabled = true;
             

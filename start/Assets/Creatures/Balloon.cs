@@ -17,19 +17,15 @@ namespace MixyCreeps.Start
         static CreatureController Balloon()
         {
             GameObject root = Root<WeakCreatureCollisionPolicy>("Balloon");
-            GameObject balloon = Piece("BalloonBody", root.transform, 0, 24);
-            Rigidbody2D rb = Body(balloon, 3, 4, 0);
-            rb.freezeRotation = true;
-            rb.drag = 3;
-            GameObject target = Piece("Target", balloon.transform, 0, 0);
+            Rigidbody2D rb = Body("Balloon", root.transform, 0, 24, gravityScale: 0, drag: 3);
+            rb.Shape<BoxCollider2D>().size = new Vector2(3, 4);
+            GameObject balloon = rb.gameObject;
+            GameObject target = Prop("Target", balloon.transform, 0, 0);
 
-            GameObject head = Piece("Head", root.transform, 0, 18);
-            GameObject body = Piece("Body", root.transform, 0, 15);
+            GameObject head = Body("Head", root.transform, 0, 18, gravityScale: 0).gameObject;
+            GameObject body = Body("Body", root.transform, 0, 15, gravityScale: 0).gameObject;
             foreach (GameObject part in new[] { head, body })
-            {
-                Body(part, 2, 2, 0).freezeRotation = true;
-                part.layer = Layers.IGNORE_CAMERA.Layer;
-            }
+                part.transform.Shape<BoxCollider2D>(layer: "ignore-camera").size = new Vector2(2, 2);
             Transform[] Pivots(GameObject part, float dy) => new[] { -0.5f, 0.5f }
                 .Select(x => Build.Obj("StringPivot", part.transform, x, dy).transform).ToArray();
             Transform[] heads = Pivots(head, 1);
@@ -47,7 +43,7 @@ namespace MixyCreeps.Start
                 .Set("targetJoint", body.Add<TargetJoint2D>())
                 .Set("target", target.transform)
                 .Set("targetBody", rb)
-                .Set("sparks", Burst("Sparks", 0.5f))
+                .Set("sparks", OneShot("Sparks", 0.5f))
                 .Set("positionSparks", heads);
             return Controller(movement);
         }

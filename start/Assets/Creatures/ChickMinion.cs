@@ -18,29 +18,27 @@ namespace MixyCreeps.Start
             GameObject root = Root<ChickMinionCollisionPolicy>("ChickMinion");
             GameObject flock = Build.Obj("Minions", root.transform, 0, Global.CeilY / 2);
             flock.Add<TouchTapping>();
-            // The camera is placed before the creature wakes: it looks at the flock until the first chick leads.
+            // The camera is placed before the creature wakes: it looks at the flock till a chick leads.
             var movement = flock.Add<MiniClonesMovement>()
                 .Set("targetToFollow", flock.transform)
                 .Set("minion", Engine.BuildPrefab(Minion))
-                .Set("feather", Burst("Feather", 1));
+                .Set("feather", OneShot("Feather", 1));
             return Controller(movement);
         }
 
         /// <summary>One chick: its body, wings and two rolling eyes, each chick's eyes drawn apart.</summary>
         static Minion Minion()
         {
-            GameObject chick = Piece("Minion", null, 0, 0);
-            Rigidbody2D rb = chick.Add<Rigidbody2D>();
-            rb.gravityScale = 3;
-            rb.freezeRotation = true;
-            chick.Add<CircleCollider2D>().radius = 1;
+            Rigidbody2D rb = Body("Minion", null, 0, 0, gravityScale: 3);
+            rb.Shape<CircleCollider2D>().radius = 1;
+            GameObject chick = rb.gameObject;
             chick.Add<Animator>().AddEvent("flutter", true, "EndAnimation", 0.3f);
 
             var eyes = new SpriteRenderer[2];
             for (int i = 0; i < eyes.Length; i++)
             {
                 GameObject socket = Build.Obj("EyeSocket" + (i + 1), chick.transform, 0.3f + 0.4f * i, 0.3f);
-                eyes[i] = Piece("Eye", socket.transform, 0, 0).GetComponent<SpriteRenderer>();
+                eyes[i] = Prop("Eye", socket.transform, 0, 0).GetComponent<SpriteRenderer>();
                 eyes[i].gameObject.Add<ChickMinionEye>();
             }
             var eyeSprites = new Sprite[4];
@@ -49,8 +47,8 @@ namespace MixyCreeps.Start
             return chick.Add<Minion>()
                 .Set("spriteEyes", eyeSprites)
                 .Set("spriteRenderEyes", eyes)
-                .Set("wingLeft", Piece("WingLeft", chick.transform, -0.6f, 0).GetComponent<SpriteRenderer>())
-                .Set("wingRight", Piece("WingRight", chick.transform, 0.6f, 0).GetComponent<SpriteRenderer>())
+                .Set("wingLeft", Prop("WingLeft", chick.transform, -0.6f, 0).GetComponent<SpriteRenderer>())
+                .Set("wingRight", Prop("WingRight", chick.transform, 0.6f, 0).GetComponent<SpriteRenderer>())
                 .Set("jumpImpulse", 20f)
                 .Set("jumpImpulseShort", 8f);
         }

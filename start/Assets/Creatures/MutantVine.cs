@@ -20,16 +20,15 @@ namespace MixyCreeps.Start
             GameObject vine = Build.Obj("Vine", root.transform);
             vine.Add<TouchTapping>();
 
-            GameObject body = Piece("Body", vine.transform, 0, 1.5f);
-            body.Add<Rigidbody2D>().isKinematic = true;
-            var box = body.Add<BoxCollider2D>();
-            box.size = new Vector2(2, 3);
-            box.isTrigger = true;
-            GameObject head = Piece("Head", body.transform, 0, 2);
+            Rigidbody2D rb = Body("Body", vine.transform, 0, 1.5f);
+            rb.isKinematic = true;
+            rb.Shape<BoxCollider2D>(trigger: true).size = new Vector2(2, 3);
+            GameObject body = rb.gameObject;
+            GameObject head = Prop("Head", body.transform, 0, 2);
             GameObject pivot = Build.Obj("TentaclePivot", head.transform, 0, 0.5f);
-            Piece("Tentacle", pivot.transform, 0, 0.5f).GetComponent<SpriteRenderer>().enabled = false;
+            Prop("Tentacle", pivot.transform, 0, 0.5f).GetComponent<SpriteRenderer>().enabled = false;
 
-            GameObject flower = Piece("Flower", vine.transform, 0, 6);
+            GameObject flower = Prop("Flower", vine.transform, 0, 6);
             Build.Obj("Leaves", flower.transform).Add<ParticleSystem>();
 
             var movement = vine.Add<AlienVineMovement>()
@@ -38,7 +37,7 @@ namespace MixyCreeps.Start
                 .Set("flower", flower.transform)
                 .Set("head", head.transform)
                 .Set("body", body.transform)
-                .Set("spriteStem", Piece("Stem", body.transform, 0, 3).GetComponent<SpriteRenderer>())
+                .Set("spriteStem", Prop("Stem", body.transform, 0, 3).GetComponent<SpriteRenderer>())
                 .Set("flowerAnimator", flower.Add<Animator>());
             return Controller(movement);
         }

@@ -12,7 +12,7 @@ namespace MixyCreeps.Start
     {
         static CreatureController Origami()
         {
-            Rigidbody2D rb = MainBody<WeakCreatureCollisionPolicy, TouchTracking>("Origami", Global.CeilY / 2, 3, 2, 0.5f);
+            Rigidbody2D rb = Mover<WeakCreatureCollisionPolicy, TouchTracking>("Origami", Global.CeilY / 2, 3, 2, 0.5f);
             ParticleSystem wind = Build.Obj("Wind", rb.transform.parent).Add<ParticleSystem>();
             ParticleSystem.MainModule main = wind.main;
             main.playOnAwake = false;

@@ -13,11 +13,11 @@ namespace MixyCreeps.Start
         static CreatureController Ostrich()
         {
             // Standing on the floor: the ground ray (its height plus 0.1, taken in Awake) reaches y 0.
-            Rigidbody2D rb = MainBody<CreatureCollisionPolicy, TouchTracking>("Ostrich", 2, 3, 4, 3);
+            Rigidbody2D rb = Mover<CreatureCollisionPolicy, TouchTracking>("Ostrich", 2, 3, 4, 3);
             rb.mass = 2;
             GameObject body = rb.gameObject;
             body.Add<Animator>();
-            Piece("Neck", body.transform, 1, 2.5f);
+            Prop("Neck", body.transform, 1, 2.5f);
             return Controller(body.Add<OstrichMovement>().Set("targetToFollow", body.transform));
         }
     }

@@ -1,8 +1,7 @@
 /*
- * Pieces the creature prefabs are made of: the root stored inactive with its collision policy, a
- * part with blank art, a body (rigidbody and box collider) and the creature's main body with its
- * input, the controller that names the movement, and the one-shot effects (feathers, sparks) a
- * creature spawns.
+ * What the creatures' prefabs are made of, in code: a root with its collision policy, stored
+ * inactive (GameManager sets its data and position before it wakes); bodies with their rigidbody
+ * and placeholder art (the screen command lists it); the controller that drives the movement.
  */
 using UnityEngine;
 
@@ -10,10 +9,6 @@ namespace MixyCreeps.Start
 {
     public static partial class Creatures
     {
-        /// <summary>
-        /// A creature's root with the policy its hit boxes use, stored inactive: GameManager sets its
-        /// data and position, then wakes it.
-        /// </summary>
         static GameObject Root<TPolicy>(string id) where TPolicy : CreatureCollisionPolicy
         {
             GameObject root = Build.Obj(id);
@@ -22,53 +17,30 @@ namespace MixyCreeps.Start
             return root;
         }
 
-        /// <summary>A part with blank art of its name.</summary>
-        static GameObject Piece(string name, Transform parent, float x, float y)
+        /// <summary>A part at (x, y) with a rigidbody (kept upright unless it turns) and its sprite.</summary>
+        static Rigidbody2D Body(string name, Transform parent, float x, float y, float mass = 1, float gravityScale = 1, float drag = 0, bool turns = false)
         {
             GameObject go = Build.Obj(name, parent, x, y);
-            go.Add<SpriteRenderer>().sprite = Build.Blank(name);
-            return go;
-        }
-
-        /// <summary>A part's Rigidbody2D and a box collider of the given size.</summary>
-        static Rigidbody2D Body(GameObject go, float width, float height, float gravityScale = 1)
-        {
+            go.Add<SpriteRenderer>().sprite = Build.ArtSprite(name);
             Rigidbody2D rb = go.Add<Rigidbody2D>();
+            rb.mass = mass;
             rb.gravityScale = gravityScale;
-            go.Add<BoxCollider2D>().size = new Vector2(width, height);
+            rb.drag = drag;
+            rb.freezeRotation = !turns;
             return rb;
         }
 
-        /// <summary>
-        /// The root and the creature's body under it: a part with a rigidbody that does not turn, a box
-        /// collider, and the input component the movement reads.
-        /// </summary>
-        static Rigidbody2D MainBody<TPolicy, TInput>(string id, float y, float width, float height, float gravityScale)
-            where TPolicy : CreatureCollisionPolicy where TInput : TouchTracking
+        static T Shape<T>(this Component part, bool trigger = false, string layer = null) where T : Collider2D
         {
-            GameObject body = Piece("Body", Root<TPolicy>(id).transform, 0, y);
-            Rigidbody2D rb = Body(body, width, height, gravityScale);
-            rb.freezeRotation = true;
-            body.Add<TInput>();
-            return rb;
+            if (layer != null) part.gameObject.layer = LayerMask.NameToLayer(layer);
+            T shape = part.gameObject.Add<T>();
+            shape.isTrigger = trigger;
+            return shape;
         }
 
-        /// <summary>The controller on the prefab's root, naming the movement.</summary>
-        static CreatureController Controller(CreatureMovement movement)
+        static CreatureController Controller(GameObject root, CreatureMovement movement)
         {
-            return movement.transform.root.gameObject.Add<CreatureController>().Set("movement", movement);
-        }
-
-        /// <summary>An effect prefab that plays once, for the given seconds, where it is spawned.</summary>
-        static ParticleSystem Burst(string name, float seconds)
-        {
-            return Engine.BuildPrefab(() =>
-            {
-                ParticleSystem burst = Build.Obj(name).Add<ParticleSystem>();
-                ParticleSystem.MainModule main = burst.main;
-                main.duration = seconds;
-                return burst;
-            });
+            return root.Add<CreatureController>().Set("movement", movement);
         }
     }
 }

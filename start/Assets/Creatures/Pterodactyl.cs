@@ -12,9 +12,9 @@ namespace MixyCreeps.Start
     {
         static CreatureController Pterodactyl()
         {
-            GameObject body = MainBody<CreatureCollisionPolicy, TouchTracking>("Pterodactyl", Global.CeilY / 2, 4, 2, 0)
+            GameObject body = Mover<CreatureCollisionPolicy, TouchTracking>("Pterodactyl", Global.CeilY / 2, 4, 2, 0)
                 .gameObject;
-            Piece("Eye", body.transform, 1.2f, 0.4f).Add<DontRotate>();
+            Prop("Eye", body.transform, 1.2f, 0.4f).Add<DontRotate>();
             return Controller(body.Add<PterodactylMovement>().Set("targetToFollow", body.transform));
         }
     }

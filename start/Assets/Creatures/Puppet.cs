@@ -12,10 +12,10 @@ namespace MixyCreeps.Start
     {
         static CreatureController Puppet()
         {
-            GameObject body = MainBody<CreatureCollisionPolicy, TouchTracking>("Puppet", 12, 3, 5, 1).gameObject;
+            GameObject body = Mover<CreatureCollisionPolicy, TouchTracking>("Puppet", 12, 3, 5, 1).gameObject;
             body.Add<TargetJoint2D>();
             GameObject socket = Build.Obj("EyeSocket", body.transform, 0.6f, 1.5f);
-            GameObject eye = Piece("Eye", socket.transform, 0, 0);
+            GameObject eye = Prop("Eye", socket.transform, 0, 0);
             eye.Add<TouchTracking>();
             eye.Add<CircleMovement>().Set("radiusMovement", 0.3f);
 

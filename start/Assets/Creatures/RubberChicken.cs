@@ -2,8 +2,8 @@
  * The Rubber Chicken's controller prefab: a slingshot. While a finger drags, the head stretches
  * away from the body along the drag, up to five units, the neck between them
  * (RubberChickenNeck); letting go throws the body that way with one impulse
- * (RubberChickenMovement), then it falls back under gravity. The camera follows it. Hazards and
- * squeezes end its run (the base policy).
+ * (RubberChickenMovement), then it falls back under gravity. Hazards and squeezes end its run
+ * (the base policy).
  */
 using UnityEngine;
 
@@ -13,10 +13,10 @@ namespace MixyCreeps.Start
     {
         static CreatureController RubberChicken()
         {
-            Rigidbody2D rb = MainBody<CreatureCollisionPolicy, TouchTracking>("RubberChicken", 1.5f, 3, 3, 2);
+            Rigidbody2D rb = Mover<CreatureCollisionPolicy, TouchTracking>("RubberChicken", 1.5f, 3, 3, 2);
             GameObject body = rb.gameObject;
-            GameObject head = Piece("Head", body.transform, 0, 2);
-            Piece("Neck", body.transform, 0, 0).Add<RubberChickenNeck>()
+            GameObject head = Prop("Head", body.transform, 0, 2);
+            Prop("Neck", body.transform, 0, 0).Add<RubberChickenNeck>()
                 .Set("ChickenHead", head.transform)
                 .Set("ChickenBody", body.transform);
 
