@@ -22,7 +22,7 @@ namespace UnityEngine
         [NonSerialized] public Vector2 velocity;
         /// <summary>Degrees per second, counter-clockwise.</summary>
         [NonSerialized] public float angularVelocity;
-        [NonSerialized] internal Vector2 force, impulse;
+        [NonSerialized] internal Vector2 force;
         [NonSerialized] internal float torque, angularImpulse;
 
         public Vector2 position
@@ -31,10 +31,11 @@ namespace UnityEngine
             set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
         }
 
+        /// <summary>A force acts in the next step; an impulse changes a dynamic body's velocity at once.</summary>
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            if (mode == ForceMode2D.Impulse) impulse += force;
-            else this.force += force;
+            if (mode == ForceMode2D.Force) this.force += force;
+            else if (!isKinematic) velocity += force / Mathf.Max(mass, 1e-4f);
         }
 
         public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
