@@ -1,4 +1,4 @@
-// The menu jobs through the start (JOBS 2-5, 12-15): buying, selling and mixing essences, the
+// The menu jobs through the start (JOBS 2-5, 12-14): buying, selling and mixing essences, the
 // creature carousel, progress kept across a restart, and the sounds, analytics and texts they show.
 using System.IO;
 using System.Linq;
@@ -41,6 +41,19 @@ public class MenuTests
         Assert.Contains("Analytics: SellEssence {Essence name=Legend, Essence current price=50}", output);
         Assert.Contains("text Coins: 150", LastScreen(output));
         Assert.DoesNotContain("LegendEssence", LastScreen(output));
+    }
+
+    [Fact]
+    public void ACardSoldFromAnInputSlotLeavesItAndTurnsMixOff()
+    {
+        using var game = new GameProcess(100, new[] { "Bird", "Fantasy" }, new[] { "Lizard" });
+        string output = game.Run("wait 8", ToMix, "wait 2", "drag BirdCard InputSlotLeft", "drag FantasyCard InputSlotRight",
+            "wait 1", "screen", "drag FantasyCard SellButton", "wait 2", "screen", "click MixButton", "wait 3");
+
+        Assert.Contains("button MixButton\n", output.Split("> screen")[1]);
+        Assert.Contains("button MixButton (off)", LastScreen(output));
+        Assert.DoesNotContain("MixStatus", LastScreen(output));
+        Assert.DoesNotContain("Analytics: Mix", output);
     }
 
     [Fact]
@@ -96,5 +109,24 @@ public class MenuTests
         Assert.Contains("Analytics: StartSession {Session Counter=2}", output);
         Assert.Contains("text Coins: 800", LastScreen(output));
         Assert.Contains("text CreatureName: Lizard", LastScreen(output));
+    }
+
+    [Fact]
+    public void TheCarouselScrollsByASwipeAndSnapsToATappedCard()
+    {
+        using var game = new GameProcess(150, new[] { "Bird" }, new[] { "Lizard", "Pterodactyl" });
+        string[] screens = game.Run("wait 8", "screen", "down 1400 540", "move 1200 540", "move 1000 540", "move 750 540",
+            "move 750 540", "up", "wait 1", "screen", "tap 1610 540", "wait 1", "screen", "tap 310 540", "wait 1",
+            "tap 960 540", "wait 2", "screen").Split("> screen");
+
+        Assert.Contains("text CreatureName: Lizard", screens[1]);
+        Assert.Contains("text CreatureName: Pterodactyl", screens[2]);
+        Assert.Contains("button PlayButton", screens[2]);
+        // The next card is locked: its recipe shows, and it cannot be played.
+        Assert.Contains("text RecipeResult: = ?", screens[3]);
+        Assert.Equal(2, screens[3].Split("Icon(Clone)").Length - 1);
+        Assert.DoesNotContain("PlayButton", screens[3]);
+        // Tapping the selected card plays it.
+        Assert.Contains("text TutorialText: Hold to dive, let go to climb.", screens[4]);
     }
 }

@@ -20,7 +20,7 @@ namespace MixyCreeps.Start
             Rigidbody2D rb = Body("Balloon", root.transform, 0, 24, gravityScale: 0, drag: 3);
             rb.Shape<BoxCollider2D>().size = new Vector2(3, 4);
             GameObject balloon = rb.gameObject;
-            GameObject target = Prop("Target", balloon.transform, 0, 0);
+            GameObject target = Part("Target", balloon.transform, 0, 0);
 
             GameObject head = Body("Head", root.transform, 0, 18, gravityScale: 0).gameObject;
             GameObject body = Body("Body", root.transform, 0, 15, gravityScale: 0).gameObject;

@@ -38,7 +38,7 @@ namespace MixyCreeps.Start
             for (int i = 0; i < eyes.Length; i++)
             {
                 GameObject socket = Build.Obj("EyeSocket" + (i + 1), chick.transform, 0.3f + 0.4f * i, 0.3f);
-                eyes[i] = Prop("Eye", socket.transform, 0, 0).GetComponent<SpriteRenderer>();
+                eyes[i] = Part("Eye", socket.transform, 0, 0).GetComponent<SpriteRenderer>();
                 eyes[i].gameObject.Add<ChickMinionEye>();
             }
             var eyeSprites = new Sprite[4];
@@ -47,8 +47,8 @@ namespace MixyCreeps.Start
             return chick.Add<Minion>()
                 .Set("spriteEyes", eyeSprites)
                 .Set("spriteRenderEyes", eyes)
-                .Set("wingLeft", Prop("WingLeft", chick.transform, -0.6f, 0).GetComponent<SpriteRenderer>())
-                .Set("wingRight", Prop("WingRight", chick.transform, 0.6f, 0).GetComponent<SpriteRenderer>())
+                .Set("wingLeft", Part("WingLeft", chick.transform, -0.6f, 0).GetComponent<SpriteRenderer>())
+                .Set("wingRight", Part("WingRight", chick.transform, 0.6f, 0).GetComponent<SpriteRenderer>())
                 .Set("jumpImpulse", 20f)
                 .Set("jumpImpulseShort", 8f);
         }

@@ -21,24 +21,24 @@ namespace MixyCreeps.Start
             GameObject root = Root<CuckooPolicy>("CuckooClock");
             root.GetComponent<CuckooPolicy>().Set("conditionType", CuckooPolicy.ConditionType.SpeedX);
 
-            GameObject clock = Prop("Clock", root.transform, 0, 4);
+            GameObject clock = Part("Clock", root.transform, 0, 4);
             clock.Add<TouchTracking>();
-            Prop("Pendulum", clock.transform, 0, -2).Add<CuckooClockPendulum>();
-            GameObject cannon = Prop("Cannon", clock.transform, 1.5f, 2);
+            Part("Pendulum", clock.transform, 0, -2).Add<CuckooClockPendulum>();
+            GameObject cannon = Part("Cannon", clock.transform, 1.5f, 2);
             cannon.Add<CuckooClockCannon>();
 
             Rigidbody2D rb = Body("Bullet", root.transform, 1.5f, 6, turns: true);
             rb.Shape<CircleCollider2D>().radius = 1;
             GameObject bullet = rb.gameObject;
-            GameObject aura = Prop("FireAura", root.transform, 1.5f, 6);
+            GameObject aura = Part("FireAura", root.transform, 1.5f, 6);
 
             var movement = clock.Add<CuckooClockMovement>()
                 .Set("targetToFollow", bullet.transform)
                 .Set("maxForce", 30f)
-                .Set("bulletDoor", Prop("BulletDoor", clock.transform, 1.5f, 2).transform)
+                .Set("bulletDoor", Part("BulletDoor", clock.transform, 1.5f, 2).transform)
                 .Set("powerBar", Bar<CuckooClockPowerBar>("PowerBar", clock.transform, 4.5f, "powerBarImage"))
                 .Set("cannon", cannon.GetComponent<CuckooClockCannon>())
-                .Set("blower", Engine.BuildPrefab(() => Prop("Blower", null, 0, 0)))
+                .Set("blower", Engine.BuildPrefab(() => Part("Blower", null, 0, 0)))
                 .Set("bullet", bullet.Add<CuckkoClockBullet>()
                     .Set("maxSpeed", 24f)
                     .Set("turboBar", Bar<CuckooClockTurboBar>("TurboBar", root.transform, 8.5f, "powerBarImage"))

@@ -15,12 +15,12 @@ namespace MixyCreeps.Start
         {
             Rigidbody2D rb = Mover<FlappyHornCollisionPolicy, TouchTapping>("FlappyHorn", Global.CeilY / 2, 3, 2.5f, 3);
             GameObject body = rb.gameObject;
-            Prop("Horn", body.transform, 1.5f, 1);
+            Part("Horn", body.transform, 1.5f, 1);
 
             var movement = body.Add<FlappyHornMovement>()
                 .Set("targetToFollow", body.transform)
                 .Set("rigidBody2d", rb)
-                .Set("wing", Prop("Wing", body.transform, -0.3f, 0.6f).Add<FlappyHornWing>())
+                .Set("wing", Part("Wing", body.transform, -0.3f, 0.6f).Add<FlappyHornWing>())
                 .Set("feather", OneShot("Feather", 1))
                 .Set("jumpLongSpeed", 18f)
                 .Set("jumpShortSpeed", 8f);

@@ -24,11 +24,11 @@ namespace MixyCreeps.Start
             rb.isKinematic = true;
             rb.Shape<BoxCollider2D>(trigger: true).size = new Vector2(2, 3);
             GameObject body = rb.gameObject;
-            GameObject head = Prop("Head", body.transform, 0, 2);
+            GameObject head = Part("Head", body.transform, 0, 2);
             GameObject pivot = Build.Obj("TentaclePivot", head.transform, 0, 0.5f);
-            Prop("Tentacle", pivot.transform, 0, 0.5f).GetComponent<SpriteRenderer>().enabled = false;
+            Part("Tentacle", pivot.transform, 0, 0.5f).GetComponent<SpriteRenderer>().enabled = false;
 
-            GameObject flower = Prop("Flower", vine.transform, 0, 6);
+            GameObject flower = Part("Flower", vine.transform, 0, 6);
             Build.Obj("Leaves", flower.transform).Add<ParticleSystem>();
 
             var movement = vine.Add<AlienVineMovement>()
@@ -37,7 +37,7 @@ namespace MixyCreeps.Start
                 .Set("flower", flower.transform)
                 .Set("head", head.transform)
                 .Set("body", body.transform)
-                .Set("spriteStem", Prop("Stem", body.transform, 0, 3).GetComponent<SpriteRenderer>())
+                .Set("spriteStem", Part("Stem", body.transform, 0, 3).GetComponent<SpriteRenderer>())
                 .Set("flowerAnimator", flower.Add<Animator>());
             return Controller(movement);
         }

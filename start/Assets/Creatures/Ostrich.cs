@@ -17,7 +17,7 @@ namespace MixyCreeps.Start
             rb.mass = 2;
             GameObject body = rb.gameObject;
             body.Add<Animator>();
-            Prop("Neck", body.transform, 1, 2.5f);
+            Part("Neck", body.transform, 1, 2.5f);
             return Controller(body.Add<OstrichMovement>().Set("targetToFollow", body.transform));
         }
     }

@@ -1,7 +1,7 @@
 /*
- * Props the creature prefabs share besides Parts: a piece with blank art, a one-shot effect
- * prefab (feathers, sparks), the root with the creature's main body and the input its movement
- * reads, and the controller found from the movement.
+ * Props the creature prefabs share besides Parts and Pieces: a one-shot effect prefab (feathers,
+ * sparks), the root with the creature's main body and the input its movement reads, and the
+ * controller found from the movement.
  */
 using UnityEngine;
 
@@ -9,24 +9,10 @@ namespace MixyCreeps.Start
 {
     public static partial class Creatures
     {
-        /// <summary>A piece with blank art of its name.</summary>
-        static GameObject Prop(string name, Transform parent, float x, float y)
-        {
-            GameObject go = Build.Obj(name, parent, x, y);
-            go.Add<SpriteRenderer>().sprite = Build.Blank(name);
-            return go;
-        }
-
         /// <summary>An effect prefab that plays once, for the given seconds, where it is spawned.</summary>
         static ParticleSystem OneShot(string name, float seconds)
         {
-            return Engine.BuildPrefab(() =>
-            {
-                ParticleSystem effect = Build.Obj(name).Add<ParticleSystem>();
-                ParticleSystem.MainModule main = effect.main;
-                main.duration = seconds;
-                return effect;
-            });
+            return Engine.BuildPrefab(() => Effect(name, null, seconds));
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace MixyCreeps.Start
         {
             GameObject body = Mover<CreatureCollisionPolicy, TouchTracking>("Pterodactyl", Global.CeilY / 2, 4, 2, 0)
                 .gameObject;
-            Prop("Eye", body.transform, 1.2f, 0.4f).Add<DontRotate>();
+            Part("Eye", body.transform, 1.2f, 0.4f).Add<DontRotate>();
             return Controller(body.Add<PterodactylMovement>().Set("targetToFollow", body.transform));
         }
     }

@@ -15,7 +15,7 @@ namespace MixyCreeps.Start
             GameObject body = Mover<CreatureCollisionPolicy, TouchTracking>("Puppet", 12, 3, 5, 1).gameObject;
             body.Add<TargetJoint2D>();
             GameObject socket = Build.Obj("EyeSocket", body.transform, 0.6f, 1.5f);
-            GameObject eye = Prop("Eye", socket.transform, 0, 0);
+            GameObject eye = Part("Eye", socket.transform, 0, 0);
             eye.Add<TouchTracking>();
             eye.Add<CircleMovement>().Set("radiusMovement", 0.3f);
 

@@ -15,8 +15,8 @@ namespace MixyCreeps.Start
         {
             Rigidbody2D rb = Mover<CreatureCollisionPolicy, TouchTracking>("RubberChicken", 1.5f, 3, 3, 2);
             GameObject body = rb.gameObject;
-            GameObject head = Prop("Head", body.transform, 0, 2);
-            Prop("Neck", body.transform, 0, 0).Add<RubberChickenNeck>()
+            GameObject head = Part("Head", body.transform, 0, 2);
+            Part("Neck", body.transform, 0, 0).Add<RubberChickenNeck>()
                 .Set("ChickenHead", head.transform)
                 .Set("ChickenBody", body.transform);
 
