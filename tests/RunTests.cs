@@ -125,6 +125,8 @@ public class RunTests
         Assert.DoesNotContain("ContinueButton", resumed);
         Assert.DoesNotContain(bar, resumed);
         Assert.Contains("button ContinueButton", ScreenAfter(output, "resume"));
+        // The music toggled in the popup reaches the run music, paused behind it.
+        Assert.Contains("Audio: resume RunMusic (volume 1, muted)", output);
 
         Assert.Contains("text TapToStartText: Tap to start", ScreenAfter(output, "click RestartButton"));
         Shows(output, "Audio: play RunMusic (volume 1, muted)", "Audio: play DemolishWall (volume 1, muted)");

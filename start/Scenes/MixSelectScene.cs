@@ -2,7 +2,8 @@
  * The mix_select group: a vertical scroll of three panels (mixing, the mixing machine, child
  * selection) that PanelScroller moves between, the mixing inventory and slots, the shop buttons,
  * the mix animation, the child-selection carousel with its descriptions and play button, the coin
- * counter, the gestures, the menu music, the confirmation popup and the auto-started loading.
+ * counter, the gestures, the menu's sounds and music, the confirmation popup and the
+ * auto-started loading.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -44,7 +45,12 @@ namespace MixyCreeps.Start
             gestures.Add<MetaGesture>();
             gestures.Add<SwipeGesture>();
             gestures.Add<GestureSingleton>();
-            Build.Obj("Music").Add<BackGroundMusic>().Set("clipNames", new[] { "MenuMusic" });
+            GameObject sounds = Build.Obj("Sounds");
+            sounds.Add<SoundManager>()
+                .Set("fxClips", GameAssets.MenuClips)
+                .Set("musicGroup", GameAssets.MusicGroup)
+                .Set("fxGroup", GameAssets.FxGroup);
+            sounds.Add<BackGroundMusic>().Set("clipNames", new[] { "MenuMusic" });
             Build.Obj("BackKey").Add<DeviceBackButton>();
             Build.Obj("RemoveDuplicates").Add<RemoveDuplicates>();
             ConfirmationPopup(canvas);

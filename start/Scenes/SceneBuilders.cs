@@ -22,8 +22,8 @@ namespace MixyCreeps.Start
 
         /// <summary>
         /// The splash, and the objects that live from launch on: the AnalyticsManager keeps its
-        /// object through every later group (DontDestroyOnLoad), so the Navigator, the menu
-        /// SoundManager, the ads and the EventSystem sit on it.
+        /// object through every later group (DontDestroyOnLoad), so the Navigator, the ads and the
+        /// EventSystem sit on it.
         /// </summary>
         static void Intro()
         {
@@ -36,10 +36,6 @@ namespace MixyCreeps.Start
             managers.Add<AdsInitializer>();
             managers.Add<Navigator>();
             managers.Add<EventSystem>();
-            managers.Add<SoundManager>()
-                .Set("fxClips", GameAssets.MenuClips)
-                .Set("musicGroup", GameAssets.MusicGroup)
-                .Set("fxGroup", GameAssets.FxGroup);
             if (Debug.isDebugBuild) managers.Add<EventDebugger>();
         }
 

@@ -1,7 +1,7 @@
 // Stand-ins for UnityEngine.AudioClip, UnityEngine.AudioSource and UnityEngine.Audio.AudioMixerGroup:
 // nothing is heard. A clip is a name and a length; a source is playing from Play until its clip's
-// length has passed in unscaled time (for ever when it loops), and prints one line as it starts
-// and as its mute or volume changes while playing; a mixer group is an asset compared by identity.
+// length has passed in unscaled time (for ever when it loops), and prints one line as it starts or
+// resumes and as its mute or volume changes while playing; a mixer group is an asset compared by identity.
 using System;
 using System.Globalization;
 
@@ -94,7 +94,12 @@ namespace UnityEngine
             if (_clip == null) return;
             started = true;
             startTime = Time.unscaledTime;
-            Console.WriteLine("Audio: play " + _clip.name + " (" + (loop ? "loop, " : "") + "volume "
+            Print("play");
+        }
+
+        void Print(string what)
+        {
+            Console.WriteLine("Audio: " + what + " " + _clip.name + " (" + (loop ? "loop, " : "") + "volume "
                 + volume.ToString(CultureInfo.InvariantCulture) + (mute ? ", muted" : "") + ")");
         }
 
@@ -110,6 +115,7 @@ namespace UnityEngine
             if (!paused) return;
             paused = false;
             startTime = Time.unscaledTime - pausedAt;
+            Print("resume");
         }
 
         public void Stop()
