@@ -9,7 +9,7 @@ namespace DG.Tweening
 {
     public static class DOTween
     {
-        /// <summary>Read by each tween when it is created (the Back overshoot, the Elastic amplitude).</summary>
+        /// <summary>Read by each tween when it is created (the Back overshoot).</summary>
         public static float defaultEaseOvershootOrAmplitude = 1.70158f;
 
         public static Sequence Sequence() { return new Sequence(); }
@@ -17,12 +17,12 @@ namespace DG.Tweening
         /// <summary>A tween of a value that lives only in the setter.</summary>
         public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
         {
-            return Shortcuts.Values(null, duration, () => new Vector3(startValue, 0f, 0f), v => setter(v.x), new Vector3(endValue, 0f, 0f), false);
+            return Shortcuts.Values(null, duration, () => new Vector3(startValue, 0f, 0f), v => setter(v.x), new Vector3(endValue, 0f, 0f));
         }
 
         public static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
         {
-            return Shortcuts.Values(null, duration, () => getter(), v => setter(v), endValue, false);
+            return Shortcuts.Values(null, duration, () => getter(), v => setter(v), endValue);
         }
 
         /// <summary>Shakes a value around its start (vibrato shakes a second, fading out), ending on it.</summary>

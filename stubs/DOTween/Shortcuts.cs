@@ -12,34 +12,35 @@ namespace DG.Tweening
     {
         static readonly System.Random random = new System.Random(1);
 
+        /// <summary>Every caller passes snapping false: the moves here never round to whole units.</summary>
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
         {
-            return Values(t, duration, () => t.position, v => t.position = v, endValue, snapping);
+            return Values(t, duration, () => t.position, v => t.position = v, endValue);
         }
 
         public static Tweener DOMoveX(this Transform t, float endValue, float duration, bool snapping = false)
         {
-            return Axis(t, duration, () => t.position, v => t.position = v, 0, endValue, snapping);
+            return Axis(t, duration, () => t.position, v => t.position = v, 0, endValue);
         }
 
         public static Tweener DOMoveY(this Transform t, float endValue, float duration, bool snapping = false)
         {
-            return Axis(t, duration, () => t.position, v => t.position = v, 1, endValue, snapping);
+            return Axis(t, duration, () => t.position, v => t.position = v, 1, endValue);
         }
 
         public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration)
         {
-            return Values(t, duration, () => t.localPosition, v => t.localPosition = v, endValue, false);
+            return Values(t, duration, () => t.localPosition, v => t.localPosition = v, endValue);
         }
 
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration)
         {
-            return Axis(t, duration, () => t.localPosition, v => t.localPosition = v, 1, endValue, false);
+            return Axis(t, duration, () => t.localPosition, v => t.localPosition = v, 1, endValue);
         }
 
         public static Tweener DOScale(this Transform t, Vector3 endValue, float duration)
         {
-            return Values(t, duration, () => t.localScale, v => t.localScale = v, endValue, false);
+            return Values(t, duration, () => t.localScale, v => t.localScale = v, endValue);
         }
 
         public static Tweener DOScale(this Transform t, float endValue, float duration)
@@ -49,17 +50,17 @@ namespace DG.Tweening
 
         public static Tweener DOScaleY(this Transform t, float endValue, float duration)
         {
-            return Axis(t, duration, () => t.localScale, v => t.localScale = v, 1, endValue, false);
+            return Axis(t, duration, () => t.localScale, v => t.localScale = v, 1, endValue);
         }
 
         public static Tweener DOAnchorPosX(this RectTransform t, float endValue, float duration)
         {
-            return Axis(t, duration, () => t.anchoredPosition, v => t.anchoredPosition = v, 0, endValue, false);
+            return Axis(t, duration, () => t.anchoredPosition, v => t.anchoredPosition = v, 0, endValue);
         }
 
         public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration)
         {
-            return Axis(t, duration, () => t.anchoredPosition, v => t.anchoredPosition = v, 1, endValue, false);
+            return Axis(t, duration, () => t.anchoredPosition, v => t.anchoredPosition = v, 1, endValue);
         }
 
         /// <summary>World Euler angles; Fast turns each angle the short way unless the tween is relative.</summary>
@@ -121,7 +122,7 @@ namespace DG.Tweening
                 Color c = target.color;
                 c.a = v.x;
                 target.color = c;
-            }, new Vector3(endValue, 0f, 0f), false);
+            }, new Vector3(endValue, 0f, 0f));
         }
 
         /// <summary>Kills the tweens on the target (completing them first if complete); returns how many.</summary>
@@ -145,21 +146,17 @@ namespace DG.Tweening
         }
 
         /// <summary>From the value read at the start to endValue (added to it when relative).</summary>
-        internal static Tweener Values(Object target, float duration, Func<Vector3> get, Action<Vector3> set, Vector3 endValue, bool snapping)
+        internal static Tweener Values(Object target, float duration, Func<Vector3> get, Action<Vector3> set, Vector3 endValue)
         {
             return new Tweener(target, duration, tw =>
             {
                 Vector3 from = get(), to = tw.isRelative ? from + endValue : endValue;
-                return p =>
-                {
-                    Vector3 v = from + (to - from) * p;
-                    set(snapping ? new Vector3(MathF.Round(v.x), MathF.Round(v.y), MathF.Round(v.z)) : v);
-                };
+                return p => set(from + (to - from) * p);
             });
         }
 
         /// <summary>One axis (0 x, 1 y) of a vector; the other axes keep their current values.</summary>
-        static Tweener Axis(Object target, float duration, Func<Vector3> get, Action<Vector3> set, int axis, float endValue, bool snapping)
+        static Tweener Axis(Object target, float duration, Func<Vector3> get, Action<Vector3> set, int axis, float endValue)
         {
             return Values(target, duration, () => new Vector3(axis == 0 ? get().x : get().y, 0f, 0f), v =>
             {
@@ -167,7 +164,7 @@ namespace DG.Tweening
                 if (axis == 0) current.x = v.x;
                 else current.y = v.x;
                 set(current);
-            }, new Vector3(endValue, 0f, 0f), snapping);
+            }, new Vector3(endValue, 0f, 0f));
         }
 
         /// <summary>The start value plus offsets along a path of evenly timed points (the first and last are zero).</summary>

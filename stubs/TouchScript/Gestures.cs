@@ -10,10 +10,8 @@ namespace TouchScript.Gestures
 {
     public abstract class Gesture : MonoBehaviour
     {
-        [NonSerialized] readonly List<TouchPoint> activeTouches = new List<TouchPoint>();
-
         /// <summary>The touches this gesture got that are still down (an ended one is gone before touchesEnded).</summary>
-        public IList<TouchPoint> ActiveTouches { get { return activeTouches.AsReadOnly(); } }
+        [NonSerialized] readonly List<TouchPoint> activeTouches = new List<TouchPoint>();
 
         protected virtual void touchesBegan(IList<TouchPoint> touches) { }
         protected virtual void touchesMoved(IList<TouchPoint> touches) { }

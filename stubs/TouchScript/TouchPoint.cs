@@ -11,7 +11,6 @@ namespace TouchScript
         {
             Id = id;
             Position = position;
-            PreviousPosition = position;
         }
 
         /// <summary>Unique for the session: each finger down gets the next id.</summary>
@@ -20,20 +19,13 @@ namespace TouchScript
         /// <summary>Screen pixels, origin bottom left.</summary>
         public Vector2 Position { get; private set; }
 
-        /// <summary>The position before the last move (the first position until the touch moves).</summary>
-        public Vector2 PreviousPosition { get; private set; }
-
         /// <summary>The stand-in has no touch layers: a touch belongs to none.</summary>
         public TouchLayer Layer { get { return null; } }
 
         /// <summary>The stand-in does no hit test when a touch begins: no target.</summary>
         public Transform Target { get { return null; } }
 
-        internal void MoveTo(Vector2 position)
-        {
-            PreviousPosition = Position;
-            Position = position;
-        }
+        internal void MoveTo(Vector2 position) { Position = position; }
 
         public override string ToString() { return "Touch " + Id + " at " + Position; }
     }

@@ -21,9 +21,6 @@ namespace UnityEngine
 
         public static string version { get; internal set; } = "1.0";
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         internal static bool quitRequested;
 
         public static void Quit()
@@ -33,8 +30,6 @@ namespace UnityEngine
             PlayerLoop.Broadcast("OnApplicationQuit", null);
         }
     }
-
-    public enum RuntimePlatform { Android = 11, IPhonePlayer = 8 }
 
     public static class Screen
     {

@@ -96,7 +96,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly || f.IsLiteral) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || f.IsLiteral) continue;
                     if (t == typeof(Object)) continue;
                     if (!IsEngineType(t) && !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
                     if (!IsEngineType(t) && !Serializable(f.FieldType)) continue;

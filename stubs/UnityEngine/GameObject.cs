@@ -86,8 +86,6 @@ namespace UnityEngine
             return rt;
         }
 
-        internal void ReplaceTransform(Transform t) { components[components.IndexOf(_transform)] = t; _transform = t; }
-
         internal void SetActiveSilently(bool value) { _activeSelf = value; }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
@@ -164,19 +162,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return Live.FirstOrDefault(g => g.name == name && g.activeInHierarchy && g.SceneOf != null);
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return Live.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy && g.SceneOf != null);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Live.Where(g => g.tag == tag && g.activeInHierarchy && g.SceneOf != null).ToArray();
+            return Live.FirstOrDefault(g => g.name == name && g.activeInHierarchy && g.IsLive);
         }
     }
 }

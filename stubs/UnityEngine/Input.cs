@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input: one pointer (mouse and touch 0), keys and the accelerometer, as
-// the host sets them between frames; down/up edges are worked out as each frame begins.
+// the host sets them between frames; down edges are worked out as each frame begins.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,30 +7,17 @@ namespace UnityEngine
     public static class Input
     {
         static bool pointerNow, pointerPrev;
-        static Vector2 hostPos, pointerPos, pointerPrevPos;
+        static Vector2 hostPos, pointerPos;
         static readonly HashSet<KeyCode> keysNow = new HashSet<KeyCode>(), keysPrev = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> keysSet = new HashSet<KeyCode>();
         static readonly List<KeyCode> keysTapped = new List<KeyCode>();
         static bool pointerSet;
 
         public static Vector3 acceleration { get; internal set; } = new Vector3(0, 0, -1);
         public static Vector3 mousePosition { get { return pointerPos; } }
-        public static bool touchSupported { get { return true; } }
-        public static int touchCount { get { return pointerNow || pointerPrev ? 1 : 0; } }
 
         public static bool GetMouseButton(int button) { return button == 0 && pointerNow; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && pointerNow && !pointerPrev; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && !pointerNow && pointerPrev; }
-        public static bool GetKey(KeyCode key) { return keysNow.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysNow.Contains(key) && !keysPrev.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !keysNow.Contains(key) && keysPrev.Contains(key); }
-
-        public static Touch GetTouch(int index)
-        {
-            TouchPhase phase = !pointerPrev ? TouchPhase.Began : !pointerNow ? TouchPhase.Ended
-                : pointerPos != pointerPrevPos ? TouchPhase.Moved : TouchPhase.Stationary;
-            return new Touch { fingerId = 0, position = pointerPos, deltaPosition = pointerPos - pointerPrevPos, phase = phase };
-        }
 
         // ---- host side ----
         internal static void SetPointer(Vector2 position, bool pressed)
@@ -40,32 +27,19 @@ namespace UnityEngine
         }
 
         internal static void TapKey(KeyCode key) { keysTapped.Add(key); }
-        internal static void SetKey(KeyCode key, bool pressed) { if (pressed) keysSet.Add(key); else keysSet.Remove(key); }
 
         internal static void BeginFrame()
         {
             pointerPrev = pointerNow;
             pointerNow = pointerSet;
-            pointerPrevPos = pointerPos;
             pointerPos = hostPos;
             keysPrev.Clear();
             keysPrev.UnionWith(keysNow);
             keysNow.Clear();
-            keysNow.UnionWith(keysSet);
             keysNow.UnionWith(keysTapped);
             keysTapped.Clear();
         }
     }
-
-    public struct Touch
-    {
-        public int fingerId;
-        public Vector2 position;
-        public Vector2 deltaPosition;
-        public TouchPhase phase;
-    }
-
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Mouse0 = 323 }
 }

@@ -17,19 +17,6 @@ namespace UnityEngine
                 if (!string.IsNullOrEmpty(names[i]) && names[i] == layerName) return i;
             return -1;
         }
-
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? names[layer] : ""; }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int layer = NameToLayer(n);
-                if (layer >= 0) mask |= 1 << layer;
-            }
-            return mask;
-        }
     }
 
     static class LayerNames

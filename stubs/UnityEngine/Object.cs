@@ -48,12 +48,6 @@ namespace UnityEngine
             PlayerLoop.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj)) return;
-            PlayerLoop.DestroyNow(obj);
-        }
-
         /// <summary>Marks an asset or plain object destroyed; GameObjects and components override.</summary>
         internal virtual void DestroyObject() { destroyed = true; }
 
@@ -96,14 +90,11 @@ namespace UnityEngine
         {
             foreach (GameObject go in GameObject.Live)
             {
-                if (!go.activeInHierarchy || go.scene.handle == 0) continue;
+                if (!go.activeInHierarchy || !go.IsLive) continue;
                 if (type.IsInstanceOfType(go)) yield return go;
                 foreach (Component c in go.components)
                     if (type.IsInstanceOfType(c) && !c.destroyed) yield return c;
             }
         }
     }
-
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52 }
 }

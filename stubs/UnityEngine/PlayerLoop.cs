@@ -16,7 +16,8 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(Object obj, float time)> pendingDestroys = new List<(Object, float)>();
-        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+        /// <summary>Each message method found (null: none) with its parameter count.</summary>
+        static readonly Dictionary<(Type, string), (MethodInfo method, int parameters)> messages = new Dictionary<(Type, string), (MethodInfo, int)>();
         static float fixedAccumulator;
 
         /// <summary>Run after each fixed step's FixedUpdate (physics).</summary>
@@ -35,29 +36,29 @@ namespace UnityEngine
             Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
         }
 
-        static MethodInfo Find(Type type, string name)
+        static (MethodInfo method, int parameters) Find(Type type, string name)
         {
-            if (messages.TryGetValue((type, name), out MethodInfo m)) return m;
+            if (messages.TryGetValue((type, name), out var found)) return found;
+            MethodInfo m = null;
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1 && !x.IsGenericMethod);
                 if (m != null) break;
             }
-            messages[(type, name)] = m;
-            return m;
+            return messages[(type, name)] = (m, m?.GetParameters().Length ?? 0);
         }
 
-        internal static bool Has(MonoBehaviour mb, string name) { return Find(mb.GetType(), name) != null; }
+        internal static bool Has(MonoBehaviour mb, string name) { return Find(mb.GetType(), name).method != null; }
 
         /// <summary>Calls one message on one script; an exception is logged and the loop goes on.</summary>
         internal static object Send(MonoBehaviour mb, string name, object arg = null)
         {
-            MethodInfo m = Find(mb.GetType(), name);
+            var (m, parameters) = Find(mb.GetType(), name);
             if (m == null) return null;
             try
             {
-                return m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg });
+                return m.Invoke(mb, parameters == 0 ? null : new[] { arg });
             }
             catch (Exception e)
             {
@@ -330,7 +331,6 @@ namespace UnityEngine
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.inFixedStep = true;
-                Time.fixedTime += Time.fixedDeltaTime;
                 Each("FixedUpdate", mb => mb.started);
                 Guard(() => FixedStepHooks?.Invoke());
                 ResumeCoroutines(Coroutine.Phase.FixedUpdate);

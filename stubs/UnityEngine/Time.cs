@@ -14,8 +14,6 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get; internal set; }
-        public static float smoothDeltaTime { get { return _deltaTime; } }
         public static int frameCount { get; private set; }
 
         internal static void BeginFrame(float dt)

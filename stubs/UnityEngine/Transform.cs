@@ -58,10 +58,7 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-        public void Translate(Vector3 translation) { position += TransformDirection(translation); }
 
         /// <summary>Turns by the Euler angles about the local axes.</summary>
         public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
@@ -138,17 +135,12 @@ namespace UnityEngine
             return false;
         }
 
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
+        public void SetAsFirstSibling()
         {
             if (_parent == null) return;
             _parent.children.Remove(this);
-            _parent.children.Insert(Mathf.Clamp(index, 0, _parent.children.Count), this);
+            _parent.children.Insert(0, this);
         }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
@@ -204,12 +196,6 @@ namespace UnityEngine
             set { Vector2 p = AnchorReference + value; localPosition = new Vector3(p.x, p.y, localPosition.z); }
         }
 
-        public Vector3 anchoredPosition3D
-        {
-            get { Vector2 a = anchoredPosition; return new Vector3(a.x, a.y, localPosition.z); }
-            set { anchoredPosition = value; localPosition = new Vector3(localPosition.x, localPosition.y, value.z); }
-        }
-
         public Rect rect
         {
             get
@@ -238,17 +224,6 @@ namespace UnityEngine
             anchoredPosition = min + Vector2.Scale(_sizeDelta, _pivot);
             DimensionsChanged();
         }
-
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-        {
-            Rect pr = ParentRect;
-            Vector2 s = _sizeDelta;
-            if (axis == Axis.Horizontal) s.x = size - (_anchorMax.x - _anchorMin.x) * pr.width;
-            else s.y = size - (_anchorMax.y - _anchorMin.y) * pr.height;
-            sizeDelta = s;
-        }
-
-        public enum Axis { Horizontal, Vertical }
 
         public void GetLocalCorners(Vector3[] corners)
         {

@@ -15,6 +15,7 @@ namespace AStarPathfinding
     private readonly Node[,] nodes;
     private readonly Node startNode;
     private readonly Node endNode;
+    private static readonly int[,] steps = { { 1, 0 }, { -1, 0 }, { 0, 1 }, { 0, -1 } };
 
     public PathFinder(SearchParameters searchParameters)
     {
@@ -80,7 +81,6 @@ namespace AStarPathfinding
     private IEnumerable<Node> Neighbours(Node node)
     {
       int x = (int)node.Location.x, y = (int)node.Location.y;
-      int[,] steps = { { 1, 0 }, { -1, 0 }, { 0, 1 }, { 0, -1 } };
       for (int i = 0; i < 4; i++)
       {
         int nx = x + steps[i, 0], ny = y + steps[i, 1];

@@ -35,20 +35,5 @@ namespace MixyCreeps
         public int TotalSessionCounter { get { return saved.sessions; } set { saved.sessions = value; Write(saved); } }
         public int TotalSpentCoins { get { return saved.spentCoins; } set { saved.spentCoins = value; Write(saved); } }
         public float TotalPlayedTime { get { return saved.playedTime; } set { saved.playedTime = value; Write(saved); } }
-
-        public override void SetFromPreviousVersion<T>(T adapter)
-        {
-            if (adapter is IAnalyticsDataAdapter previous)
-            {
-                TotalBuyCounter = previous.TotalBuyCounter;
-                TotalCollectedCoins = previous.TotalCollectedCoins;
-                TotalMixCounter = previous.TotalMixCounter;
-                TotalPlaysCounter = previous.TotalPlaysCounter;
-                TotalSellCounter = previous.TotalSellCounter;
-                TotalSessionCounter = previous.TotalSessionCounter;
-                TotalSpentCoins = previous.TotalSpentCoins;
-                TotalPlayedTime = previous.TotalPlayedTime;
-            }
-        }
     }
 }

@@ -15,10 +15,6 @@ namespace MixyCreeps
 
         public new class Pool : Pool<BigChest>
         {
-            public Pool()
-            {
-            }
-
             public Pool(int capacity) : base(capacity)
             {
             }

@@ -10,10 +10,6 @@ namespace MixyCreeps
     {
         public class Pool : ThemePool<CeilingSpikes>
         {
-            public Pool(Theme theme) : base(theme)
-            {
-            }
-
             public Pool(Theme theme, int capacity) : base(theme, capacity)
             {
             }

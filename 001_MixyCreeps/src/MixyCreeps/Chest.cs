@@ -2,7 +2,8 @@
  * A chest of the level. Touched while the creature holds a key, it uses the key (as a door does)
  * and pays Global.ChestValue, then goes back to its pool; without a key it stays shut. Paying
  * spawns at most a given number of coins through CoinSpawner, shares the value between them and
- * picks each up at once, so the coins' own pick-up is what counts them.
+ * picks each up at once, so the coins' own pick-up is what counts them; the pick-up effect plays
+ * once for the payment.
  */
 using System;
 using Altator.MessageSystem;
@@ -20,10 +21,6 @@ namespace MixyCreeps
 
         public class Pool : Pool<Chest>
         {
-            public Pool()
-            {
-            }
-
             public Pool(int capacity) : base(capacity)
             {
             }
@@ -82,8 +79,10 @@ namespace MixyCreeps
             {
                 Coin coin = CoinSpawner(transform.position);
                 coin.Value = value / count + (i < value % count ? 1 : 0);
-                coin.PickUp();
+                coin.PickUp(false);
             }
+
+            EventManager.Instance.PostNotification(EventNames.TRIGGER_FX, this, FX_CLIP.COIN_PICKUP);
         }
     }
 }

@@ -1,7 +1,8 @@
 /*
  * A coin of the level, or one a chest pays out. It is picked up once: its value is added to
- * RunData.Coins and posted as PICK_COIN for the HUD counter, the pick-up effect plays, and the
- * coin goes back to its pool. This is the only place a run's coins are counted.
+ * RunData.Coins and posted as PICK_COIN for the HUD counter, the pick-up effect plays (for the
+ * coins of a chest, once for all of them), and the coin goes back to its pool. This is the only
+ * place a run's coins are counted.
  */
 using Altator.MessageSystem;
 using Pooling;
@@ -21,10 +22,6 @@ namespace MixyCreeps
 
         public class Pool : Pool<Coin>
         {
-            public Pool()
-            {
-            }
-
             public Pool(int capacity) : base(capacity)
             {
             }
@@ -59,6 +56,14 @@ namespace MixyCreeps
 
         public void PickUp()
         {
+            PickUp(true);
+        }
+
+        /// <summary>
+        /// effect false: the caller plays the pick-up effect once for the many coins it picks up.
+        /// </summary>
+        public void PickUp(bool effect)
+        {
             // Two hit boxes of the creature may touch the coin in the same step.
             if (picked)
             {
@@ -68,7 +73,11 @@ namespace MixyCreeps
             picked = true;
             RunData.Coins += Value;
             EventManager.Instance.PostNotification(EventNames.PICK_COIN, this, Value);
-            EventManager.Instance.PostNotification(EventNames.TRIGGER_FX, this, FX_CLIP.COIN_PICKUP);
+            if (effect)
+            {
+                EventManager.Instance.PostNotification(EventNames.TRIGGER_FX, this, FX_CLIP.COIN_PICKUP);
+            }
+
             Destroy();
         }
     }

@@ -125,11 +125,11 @@ namespace MixyCreeps
             }
         }
 
-        public int GetChildCoinsRecord(CreatureData creatureData) => RecordOf(creatureData).coins;
+        public int GetChildCoinsRecord(CreatureData creatureData) => Find(creatureData)?.coins ?? 0;
 
-        public int GetChildDistanceRecord(CreatureData creatureData) => RecordOf(creatureData).distance;
+        public int GetChildDistanceRecord(CreatureData creatureData) => Find(creatureData)?.distance ?? 0;
 
-        public int GetChildStarsRecord(CreatureData creatureData) => RecordOf(creatureData).stars;
+        public int GetChildStarsRecord(CreatureData creatureData) => Find(creatureData)?.stars ?? 0;
 
         public int GetTotalStars() => saved.records.Sum(record => record.stars);
 
@@ -157,9 +157,17 @@ namespace MixyCreeps
             Save();
         }
 
+        /// <summary>
+        /// The creature's record, or null before a setter first gives it one.
+        /// </summary>
+        private Record Find(CreatureData creatureData)
+        {
+            return saved.records.Find(r => r.id == creatureData.Id);
+        }
+
         private Record RecordOf(CreatureData creatureData)
         {
-            Record record = saved.records.Find(r => r.id == creatureData.Id);
+            Record record = Find(creatureData);
             if (record == null)
             {
                 record = new Record { id = creatureData.Id };
@@ -175,27 +183,6 @@ namespace MixyCreeps
             saved.unlocked = unlocked.Select(creature => creature.Id).ToList();
             saved.selected = selected?.Id;
             Write(saved);
-        }
-
-        public override void SetFromPreviousVersion<T>(T adapter)
-        {
-            if (adapter is ILocalDataAdapter previous)
-            {
-                saved.coins = previous.TotalCoins;
-                owned.Clear();
-                owned.AddRange(previous.ForeachEssenceOwned());
-                unlocked.Clear();
-                unlocked.AddRange(previous.ForeachUnlockedChild());
-                selected = previous.SelectedChild;
-                saved.records = CreatureDatabase.ForeachCreatureData().Select(creature => new Record
-                {
-                    id = creature.Id,
-                    coins = previous.GetChildCoinsRecord(creature),
-                    distance = previous.GetChildDistanceRecord(creature),
-                    stars = previous.GetChildStarsRecord(creature)
-                }).ToList();
-                Save();
-            }
         }
     }
 }

@@ -29,6 +29,9 @@ namespace MixyCreeps
             File.WriteAllText(FilePath, JsonUtility.ToJson(data, true));
         }
 
-        public abstract void SetFromPreviousVersion<T>(T adapter) where T : IDataAdapter;
+        /// <summary>Nothing calls this: there is no earlier version to copy from.</summary>
+        public void SetFromPreviousVersion<T>(T adapter) where T : IDataAdapter
+        {
+        }
     }
 }

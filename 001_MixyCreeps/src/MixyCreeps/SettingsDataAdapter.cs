@@ -40,17 +40,5 @@ namespace MixyCreeps
             Write(saved);
             EventManager.Instance.PostNotification(eventName, this);
         }
-
-        public override void SetFromPreviousVersion<T>(T adapter)
-        {
-            if (adapter is ISettingsDataAdapter previous)
-            {
-                MuteFX = previous.MuteFX;
-                VolumeFX = previous.VolumeFX;
-                MuteMusic = previous.MuteMusic;
-                VolumeMusic = previous.VolumeMusic;
-                Vibration = previous.Vibration;
-            }
-        }
     }
 }

@@ -1,7 +1,7 @@
 /*
  * The shop's prices (Global.EssenceBuyPrice and EssenceSellPrice) and the draw of a bought
- * essence. Nothing of the shop changes, so nothing is saved: DataPath names no file in use, and
- * Load has nothing to wait for.
+ * essence. Nothing of the shop changes, so nothing is saved: DataPath is not set, and Load has
+ * nothing to wait for.
  */
 using System;
 using System.Collections;
@@ -11,11 +11,11 @@ namespace MixyCreeps
 {
     public class ShopDataAdapter : IShopDataAdapter
     {
-        public string DataPath { get; set; } = "shop.json";
+        public string DataPath { get; set; }
 
-        public int BuyingPrice { get; private set; } = Global.EssenceBuyPrice;
+        public int BuyingPrice => Global.EssenceBuyPrice;
 
-        public int SellingPrice { get; private set; } = Global.EssenceSellPrice;
+        public int SellingPrice => Global.EssenceSellPrice;
 
         public bool IsLoaded => true;
 
@@ -33,13 +33,9 @@ namespace MixyCreeps
             yield break;
         }
 
+        /// <summary>Nothing calls this: there is no earlier version to copy from.</summary>
         public void SetFromPreviousVersion<T>(T adapter) where T : IDataAdapter
         {
-            if (adapter is IShopDataAdapter previous)
-            {
-                BuyingPrice = previous.BuyingPrice;
-                SellingPrice = previous.SellingPrice;
-            }
         }
     }
 }

@@ -35,7 +35,7 @@ namespace UnityEngine.EventSystems
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
-        public Vector2 position, delta, pressPosition;
+        public Vector2 position;
         /// <summary>The object that took the pointer down (or would take the click), and the drag handler.</summary>
         public GameObject pointerPress, pointerDrag;
         internal bool dragging;

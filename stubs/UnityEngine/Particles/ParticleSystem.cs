@@ -1,8 +1,8 @@
 // Stand-in for UnityEngine.ParticleSystem: nothing is drawn. A system is playing from Play for
 // main.duration seconds of scaled time (for ever when main.loop) until Stop; particles given by
-// Emit live main.startLifetime seconds; IsAlive while it plays or such particles live. It plays
-// when enabled if main.playOnAwake, and stops and clears when disabled. Child systems are not
-// driven with their parent.
+// Emit live one second; IsAlive while it plays or such particles live. It plays when enabled if
+// main.playOnAwake, and stops and clears when disabled. Child systems are not driven with their
+// parent.
 using System;
 
 namespace UnityEngine
@@ -12,8 +12,9 @@ namespace UnityEngine
         float duration = 1f;
         bool loop;
         bool playOnAwake = true;
-        float startLifetime = 1f;
         bool emissionEnabled = true;
+        /// <summary>Seconds a particle given by Emit lives.</summary>
+        const float particleLifetime = 1f;
 
         [NonSerialized] bool playing;
         [NonSerialized] float playEnd;
@@ -45,7 +46,7 @@ namespace UnityEngine
 
         public void Emit(int count)
         {
-            if (count > 0) particlesEnd = Mathf.Max(particlesEnd, Time.time + startLifetime);
+            if (count > 0) particlesEnd = Mathf.Max(particlesEnd, Time.time + particleLifetime);
         }
 
         public bool IsAlive() { return isPlaying || Time.time < particlesEnd; }
@@ -71,7 +72,6 @@ namespace UnityEngine
             public float duration { get { return system.duration; } set { system.duration = value; } }
             public bool loop { get { return system.loop; } set { system.loop = value; } }
             public bool playOnAwake { get { return system.playOnAwake; } set { system.playOnAwake = value; } }
-            public float startLifetime { get { return system.startLifetime; } set { system.startLifetime = value; } }
         }
 
         public struct EmissionModule

@@ -27,7 +27,6 @@ namespace UnityEngine
         }
 
         public void SetTexture(string name, Texture value) { Set(name, value); }
-        public Texture GetTexture(string name) { return Get(name) as Texture; }
 
         public void SetTextureOffset(string name, Vector2 value) { Set(name + "_ST", value); }
         public Vector2 GetTextureOffset(string name) { return Get(name + "_ST") is Vector2 v ? v : Vector2.zero; }

@@ -1,6 +1,6 @@
 // Stand-ins for UnityEngine.Renderer, SpriteRenderer and MeshRenderer: state only, nothing is
 // drawn. A renderer's bounds are its sprite's box (none for a mesh) in world space, and its
-// material is its own copy of the shared material, made on first access as the engine does.
+// material is its own, made on first access.
 using System;
 
 namespace UnityEngine
@@ -8,26 +8,14 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        Material shared;
-        /// <summary>shared is this renderer's own copy, made by the material getter.</summary>
-        [NonSerialized] bool ownsMaterial;
-
-        public Material sharedMaterial
-        {
-            get { return shared; }
-            set { shared = value; ownsMaterial = false; }
-        }
+        [NonSerialized] Material own;
 
         public Material material
         {
             get
             {
-                if (!ownsMaterial)
-                {
-                    shared = shared != null ? new Material(shared) : new Material(Shader.Find("Standard"));
-                    ownsMaterial = true;
-                }
-                return shared;
+                if (own == null) own = new Material(Shader.Find("Standard"));
+                return own;
             }
         }
 
@@ -37,16 +25,11 @@ namespace UnityEngine
             get
             {
                 Bounds local = LocalBounds();
-                float xMin = float.MaxValue, yMin = float.MaxValue, xMax = float.MinValue, yMax = float.MinValue;
+                Box box = Box.Empty;
                 for (int i = 0; i < 4; i++)
-                {
-                    Vector3 p = transform.TransformPoint(new Vector3(i % 2 == 0 ? local.min.x : local.max.x, i < 2 ? local.min.y : local.max.y));
-                    xMin = Mathf.Min(xMin, p.x);
-                    yMin = Mathf.Min(yMin, p.y);
-                    xMax = Mathf.Max(xMax, p.x);
-                    yMax = Mathf.Max(yMax, p.y);
-                }
-                return new Bounds(new Vector3((xMin + xMax) * 0.5f, (yMin + yMax) * 0.5f, transform.position.z), new Vector3(xMax - xMin, yMax - yMin));
+                    box.Add(transform.TransformPoint(new Vector3(i % 2 == 0 ? local.min.x : local.max.x, i < 2 ? local.min.y : local.max.y)));
+                Vector2 c = box.Center;
+                return new Bounds(new Vector3(c.x, c.y, transform.position.z), new Vector3(box.xMax - box.xMin, box.yMax - box.yMin));
             }
         }
 
