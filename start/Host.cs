@@ -10,10 +10,13 @@
  *   back              the device back key
  *   pause / resume    the app goes to the background and comes back
  *   screen            what a player would see: loaded scene groups, the creature where it is in the
- *                     level, the texts, art (UI images and world sprites), bars (how full) and
- *                     buttons on screen (a button that cannot be pressed is marked off)
+ *                     level, the texts, art (UI images, and world sprites with where they are),
+ *                     bars (how full) and buttons on screen (a button that cannot be pressed is
+ *                     marked off)
  *   quit              quits the game
  * Each command runs the frames it needs; the run stops at the end of input or when the game quits.
+ * A line that is no command, or has the wrong arguments, prints `bad command: ...`; a name no
+ * active object has prints `no active object named ...`.
  */
 using System;
 using System.Globalization;
@@ -50,16 +53,34 @@ namespace MixyCreeps.Start
             for (int i = 0; i < count && !Engine.QuitRequested; i++) Engine.Step(FrameTime);
         }
 
-        static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+        /// <summary>Each command with the count of its arguments.</summary>
+        static readonly (string name, int arguments)[] Commands =
+        {
+            ("wait", 1), ("tap", 2), ("down", 2), ("move", 2), ("up", 0), ("tapon", 1), ("click", 1), ("drag", 2),
+            ("tilt", 3), ("back", 0), ("pause", 0), ("resume", 0), ("screen", 0), ("quit", 0),
+        };
+
+        /// <summary>A number in the invariant culture, or NaN.</summary>
+        static float Number(string s)
+        {
+            return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float n) ? n : float.NaN;
+        }
 
         void Execute(string[] c)
         {
+            bool named = c[0] == "tapon" || c[0] == "click" || c[0] == "drag";
+            float[] n = named ? null : c.Skip(1).Select(Number).ToArray();
+            if (!Commands.Contains((c[0], c.Length - 1)) || !named && n.Any(float.IsNaN))
+            {
+                Console.WriteLine("bad command: " + string.Join(" ", c));
+                return;
+            }
             switch (c[0])
             {
-                case "wait": Frames(Mathf.RoundToInt(Number(c[1]) / FrameTime)); break;
-                case "tap": Touch(new Vector2(Number(c[1]), Number(c[2])), null); break;
-                case "down": Pointer(new Vector2(Number(c[1]), Number(c[2])), true); break;
-                case "move": Pointer(new Vector2(Number(c[1]), Number(c[2])), true); break;
+                case "wait": Frames(Mathf.RoundToInt(n[0] / FrameTime)); break;
+                case "tap": Touch(new Vector2(n[0], n[1]), null); break;
+                case "down":
+                case "move": Pointer(new Vector2(n[0], n[1]), true); break;
                 case "up": Pointer(pointer, false); break;
                 case "tapon":
                 case "click":
@@ -70,13 +91,12 @@ namespace MixyCreeps.Start
                     GameObject source = Find(c[1]), onto = Find(c[2]);
                     if (source != null && onto != null) Drag(source, onto);
                     break;
-                case "tilt": Engine.SetAcceleration(new Vector3(Number(c[1]), Number(c[2]), Number(c[3]))); Frames(1); break;
+                case "tilt": Engine.SetAcceleration(new Vector3(n[0], n[1], n[2])); Frames(1); break;
                 case "back": Engine.TapKey(KeyCode.Escape); Frames(1); break;
                 case "pause": Engine.SetApplicationPaused(true); Frames(1); break;
                 case "resume": Engine.SetApplicationPaused(false); Frames(1); break;
                 case "screen": PrintScreen(); break;
                 case "quit": Application.Quit(); break;
-                default: Console.WriteLine("unknown command: " + c[0]); break;
             }
         }
 
@@ -113,15 +133,19 @@ namespace MixyCreeps.Start
             Pointer(to, false);
         }
 
+        /// <summary>An active object of that name: the player cannot touch what is not there.</summary>
         static GameObject Find(string name)
         {
-            GameObject found = Engine.AllObjects.Where(g => g.name == name)
-                .OrderByDescending(g => g.activeInHierarchy).FirstOrDefault();
-            if (found == null) Console.WriteLine("no object named " + name);
+            GameObject found = Engine.AllObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            if (found == null) Console.WriteLine("no active object named " + name);
             return found;
         }
 
-        /// <summary>Where an object is on the screen: a UI rect's centre, or a world object's position.</summary>
+        /// <summary>
+        /// Where an object is on the screen: a UI rect's centre, or a world object's position. A
+        /// canvas at the root of the hierarchy is drawn over the screen (its world units are
+        /// pixels); any other is seen through the camera above it, or the main camera.
+        /// </summary>
         public static Vector2 ScreenPosition(GameObject go)
         {
             Vector3 world = go.transform.position;
@@ -132,7 +156,7 @@ namespace MixyCreeps.Start
                 world = (corners[0] + corners[2]) / 2;
             }
             Canvas canvas = go.GetComponentsInParent<Canvas>().LastOrDefault();
-            if (canvas != null && Build.OverlayCanvases.Contains(canvas)) return world;
+            if (canvas != null && canvas.transform.parent == null) return world;
             Camera camera = canvas != null ? canvas.GetComponentInParent<Camera>() ?? Camera.main : Camera.main;
             return camera == null ? (Vector2)world : (Vector2)camera.WorldToScreenPoint(world);
         }
@@ -163,7 +187,7 @@ namespace MixyCreeps.Start
                         Console.WriteLine("image " + go.name + ": " + image.sprite.name);
                 foreach (SpriteRenderer sprite in go.GetComponents<SpriteRenderer>())
                     if (Visible(sprite) && Build.ContentArt.Contains(sprite.sprite))
-                        Console.WriteLine("sprite " + go.name + ": " + sprite.sprite.name);
+                        Console.WriteLine(FormattableString.Invariant($"sprite {go.name}: {sprite.sprite.name} at ({go.transform.position.x:F1}, {go.transform.position.y:F1})"));
                 foreach (Slider slider in go.GetComponents<Slider>())
                     if (Visible(slider) && slider.maxValue > slider.minValue)
                         Console.WriteLine("bar " + go.name + ": " + (100 * (slider.value - slider.minValue) / (slider.maxValue - slider.minValue)).ToString("0.0", CultureInfo.InvariantCulture) + "%");

@@ -50,7 +50,7 @@ public class LaunchTests
         string output = game.Run("wait 8", "click PlayButton", "wait 3", "tapon x:160|y:4|Door", "wait 1");
 
         // One object per cell, named by its position and type: the first door stands at chunk 10.
-        Assert.DoesNotContain("no object named", output);
+        Assert.DoesNotContain("no active object named", output);
         Assert.Contains("Audio: play RunMusic", output);
     }
 }

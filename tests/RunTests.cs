@@ -63,7 +63,7 @@ public class RunTests
             "text TapToStartText: Tap to start");
         Assert.DoesNotContain("LoadingText", loading);
         // 60 units on, the Lizard is still in the view: the camera scrolls with it.
-        Shows(ScreenAfter(output, "wait 5"), "scene groups: run\n", "sprite Body: Lizard", "bar ProgressBar: 2.");
+        Shows(ScreenAfter(output, "wait 5"), "scene groups: run\n", "sprite Lizard: Lizard", "bar ProgressBar: 2.");
         Assert.Contains("Audio: play RunMusic", output);
     }
 

@@ -1,7 +1,9 @@
 /*
  * The creatures: per creature its metadata, its controller prefab, its thumbnail and tutorial
  * art, registered at the paths CreatureSettings' folders give. Each creature of the mixing rules
- * has an entry here; its prefab builder is a method in its own file under Creatures/.
+ * has an entry here; its prefab builder is a method in its own file under Creatures/. A builder
+ * runs as a prefab build: every object it makes belongs to no scene, the effect prefabs it makes
+ * apart from the creature's tree (no parent) too.
  */
 using System;
 using System.Collections.Generic;
@@ -72,7 +74,7 @@ namespace MixyCreeps.Start
                 Engine.RegisterResource(string.Format(settings.CreatureThumbnails.Format, id), Build.ArtSprite(id + " thumbnail"));
                 Engine.RegisterResource(string.Format(settings.CreatureTutorials.Format, id), Build.ArtSprite(id + " tutorial"));
                 CreatureController controller = Engine.BuildPrefab(creature.Value.Prefab);
-                if (controller != null) Engine.RegisterResource(string.Format(settings.CreatureControllers.Format, id), controller.gameObject);
+                Engine.RegisterResource(string.Format(settings.CreatureControllers.Format, id), controller.gameObject);
             }
         }
     }

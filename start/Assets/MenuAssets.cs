@@ -13,7 +13,7 @@ namespace MixyCreeps.Start
     {
         public static readonly AudioClip[] MenuClips =
             Clips(0.5f, FX_CLIP.ESSENCE_GRAB, FX_CLIP.ESSENCE_RELEASE, FX_CLIP.ESSENCE_SELL, "PrepareFusion", "Fusion", "NextCard")
-            .Concat(Clips(60f, "MenuMusic"));
+            .Concat(Clips(60f, "MenuMusic")).ToArray();
 
         public static GameObject BlackScreen, MenuCoin;
         public static InventorySlot InventorySlot;
@@ -48,7 +48,7 @@ namespace MixyCreeps.Start
             InventorySlot = Engine.BuildPrefab(() =>
             {
                 RectTransform slot = Build.Ui("InventorySlot", null, 0, 0, 150, 150);
-                return slot.gameObject.Add<InventorySlot>().Set("content", Build.Stretch(Build.Ui("Content", slot)));
+                return slot.gameObject.Add<InventorySlot>().Set("content", Build.SlotContent(slot));
             });
         }
 

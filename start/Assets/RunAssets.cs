@@ -32,17 +32,10 @@ namespace MixyCreeps.Start
             items.DoorPrefab = Engine.BuildPrefab(Door);
             items.GroundPrefab = Engine.BuildPrefab(() => Border<Ground>("Ground", -2));
             items.CeilingPrefab = Engine.BuildPrefab(() => Border<Ceiling>("Ceiling", Global.CeilY + 2));
-            items.WallTextures = new Texture[] { new Texture2D(4, 4) };
-            items.DefaultKillPrefab = Engine.BuildPrefab(() =>
-            {
-                ParticleSystem kill = Build.Obj("Kill").Add<ParticleSystem>();
-                ParticleSystem.MainModule main = kill.main;
-                // The creature outlives its kill effect by half a second only, and a won run ends
-                // when the HUD has counted the big chest's coins (up to 2 s after the stars land):
-                // the creature must still listen by then.
-                main.duration = 3;
-                return kill;
-            });
+            // The creature outlives its kill effect by half a second only, and a won run ends when
+            // the HUD has counted the big chest's coins (up to 2 s after the stars land): the
+            // creature must still listen by then.
+            items.DefaultKillPrefab = Engine.BuildPrefab(() => Build.Effect("Kill", null, 3));
             Engine.RegisterResource("ItemDatabase", items);
 
             var theme = ScriptableObject.CreateInstance<Theme>();

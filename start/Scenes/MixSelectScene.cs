@@ -7,7 +7,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using TouchScript.Gestures;
 
 namespace MixyCreeps.Start
 {
@@ -41,23 +40,11 @@ namespace MixyCreeps.Start
                 .Set("goToChildSelectionButton", goToChildSelection)
                 .Set("goToMixButton", goToMix);
 
-            GameObject gestures = Build.Obj("Gestures");
-            gestures.Add<MetaGesture>();
-            gestures.Add<SwipeGesture>();
-            gestures.Add<GestureSingleton>();
-            GameObject sounds = Build.Obj("Sounds");
-            sounds.Add<SoundManager>()
-                .Set("fxClips", GameAssets.MenuClips)
-                .Set("musicGroup", GameAssets.MusicGroup)
-                .Set("fxGroup", GameAssets.FxGroup);
-            sounds.Add<BackGroundMusic>().Set("clipNames", new[] { "MenuMusic" });
-            Build.Obj("BackKey").Add<DeviceBackButton>();
+            PlayerInput();
+            Sounds<SoundManager>(GameAssets.MenuClips).gameObject.Add<BackGroundMusic>().Set("clipNames", new[] { "MenuMusic" });
             Build.Obj("RemoveDuplicates").Add<RemoveDuplicates>();
             ConfirmationPopup(canvas);
-            Build.Obj("LoadingManager").Add<LoadingManager>()
-                .Set("loadingBlackScreenPrefab", GameAssets.BlackScreen)
-                .Set("SceneToLoad", LoadingManager.Scene.MixSelect)
-                .Set("StartingMode", LoadingManager.Mode.AutoLoad);
+            Loader(LoadingManager.Scene.MixSelect, LoadingManager.Mode.AutoLoad);
         }
 
         static WayPoint WayPoint(string name, RectTransform scroll, float y)
@@ -67,8 +54,6 @@ namespace MixyCreeps.Start
             return point.gameObject.Add<WayPoint>();
         }
 
-        static RectTransform SlotContent(RectTransform slot) { return Build.Stretch(Build.Ui("Content", slot)); }
-
         static MixingManager MixPanel(RectTransform scroll, Transform coinCounter, out Button goToChildSelection)
         {
             RectTransform panel = Build.Ui("MixPanel", scroll, 0, 0, 1920, 1080);
@@ -77,7 +62,7 @@ namespace MixyCreeps.Start
             {
                 RectTransform slot = Build.Ui(i == 0 ? "InputSlotLeft" : "InputSlotRight", panel, i == 0 ? -300 : 300, 150, 150, 150);
                 inputSlots[i] = slot.gameObject.Add<InputSlot>()
-                    .Set("content", SlotContent(slot))
+                    .Set("content", Build.SlotContent(slot))
                     .Set("pipeBody", Build.Image("Pipe", slot, 0, -200, 60, 250))
                     .Set("indicator", Build.Image("Indicator", slot, 0, 0, 170, 170));
                 inputSlots[i].PipeBody.material = new Material(Shader.Find("Pipe"));
@@ -95,7 +80,7 @@ namespace MixyCreeps.Start
             sell.anchoredPosition = new Vector2(-40, 40);
             Text sellPrice = Build.Label("SellPrice", sell, 0, -100);
             var sellButton = sell.gameObject.Add<SellButton>()
-                .Set("content", SlotContent(sell))
+                .Set("content", Build.SlotContent(sell))
                 .Set("normalImage", Build.Blank("Sell"))
                 .Set("sellingImage", Build.Blank("Selling"))
                 .Set("sellPrice", sellPrice)
@@ -105,7 +90,7 @@ namespace MixyCreeps.Start
 
             Button buy = Build.Button("BuyButton", panel, -800, -380, shop.BuyRandomEssence);
             buy.gameObject.Add<BuyButton>()
-                .Set("content", SlotContent((RectTransform)buy.transform))
+                .Set("content", Build.SlotContent((RectTransform)buy.transform))
                 .Set("price", Build.Label("BuyPrice", buy.transform, 0, -100));
 
             goToChildSelection = Build.Button("GoToChildSelectionButton", panel, 800, 450);

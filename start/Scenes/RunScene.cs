@@ -6,7 +6,6 @@
  * the frame counter.
  */
 using MixyCreeps.LevelGeneration;
-using TouchScript.Gestures;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,10 +28,7 @@ namespace MixyCreeps.Start
             edges.layer = Layers.CAMERA.Layer;
             edges.Add<CameraCollision>();
 
-            var loading = Build.Obj("LoadingManager").Add<LoadingManager>()
-                .Set("loadingBlackScreenPrefab", GameAssets.BlackScreen)
-                .Set("SceneToLoad", LoadingManager.Scene.Run)
-                .Set("StartingMode", LoadingManager.Mode.Manual);
+            LoadingManager loading = Loader(LoadingManager.Scene.Run, LoadingManager.Mode.Manual);
             GameManager game = Build.Obj("GameManager").Add<GameManager>().Set("loadingManager", loading);
 
             GameObject level = Build.Obj("Level");
@@ -52,20 +48,13 @@ namespace MixyCreeps.Start
             EndRunPopup(canvas);
             ConfirmationPopup(canvas);
 
-            Build.Obj("Sounds").Add<GameSoundManager>()
+            Sounds<GameSoundManager>(GameAssets.RunClips)
                 .Set("runGameClip", Build.Clip("RunMusic", 240))
                 .Set("endGameDieClip", Build.Clip("EndMusicDie", 2))
                 .Set("endGameWinClip", Build.Clip("EndMusicWin", 3))
-                .Set("endGameClip", Build.Clip("EndMusic", 30))
-                .Set("fxClips", GameAssets.RunClips)
-                .Set("musicGroup", GameAssets.MusicGroup)
-                .Set("fxGroup", GameAssets.FxGroup);
+                .Set("endGameClip", Build.Clip("EndMusic", 30));
 
-            GameObject gestures = Build.Obj("Gestures");
-            gestures.Add<MetaGesture>();
-            gestures.Add<SwipeGesture>();
-            gestures.Add<GestureSingleton>();
-            Build.Obj("BackKey").Add<DeviceBackButton>();
+            PlayerInput();
             Build.Obj("FpsCounter").Add<FpsCounter>();
         }
 

@@ -3,6 +3,7 @@
  * components and serialized references the scripts of that group use.
  */
 using MixyCreeps.AdMediation;
+using TouchScript.Gestures;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -57,6 +58,34 @@ namespace MixyCreeps.Start
                 .Set("creatureThumbnail", Build.Image("CreatureThumbnail", runLoading, -600, 100, 400, 400))
                 .Set("creatureTutorial", Build.Image("CreatureTutorial", runLoading, 300, 100, 700, 450))
                 .Set("tutoText", Build.Label("TutorialText", runLoading, 300, -200));
+        }
+
+        /// <summary>The player's input: the gestures the carousel and the creatures listen to, and the back key.</summary>
+        static void PlayerInput()
+        {
+            GameObject gestures = Build.Obj("Gestures");
+            gestures.Add<MetaGesture>();
+            gestures.Add<SwipeGesture>();
+            gestures.Add<GestureSingleton>();
+            Build.Obj("BackKey").Add<DeviceBackButton>();
+        }
+
+        /// <summary>A group's sound manager with its effects, on the shared music and effects mixer groups.</summary>
+        static T Sounds<T>(AudioClip[] fxClips) where T : ASoundManager
+        {
+            return Build.Obj("Sounds").Add<T>()
+                .Set("fxClips", fxClips)
+                .Set("musicGroup", GameAssets.MusicGroup)
+                .Set("fxGroup", GameAssets.FxGroup);
+        }
+
+        /// <summary>The group's LoadingManager, which loads its assets behind the black screen.</summary>
+        static LoadingManager Loader(LoadingManager.Scene scene, LoadingManager.Mode mode)
+        {
+            return Build.Obj("LoadingManager").Add<LoadingManager>()
+                .Set("loadingBlackScreenPrefab", GameAssets.BlackScreen)
+                .Set("SceneToLoad", scene)
+                .Set("StartingMode", mode);
         }
     }
 }

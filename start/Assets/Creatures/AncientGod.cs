@@ -29,7 +29,7 @@ namespace MixyCreeps.Start
                 arm.offset = new Vector2(0, -6);
                 tentacle.gameObject.Add<AncientGodTentacle>();
             }
-            return Controller(root, body.gameObject.Add<AncientGodMovement>().Set("targetToFollow", body.transform));
+            return Controller(body.gameObject.Add<AncientGodMovement>().Set("targetToFollow", body.transform));
         }
     }
 }

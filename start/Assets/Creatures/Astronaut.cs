@@ -18,7 +18,7 @@ namespace MixyCreeps.Start
                 .Set("targetToFollow", body.transform)
                 .Set("gravityForce", 20f)
                 .Set("maxSpeed", 15f);
-            return Controller(root, movement);
+            return Controller(movement);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace MixyCreeps.Start
                 .Set("targetJoint", body.Add<TargetJoint2D>())
                 .Set("target", target.transform)
                 .Set("targetBody", rb)
-                .Set("sparks", OneShot("Sparks", 0.5f))
+                .Set("sparks", Build.Effect("Sparks", null, 0.5f))
                 .Set("positionSparks", heads);
             return Controller(movement);
         }

@@ -21,7 +21,7 @@ namespace MixyCreeps.Start
             GameObject head = Part("Head", root.transform, 0, 1.5f);
             head.Add<TouchTracking>();
             GameObject pivot = Build.Obj("TentaclePivot", root.transform);
-            return Controller(root, head.Add<CarnivorousPlantMovement>()
+            return Controller(head.Add<CarnivorousPlantMovement>()
                 .Set("targetToFollow", stem.transform)
                 .Set("stemRb2D", stem)
                 .Set("jaw", Part("Jaw", head.transform, 1, -0.5f).transform)

@@ -21,8 +21,8 @@ namespace MixyCreeps.Start
             // The camera is placed before the creature wakes: it looks at the flock till a chick leads.
             var movement = flock.Add<MiniClonesMovement>()
                 .Set("targetToFollow", flock.transform)
-                .Set("minion", Engine.BuildPrefab(Minion))
-                .Set("feather", OneShot("Feather", 1));
+                .Set("minion", Minion())
+                .Set("feather", Build.Effect("Feather", null, 1));
             return Controller(movement);
         }
 

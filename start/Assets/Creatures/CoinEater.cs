@@ -15,17 +15,11 @@ namespace MixyCreeps.Start
             GameObject root = Root<CreatureCollisionPolicy>("CoinEater");
             Rigidbody2D body = Body("Body", root.transform, 0, Global.CeilY / 2, gravityScale: 0);
             body.Shape<CircleCollider2D>().radius = 1.5f;
-            System.Func<string, float, Transform> part = (name, y) =>
-            {
-                GameObject go = Build.Obj(name, body.transform, 0, y);
-                go.Add<SpriteRenderer>().sprite = Build.Blank(name);
-                return go.transform;
-            };
             var movement = body.gameObject.Add<CoinEaterMovement>()
                 .Set("targetToFollow", body.transform)
-                .Set("skull", part("Skull", 0.5f))
-                .Set("jaw", part("Jaw", -0.5f));
-            return Controller(root, movement);
+                .Set("skull", Part("Skull", body.transform, 0, 0.5f).transform)
+                .Set("jaw", Part("Jaw", body.transform, 0, -0.5f).transform);
+            return Controller(movement);
         }
     }
 }

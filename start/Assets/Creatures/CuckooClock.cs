@@ -38,7 +38,7 @@ namespace MixyCreeps.Start
                 .Set("bulletDoor", Part("BulletDoor", clock.transform, 1.5f, 2).transform)
                 .Set("powerBar", Bar<CuckooClockPowerBar>("PowerBar", clock.transform, 4.5f, "powerBarImage"))
                 .Set("cannon", cannon.GetComponent<CuckooClockCannon>())
-                .Set("blower", Engine.BuildPrefab(() => Part("Blower", null, 0, 0)))
+                .Set("blower", Part("Blower", null))
                 .Set("bullet", bullet.Add<CuckkoClockBullet>()
                     .Set("maxSpeed", 24f)
                     .Set("turboBar", Bar<CuckooClockTurboBar>("TurboBar", root.transform, 8.5f, "powerBarImage"))
@@ -49,9 +49,7 @@ namespace MixyCreeps.Start
         /// <summary>A gauge over the clock: a small canvas whose fill image the script sets.</summary>
         static T Bar<T>(string name, Transform parent, float y, string fillField) where T : MonoBehaviour
         {
-            RectTransform bar = Build.Ui(name, parent, 0, 0, 4, 0.5f);
-            bar.localPosition = new Vector3(1.5f, y, 0);
-            bar.gameObject.Add<Canvas>();
+            RectTransform bar = Build.WorldCanvas(name, parent, 1.5f, y, 4, 0.5f);
             return bar.gameObject.Add<T>().Set(fillField, Build.Image("Fill", bar, 0, 0, 4, 0.5f));
         }
     }

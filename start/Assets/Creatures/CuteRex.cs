@@ -17,12 +17,13 @@ namespace MixyCreeps.Start
             body.Shape<CircleCollider2D>().radius = 1.5f;
             body.gameObject.Add<TouchTapping>();
 
-            GameObject head = Build.Obj("Head", body.transform, 1.5f, 1.5f);
+            GameObject head = Part("Head", body.transform, 1.5f, 1.5f);
             head.tag = Tag.INVINCIBLE;
             var jaw = head.transform.Shape<BoxCollider2D>(true, "ignore-camera");
             jaw.size = new Vector2(2.5f, 1.5f);
             jaw.offset = new Vector2(1, 0);
-            head.Add<SpriteRenderer>().sprite = Build.Blank("CuteRexHead");
+            // The jaw's art, listed on screen: it rises and falls as the head turns to bite.
+            Part("Jaw", head.transform, 1, 0, listed: true);
             head.Add<TouchTapping>();
             head.Add<Animator>().AddEvent("isBite", true, "EndBite", 0.3f);
             head.Add<CuteRextBite>().Set("targetToFollow", head.transform);
@@ -32,7 +33,7 @@ namespace MixyCreeps.Start
                 .Set("speed", 10f)
                 .Set("jumpForce", 18f)
                 .Set("offsetGroundDetection", 1.2f);
-            return Controller(root, movement);
+            return Controller(movement);
         }
     }
 }

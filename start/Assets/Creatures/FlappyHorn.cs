@@ -21,7 +21,7 @@ namespace MixyCreeps.Start
                 .Set("targetToFollow", body.transform)
                 .Set("rigidBody2d", rb)
                 .Set("wing", Part("Wing", body.transform, -0.3f, 0.6f).Add<FlappyHornWing>())
-                .Set("feather", OneShot("Feather", 1))
+                .Set("feather", Build.Effect("Feather", null, 1))
                 .Set("jumpLongSpeed", 18f)
                 .Set("jumpShortSpeed", 8f);
             return Controller(movement);

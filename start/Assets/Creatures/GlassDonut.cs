@@ -12,18 +12,18 @@ namespace MixyCreeps.Start
         static CreatureController GlassDonut()
         {
             GameObject root = Root<CreatureCollisionPolicy>("GlassDonut");
-            GameObject movement = Mover<TouchTapping>(root);
+            GameObject movement = MovementChild<TouchTapping>(root);
             Rigidbody2D body = Body("Donut", root.transform, 0, 2);
             body.Shape<CircleCollider2D>().radius = 2;
             Transform container = Build.Obj("Container", body.transform).transform;
             Transform deformer = Build.Obj("Deformer", container).transform;
-            return Controller(root, movement.Add<GlassDonutMovement>()
+            return Controller(movement.Add<GlassDonutMovement>()
                 .Set("targetToFollow", body.transform)
                 .Set("body", body.gameObject)
                 .Set("bodyContainer", container)
                 .Set("bodyDeformer", deformer)
                 .Set("bodyElements", new[] { Part("Glass", deformer).transform, Part("Icing", deformer).transform })
-                .Set("confetti", Engine.BuildPrefab(() => Effect("Confetti", null, 1)))
+                .Set("confetti", Build.Effect("Confetti", null, 1))
                 .Set("jumpLongSpeed", 16f)
                 .Set("jumpShortSpeed", 8f));
         }

@@ -34,20 +34,16 @@ namespace MixyCreeps.Start
                 stage.Shape<BoxCollider2D>(layer: "internal-creature-collision").size = new Vector2(1.5f, 1.2f);
             }
 
-            RectTransform hud = Build.Ui("RocketHud", rocket.transform, 0, 0, 600, 500);
-            hud.localPosition = new Vector3(0, 5, 0);
-            hud.localScale = Vector3.one * 0.02f;
-            hud.gameObject.Add<Canvas>();
+            RectTransform hud = Build.WorldCanvas("RocketHud", rocket.transform, 0, 5, 600, 500, 0.02f);
             hud.gameObject.Add<DontRotate>();
             Image barBG = Build.Image("PowerBarBG", hud, 0, 0, 300, 40);
             Image bar = Build.Image("PowerBar", barBG.transform, 0, 0, 300, 40);
             Button launch = Build.Button("LaunchButton", hud, 0, -120);
-            Image phase = Build.Image("PhaseButton", hud, 0, 220, 120, 120);
-            phase.sprite = Build.ArtSprite("PhaseButton");
+            Image phase = Build.Image("PhaseButton", hud, 0, 220, 120, 120, Build.ArtSprite("PhaseButton"));
 
             var movement = rocket.gameObject.Add<HornRocketMovement>()
                 .Set("targetToFollow", rocket.transform)
-                .Set("explosionParticlesPrefab", RocketExplosion())
+                .Set("explosionParticlesPrefab", Build.Effect("RocketExplosion", null, 1))
                 .Set("cachedTransform", rocket.transform)
                 .Set("countdownDisplay", Build.Label("Countdown", hud, 0, 120))
                 .Set("launchButton", launch)
@@ -55,16 +51,7 @@ namespace MixyCreeps.Start
                 .Set("imageBar", bar)
                 .Set("barBG", barBG);
             launch.onClick.AddPersistentListener(movement, "IncrementSize");
-            return Controller(root, movement);
-        }
-
-        /// <summary>A blast of one second, kept apart from the rocket's tree (a prefab of its own).</summary>
-        static ParticleSystem RocketExplosion()
-        {
-            ParticleSystem blast = Build.Obj("RocketExplosion").Add<ParticleSystem>();
-            ParticleSystem.MainModule main = blast.main;
-            main.duration = 1;
-            return blast;
+            return Controller(movement);
         }
     }
 }

@@ -14,43 +14,26 @@ namespace MixyCreeps.Start
     {
         static CreatureController Lizard()
         {
-            // Stored inactive: GameManager sets its data and position before it wakes.
-            GameObject root = Build.Obj("Lizard");
-            root.SetActive(false);
-            root.Add<CreatureCollisionPolicy>();
-
-            GameObject body = Build.Obj("Body", root.transform, 0, Global.CeilY / 2);
-            Rigidbody2D rb = body.Add<Rigidbody2D>();
-            rb.gravityScale = 0;
-            rb.freezeRotation = true;
-            body.Add<BoxCollider2D>().size = new Vector2(3, 3);
-            body.Add<SpriteRenderer>().sprite = Build.ArtSprite("Lizard");
-            body.Add<TouchTracking>();
+            GameObject body = Mover<CreatureCollisionPolicy, TouchTracking>("Lizard", Global.CeilY / 2, 3, 3, 0).gameObject;
             Transform eye = Build.Obj("Eye", body.transform, 1, 0.5f).transform;
 
-            GameObject laser = Build.Obj("Laser", body.transform);
+            GameObject laser = Part("Laser", body.transform);
             laser.tag = Tag.INVINCIBLE;
-            laser.layer = Layers.IGNORE_CAMERA.Layer;
-            var beam = laser.Add<BoxCollider2D>();
-            beam.isTrigger = true;
+            var beam = laser.transform.Shape<BoxCollider2D>(true, "ignore-camera");
             // One unit long from the eye: LizardMovement stretches it to the laser's length.
             beam.size = new Vector2(1, 0.5f);
             beam.offset = new Vector2(0.5f, 0);
-            laser.Add<SpriteRenderer>().sprite = Build.Blank("Laser");
             laser.Add<LizardLaser>();
 
-            RectTransform canvas = Build.Ui("EnergyCanvas", body.transform, 0, 0, 4, 0.5f);
-            canvas.localPosition = new Vector3(0, 2.5f, 0);
-            canvas.gameObject.Add<Canvas>();
+            RectTransform canvas = Build.WorldCanvas("EnergyCanvas", body.transform, 0, 2.5f, 4, 0.5f);
             Slider energy = Build.Ui("EnergyBar", canvas, 0, 0, 4, 0.5f).gameObject.Add<Slider>();
             energy.fillRect = Build.Image("Fill", energy.transform, 0, 0, 4, 0.5f).Rect();
 
-            var movement = body.Add<LizardMovement>()
+            return Controller(body.Add<LizardMovement>()
                 .Set("targetToFollow", body.transform)
                 .Set("eye", eye)
                 .Set("laser", laser.transform)
-                .Set("energyBar", energy);
-            return root.Add<CreatureController>().Set("movement", movement);
+                .Set("energyBar", energy));
         }
     }
 }

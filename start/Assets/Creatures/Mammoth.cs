@@ -28,7 +28,7 @@ namespace MixyCreeps.Start
                 .Set("rb2dForarmBack", leg("ForearmBack", 1.2f))
                 .Set("rb2Thing", leg("Thigh", -1.5f))
                 .Set("rb2dThingBack", leg("ThighBack", -2.3f));
-            return Controller(root, movement);
+            return Controller(movement);
         }
     }
 }

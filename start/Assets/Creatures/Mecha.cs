@@ -20,16 +20,19 @@ namespace MixyCreeps.Start
             torso.radius = 3;
             body.gameObject.Add<TouchTracking>();
             Transform[] sparks = { Build.Obj("Sparks1", body.transform, -2, 1).transform, Build.Obj("Sparks2", body.transform, 2, 1).transform };
-            return Controller(root, body.gameObject.Add<MechaMovement>()
+            return Controller(body.gameObject.Add<MechaMovement>()
                 .Set("targetToFollow", body.transform)
                 .Set("body", torso)
                 .Set("frontFoot", MechaFoot("FrontFoot", root.transform, 6))
                 .Set("backFoot", MechaFoot("BackFoot", root.transform, -6))
-                .Set("sparks", Engine.BuildPrefab(() => Effect("Sparks", null, 0.5f)))
+                .Set("sparks", Build.Effect("Sparks", null, 0.5f))
                 .Set("positionSparks", sparks));
         }
 
-        /// <summary>A MechaMovement.Foot: the foot's body, joint and rotation, with ray origins at its ends.</summary>
+        /// <summary>
+        /// A MechaMovement.Foot: the foot's body, joint and rotation. The foot's children, heel and
+        /// toe, are the origins of the rays that find the ground to plant it on (Foot.FindClosestHit).
+        /// </summary>
         static object MechaFoot(string name, Transform parent, float x)
         {
             Rigidbody2D foot = Body(name, parent, x, 0.5f, mass: 5);

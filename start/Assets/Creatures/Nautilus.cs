@@ -15,7 +15,7 @@ namespace MixyCreeps.Start
             Rigidbody2D shell = Body("Shell", root.transform, 0, Global.CeilY / 2, mass: 25, gravityScale: 0, drag: 0.5f);
             shell.Shape<CircleCollider2D>().radius = 2;
             shell.gameObject.Add<TouchTapping>();
-            return Controller(root, shell.gameObject.Add<NautilusMovement>().Set("targetToFollow", shell.transform));
+            return Controller(shell.gameObject.Add<NautilusMovement>().Set("targetToFollow", shell.transform));
         }
     }
 }

@@ -13,14 +13,10 @@ namespace MixyCreeps.Start
         static CreatureController Origami()
         {
             Rigidbody2D rb = Mover<WeakCreatureCollisionPolicy, TouchTracking>("Origami", Global.CeilY / 2, 3, 2, 0.5f);
-            ParticleSystem wind = Build.Obj("Wind", rb.transform.parent).Add<ParticleSystem>();
-            ParticleSystem.MainModule main = wind.main;
-            main.playOnAwake = false;
-
             var movement = rb.gameObject.Add<OrigamiMovement>()
                 .Set("targetToFollow", rb.transform)
                 .Set("rigidBody2d", rb)
-                .Set("windParticles", wind)
+                .Set("windParticles", Build.Effect("Wind", rb.transform.parent, 0))
                 .Set("maxStrength", 15f);
             return Controller(movement);
         }

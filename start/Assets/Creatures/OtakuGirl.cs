@@ -18,7 +18,7 @@ namespace MixyCreeps.Start
             shape.offset = new Vector2(0, 2.4f);
             girl.gameObject.Add<TouchTapping>();
             girl.gameObject.Add<Animator>().AddEvent("isFight", true, "EndFight", 0.4f);
-            return Controller(root, girl.gameObject.Add<OtakuGirlMovement>().Set("targetToFollow", girl.transform));
+            return Controller(girl.gameObject.Add<OtakuGirlMovement>().Set("targetToFollow", girl.transform));
         }
     }
 }

@@ -17,7 +17,7 @@ namespace MixyCreeps.Start
             root.GetComponent<PaperDragonCollisionPolicy>()
                 .Set("conditionType", PaperDragonCollisionPolicy.ConditionType.SpeedX)
                 .Set("conditionValue", 0f);
-            GameObject movement = Mover<TouchTracking>(root);
+            GameObject movement = MovementChild<TouchTracking>(root);
             Rigidbody2D head = Body("Head", root.transform, 0, 18, gravityScale: 0);
             Polygon(head, 3, 3);
             GameObject jaw = Part("Jaw", head.transform, 1.5f, -1);
@@ -32,7 +32,7 @@ namespace MixyCreeps.Start
                 part.Shape<BoxCollider2D>(trigger: true).size = new Vector2(2, 2);
                 part.gameObject.Add<ChineseDragonBody>();
             }
-            return Controller(root, movement.Add<ChineseDragonMovement>()
+            return Controller(movement.Add<ChineseDragonMovement>()
                 .Set("targetToFollow", head.transform)
                 .Set("bodyParts", parts)
                 .Set("head", head.gameObject)

@@ -30,6 +30,19 @@ namespace MixyCreeps.Start
             return rb;
         }
 
+        /// <summary>
+        /// The root and the creature's body under it at height y, named after the creature: a part
+        /// that does not turn, with a box collider and the input component the movement reads.
+        /// </summary>
+        static Rigidbody2D Mover<TPolicy, TInput>(string id, float y, float width, float height, float gravityScale)
+            where TPolicy : CreatureCollisionPolicy where TInput : TouchTracking
+        {
+            Rigidbody2D body = Body(id, Root<TPolicy>(id).transform, 0, y, gravityScale: gravityScale);
+            body.Shape<BoxCollider2D>().size = new Vector2(width, height);
+            body.gameObject.Add<TInput>();
+            return body;
+        }
+
         static T Shape<T>(this Component part, bool trigger = false, string layer = null) where T : Collider2D
         {
             if (layer != null) part.gameObject.layer = LayerMask.NameToLayer(layer);
@@ -38,9 +51,10 @@ namespace MixyCreeps.Start
             return shape;
         }
 
-        static CreatureController Controller(GameObject root, CreatureMovement movement)
+        /// <summary>The controller on the prefab's root, driving the movement.</summary>
+        static CreatureController Controller(CreatureMovement movement)
         {
-            return root.Add<CreatureController>().Set("movement", movement);
+            return movement.transform.root.gameObject.Add<CreatureController>().Set("movement", movement);
         }
     }
 }

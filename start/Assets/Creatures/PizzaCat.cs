@@ -13,17 +13,18 @@ namespace MixyCreeps.Start
         static CreatureController PizzaCat()
         {
             GameObject root = Root<WeakCreatureCollisionPolicy>("PizzaCat");
-            GameObject movement = Mover<TouchTracking>(root);
+            GameObject movement = MovementChild<TouchTracking>(root);
             // The joint holds the cat up: it flies without gravity.
             Rigidbody2D body = Body("Cat", root.transform, 0, 18, gravityScale: 0);
             body.Shape<BoxCollider2D>().size = new Vector2(4, 3);
             TargetJoint2D joint = body.gameObject.Add<TargetJoint2D>();
             joint.target = new Vector2(0, 18);
-            GameObject eye = Part("Eye", body.transform, 1, 0.5f);
+            // Listed on screen: where it looks shows the finger the cat follows.
+            GameObject eye = Part("Eye", body.transform, 1, 0.5f, listed: true);
             eye.Add<TouchTracking>();
             eye.Add<PizzaCatEye>().Set("radiusMovement", 0.3f);
             Part("Trail", body.transform, -3, 0).Add<PizzaCatTrail>();
-            return Controller(root, movement.Add<PizzaCatMovement>()
+            return Controller(movement.Add<PizzaCatMovement>()
                 .Set("targetToFollow", body.transform)
                 .Set("targetJoint", joint));
         }

@@ -15,7 +15,8 @@ namespace MixyCreeps.Start
             GameObject body = Mover<CreatureCollisionPolicy, TouchTracking>("Puppet", 12, 3, 5, 1).gameObject;
             body.Add<TargetJoint2D>();
             GameObject socket = Build.Obj("EyeSocket", body.transform, 0.6f, 1.5f);
-            GameObject eye = Part("Eye", socket.transform, 0, 0);
+            // Listed on screen: where it looks shows the finger that moves the joint's target.
+            GameObject eye = Part("Eye", socket.transform, 0, 0, listed: true);
             eye.Add<TouchTracking>();
             eye.Add<CircleMovement>().Set("radiusMovement", 0.3f);
 

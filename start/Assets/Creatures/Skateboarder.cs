@@ -24,7 +24,7 @@ namespace MixyCreeps.Start
                 wheel.gameObject.Add<WheelJoint2D>().motor = new JointMotor2D { maxMotorTorque = 10000 };
                 wheel.gameObject.Add<SkateboarderWheel>();
             }
-            return Controller(root, board.gameObject.Add<SkateboarderMovement>().Set("targetToFollow", board.transform));
+            return Controller(board.gameObject.Add<SkateboarderMovement>().Set("targetToFollow", board.transform));
         }
     }
 }

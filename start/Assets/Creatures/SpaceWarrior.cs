@@ -10,12 +10,9 @@ namespace MixyCreeps.Start
     {
         static CreatureController SpaceWarrior()
         {
-            GameObject root = Root<CreatureCollisionPolicy>("SpaceWarrior");
-            Rigidbody2D warrior = Body("Warrior", root.transform, 0, 2);
-            warrior.Shape<BoxCollider2D>().size = new Vector2(2, 4);
-            warrior.gameObject.Add<TouchTapping>();
+            Rigidbody2D warrior = Mover<CreatureCollisionPolicy, TouchTapping>("SpaceWarrior", 2, 2, 4, 1);
             warrior.gameObject.Add<Animator>();
-            return Controller(root, warrior.gameObject.Add<SpaceWarriorMovement>().Set("targetToFollow", warrior.transform));
+            return Controller(warrior.gameObject.Add<SpaceWarriorMovement>().Set("targetToFollow", warrior.transform));
         }
     }
 }

@@ -11,11 +11,11 @@ namespace MixyCreeps.Start
         static CreatureController ToyHorse()
         {
             GameObject root = Root<CreatureCollisionPolicy>("ToyHorse");
-            GameObject movement = Mover<TouchTapping>(root);
+            GameObject movement = MovementChild<TouchTapping>(root);
             Rigidbody2D body = Body("Horse", root.transform, 0, 2.5f, mass: 0.4f);
             Polygon(body, 5, 5);
             Part("Rocker", body.transform, 0, -2);
-            return Controller(root, movement.Add<ToyHorseMovement>()
+            return Controller(movement.Add<ToyHorseMovement>()
                 .Set("targetToFollow", body.transform)
                 .Set("body", body.gameObject));
         }

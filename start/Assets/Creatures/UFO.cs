@@ -11,14 +11,13 @@ namespace MixyCreeps.Start
     {
         static CreatureController UFO()
         {
-            GameObject root = Root<CreatureCollisionPolicy>("UFO");
-            Rigidbody2D saucer = Body("Saucer", root.transform, 0, Global.CeilY / 2, mass: 4, gravityScale: 0.3f, drag: 1);
-            saucer.Shape<BoxCollider2D>().size = new Vector2(4, 1.5f);
-            saucer.gameObject.Add<TouchTracking>();
+            Rigidbody2D saucer = Mover<CreatureCollisionPolicy, TouchTracking>("UFO", Global.CeilY / 2, 4, 1.5f, 0.3f);
+            saucer.mass = 4;
+            saucer.drag = 1;
             var movement = saucer.gameObject.Add<UFOMovement>()
                 .Set("targetToFollow", saucer.transform)
                 .Set("rigidBody2d", saucer);
-            return Controller(root, movement);
+            return Controller(movement);
         }
     }
 }

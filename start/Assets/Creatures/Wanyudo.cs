@@ -12,15 +12,15 @@ namespace MixyCreeps.Start
         static CreatureController Wanyudo()
         {
             GameObject root = Root<CreatureCollisionPolicy>("Wanyudo");
-            GameObject movement = Mover<TouchTracking>(root);
+            GameObject movement = MovementChild<TouchTracking>(root);
             // Heavy: the push is an impulse each physics step.
             Rigidbody2D wheel = Body("Wheel", movement.transform, 0, 2.5f, mass: 80, turns: true);
             wheel.Shape<CircleCollider2D>().radius = 2.5f;
             wheel.gameObject.Add<WanyudoFireMovement>();
             Part("Face", wheel.transform).Add<DontRotate>();
-            return Controller(root, movement.Add<WanyudoMovement>()
+            return Controller(movement.Add<WanyudoMovement>()
                 .Set("targetToFollow", wheel.transform)
-                .Set("waveParticles", Effect("WaveParticles", movement.transform, 0)));
+                .Set("waveParticles", Build.Effect("WaveParticles", movement.transform, 0)));
         }
     }
 }

@@ -27,7 +27,7 @@ namespace MixyCreeps.Start
             torso.size = new Vector2(1.5f, 3.5f);
             torso.offset = new Vector2(0, 3.5f);
             rider.gameObject.Add<WheelwayRiderBody>().Set("wheel", wheel);
-            return Controller(root, movement);
+            return Controller(movement);
         }
     }
 }

@@ -13,13 +13,10 @@ namespace MixyCreeps.Start
     {
         static CreatureController WoodenStatue()
         {
-            GameObject root = Root<WoodenStatueCollisionPolicy>("WoodenStatue");
             Vector2 size = new Vector2(3, 5);
-            Rigidbody2D statue = Body("Statue", root.transform, 0, size.y / 2);
-            statue.Shape<BoxCollider2D>().size = size;
-            statue.gameObject.Add<TouchTracking>();
+            Rigidbody2D statue = Mover<WoodenStatueCollisionPolicy, TouchTracking>("WoodenStatue", size.y / 2, size.x, size.y, 1);
 
-            GameObject projection = Build.Obj("Projection", root.transform, 0, size.y / 2);
+            GameObject projection = Build.Obj("Projection", statue.transform.parent, 0, size.y / 2);
             projection.tag = Tag.IGNORE;
             projection.transform.Shape<BoxCollider2D>(true, "ignore-camera").size = size;
 
@@ -29,7 +26,7 @@ namespace MixyCreeps.Start
                 .Set("checkProjection", projection.transform)
                 .Set("invalidProjectionPrefab", Sparkles("InvalidProjection", size))
                 .Set("validProjectionPrefab", Sparkles("ValidProjection", size));
-            return Controller(root, movement);
+            return Controller(movement);
         }
 
         /// <summary>Looping particles the size of the statue, kept apart from its tree (a prefab of its own).</summary>
