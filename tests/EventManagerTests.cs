@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Altator.MessageSystem;
 using Xunit;
 
+[Collection(GameState.Name)]
 public class EventManagerTests
 {
     private readonly EventManager events = EventManager.Instance;

@@ -26,13 +26,10 @@ public class CreatureDatabaseFixture
     }
 }
 
-[CollectionDefinition("CreatureDatabase")]
-public class CreatureDatabaseCollection : ICollectionFixture<CreatureDatabaseFixture> { }
-
-[Collection("CreatureDatabase")]
+[Collection(GameState.Name)]
 public class GameDataTests : IDisposable
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "mixy-tests-" + Guid.NewGuid().ToString("N"));
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
     private readonly CreatureData lizard, dragon;
     private readonly ParentData bird, rubber;
 

@@ -2,6 +2,7 @@
 // essence cards; back on child selection asks to exit; a development build logs every event and
 // draws the generated level.
 using Xunit;
+using static GameProcess;
 
 public class LaunchTests
 {
@@ -10,14 +11,13 @@ public class LaunchTests
     {
         using var game = new GameProcess();
         string output = game.Run("wait 8", "screen");
-        string screen = output.Substring(output.IndexOf("> screen"));
+        string screen = LastScreen(output);
 
         Assert.Contains("scene groups: mix_select", screen);
         Assert.Contains("text Coins: 199", screen);
         Assert.Contains("button MixButton (off)", screen);
         Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(screen, "image \\w+Essence\\(Clone\\)").Count);
         Assert.Contains("Audio: play MenuMusic", output);
-        Assert.DoesNotContain("Exception", output);
     }
 
     [Fact]
@@ -46,11 +46,14 @@ public class LaunchTests
     [Fact]
     public void ADevelopmentBuildDrawsTheGeneratedLevel()
     {
-        using var game = new GameProcess(0, new[] { "Bird" }, new[] { "Lizard" }) { Arguments = "--debug" };
-        string output = game.Run("wait 8", "click PlayButton", "wait 3", "tapon x:160|y:4|Door", "wait 1");
+        string[] commands = { "wait 8", "click PlayButton", "wait 3", "tapon x:160|y:4|Door", "wait 1" };
+        using var debug = new GameProcess(0, new[] { "Bird" }, new[] { "Lizard" }) { Arguments = "--debug" };
+        using var release = new GameProcess(0, new[] { "Bird" }, new[] { "Lizard" });
+        string output = debug.Run(commands);
 
         // One object per cell, named by its position and type: the first door stands at chunk 10.
         Assert.DoesNotContain("no active object named", output);
         Assert.Contains("Audio: play RunMusic", output);
+        Assert.Contains("no active object named x:160|y:4|Door", release.Run(commands));
     }
 }

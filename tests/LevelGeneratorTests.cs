@@ -6,6 +6,7 @@ using MixyCreeps.Start;
 using UnityEngine;
 using Xunit;
 
+[Collection(GameState.Name)]
 public class LevelGeneratorTests
 {
     private static readonly int[] doorChunks = { 10, 22, 33 };

@@ -2,6 +2,7 @@ using MixyCreeps;
 using UnityEngine;
 using Xunit;
 
+[Collection(GameState.Name)]
 public class LoadableAssetTests
 {
     [Fact]

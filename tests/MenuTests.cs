@@ -24,7 +24,9 @@ public class MenuTests
     public void BuyingNeedsThePriceAndRoomForTheCard()
     {
         using var poor = new GameProcess(199, new[] { "Bird" });
-        Assert.DoesNotContain("BuyButton", LastScreen(poor.Run("wait 8", "click BuyButton", "wait 1", "screen")));
+        string refused = poor.Run("wait 8", "click BuyButton", "wait 1", "screen");
+        Assert.DoesNotContain("BuyButton", LastScreen(refused));
+        Assert.DoesNotContain("BuyEssence", refused);
 
         using var full = new GameProcess(1000, new[] { "Bird", "Rubber", "Fantasy", "Legend" });
         string output = full.Run("wait 8", "click BuyButton", "wait 1", "screen");
@@ -50,7 +52,7 @@ public class MenuTests
         string output = game.Run("wait 8", ToMix, "wait 2", "drag BirdCard InputSlotLeft", "drag FantasyCard InputSlotRight",
             "wait 1", "screen", "drag FantasyCard SellButton", "wait 2", "screen", "click MixButton", "wait 3");
 
-        Assert.Contains("button MixButton\n", output.Split("> screen")[1]);
+        Assert.Contains("button MixButton\n", Screens(output)[0]);
         Assert.Contains("button MixButton (off)", LastScreen(output));
         Assert.DoesNotContain("MixStatus", LastScreen(output));
         Assert.DoesNotContain("Analytics: Mix", output);
@@ -91,11 +93,11 @@ public class MenuTests
         string output = game.Run("wait 8", ToMix, "wait 2", "drag FireCard InputSlotLeft", "drag NatureCard InputSlotRight",
             "wait 1", "screen", "drag BirdCard InputSlotRight", "wait 1", "screen");
 
-        string[] screens = output.Split("> screen");
-        Assert.Contains("text MixStatus: These essences cannot mix", screens[1]);
-        Assert.Contains("text MixStatus: Already mixed", screens[2]);
-        Assert.Contains("text MixCreatureName: Origami / The Paper Bird", screens[2]);
-        Assert.All(screens.Skip(1), s => Assert.Contains("button MixButton (off)", s));
+        string[] screens = Screens(output);
+        Assert.Contains("text MixStatus: These essences cannot mix", screens[0]);
+        Assert.Contains("text MixStatus: Already mixed", screens[1]);
+        Assert.Contains("text MixCreatureName: Origami / The Paper Bird", screens[1]);
+        Assert.All(screens, s => Assert.Contains("button MixButton (off)", s));
     }
 
     [Fact]
@@ -115,18 +117,18 @@ public class MenuTests
     public void TheCarouselScrollsByASwipeAndSnapsToATappedCard()
     {
         using var game = new GameProcess(150, new[] { "Bird" }, new[] { "Lizard", "Pterodactyl" });
-        string[] screens = game.Run("wait 8", "screen", "down 1400 540", "move 1200 540", "move 1000 540", "move 750 540",
+        string[] screens = Screens(game.Run("wait 8", "screen", "down 1400 540", "move 1200 540", "move 1000 540", "move 750 540",
             "move 750 540", "up", "wait 1", "screen", "tap 1610 540", "wait 1", "screen", "tap 310 540", "wait 1",
-            "tap 960 540", "wait 2", "screen").Split("> screen");
+            "tap 960 540", "wait 2", "screen"));
 
-        Assert.Contains("text CreatureName: Lizard", screens[1]);
-        Assert.Contains("text CreatureName: Pterodactyl", screens[2]);
-        Assert.Contains("button PlayButton", screens[2]);
+        Assert.Contains("text CreatureName: Lizard", screens[0]);
+        Assert.Contains("text CreatureName: Pterodactyl", screens[1]);
+        Assert.Contains("button PlayButton", screens[1]);
         // The next card is locked: its recipe shows, and it cannot be played.
-        Assert.Contains("text RecipeResult: = ?", screens[3]);
-        Assert.Equal(2, screens[3].Split("Icon(Clone)").Length - 1);
-        Assert.DoesNotContain("PlayButton", screens[3]);
+        Assert.Contains("text RecipeResult: = ?", screens[2]);
+        Assert.Equal(2, screens[2].Split("Icon(Clone)").Length - 1);
+        Assert.DoesNotContain("PlayButton", screens[2]);
         // Tapping the selected card plays it.
-        Assert.Contains("text TutorialText: Hold to dive, let go to climb.", screens[4]);
+        Assert.Contains("text TutorialText: Hold to dive, let go to climb.", screens[3]);
     }
 }

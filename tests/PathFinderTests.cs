@@ -4,6 +4,7 @@ using MixyCreeps.LevelGeneration;
 using UnityEngine;
 using Xunit;
 
+[Collection(GameState.Name)]
 public class PathFinderTests
 {
     private static readonly Vector2 start = new Vector2(0, 4), end = new Vector2(15, 4);

@@ -1,6 +1,7 @@
 using Pooling;
 using Xunit;
 
+[Collection(GameState.Name)]
 public class PoolTests
 {
     private class Thing : Poolable

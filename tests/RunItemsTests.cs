@@ -2,34 +2,17 @@
 // a chest pays only for a key, and the big chest's coins end a won run once the HUD has counted them.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Altator.MessageSystem;
 using MixyCreeps;
+using MixyCreeps.Start;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
+[Collection(GameState.Name)]
 public class RunItemsTests : IDisposable
 {
-    private class TestMovement : CreatureMovement
-    {
-        private void Awake()
-        {
-            targetToFollow = transform;
-        }
-    }
-
-    /// <summary>Wires its movement as a creature prefab would.</summary>
-    private class TestController : CreatureController
-    {
-        protected override void Awake()
-        {
-            movement = GetComponentInChildren<CreatureMovement>();
-            base.Awake();
-        }
-    }
-
     private readonly Theme theme = ScriptableObject.CreateInstance<Theme>();
     private readonly List<string> heard = new List<string>();
     private readonly int exceptions = Engine.ExceptionCount;
@@ -93,11 +76,6 @@ public class RunItemsTests : IDisposable
         });
     }
 
-    private static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
     private T Spawn<T>(Vector2 position) where T : Item
     {
         T item = theme.Obtain<T>();
@@ -113,25 +91,13 @@ public class RunItemsTests : IDisposable
         SceneManager.LoadScene("run items");
     }
 
-    /// <summary>A creature body whose hit box reports to the default collision policy.</summary>
-    private static void Creature(Vector2 position)
-    {
-        var body = new GameObject("Creature");
-        body.transform.position = position;
-        body.AddComponent<Rigidbody2D>().isKinematic = true;
-        var collider = body.AddComponent<BoxCollider2D>();
-        var policy = body.AddComponent<CreatureCollisionPolicy>();
-        policy.Init(body.AddComponent<TestMovement>());
-        body.AddComponent<CreatureHitBox>().Init(collider, policy);
-    }
-
     [Fact]
     public void CoinTouchedByTheCreatureCountsOnceAndGoesBackToItsPool()
     {
         Coin coin = null;
         Load(() =>
         {
-            Creature(new Vector2(5, 5));
+            TestMovement.Creature(new Vector2(5, 5));
             coin = Spawn<Coin>(new Vector2(5, 5));
         });
         Engine.Step(0.1f);
@@ -179,11 +145,10 @@ public class RunItemsTests : IDisposable
                 var counter = new GameObject(display);
                 counter.transform.SetParent(hud.transform);
                 counter.AddComponent<Text>();
-                Set(hud, display, counter.AddComponent<ValueCounter>());
+                hud.Set(display, counter.AddComponent<ValueCounter>());
             }
 
-            controller = new GameObject("Creature").AddComponent<TestController>();
-            new GameObject("Body").AddComponent<TestMovement>().transform.SetParent(controller.transform);
+            controller = TestController.Creature(Vector3.zero);
         });
         Engine.Step(0.1f);
 

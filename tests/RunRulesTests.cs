@@ -15,34 +15,10 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-[Collection("CreatureDatabase")]
+[Collection(GameState.Name)]
 public class RunRulesTests : IDisposable
 {
-    private class TestMovement : CreatureMovement
-    {
-        public readonly List<CauseType> Deaths = new List<CauseType>();
-
-        private void Awake()
-        {
-            targetToFollow = transform;
-        }
-
-        public override void Die(CauseOfEndLevel cause)
-        {
-            Deaths.Add(cause.CauseType);
-        }
-    }
-
-    private class TestController : CreatureController
-    {
-        protected override void Awake()
-        {
-            movement = GetComponentInChildren<CreatureMovement>();
-            base.Awake();
-        }
-    }
-
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "mixy-rules-" + Guid.NewGuid().ToString("N"));
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "run-rules-" + Guid.NewGuid().ToString("N"));
     private readonly int exceptions = Engine.ExceptionCount;
 
     public RunRulesTests()
@@ -70,14 +46,7 @@ public class RunRulesTests : IDisposable
     [Fact]
     public void AShutDoorCapsTheDistanceUntilItOpens()
     {
-        Load(() =>
-        {
-            var creature = new GameObject("Creature").AddComponent<TestController>();
-            var body = new GameObject("Body");
-            body.transform.SetParent(creature.transform);
-            body.transform.position = new Vector3(700, 18);
-            body.AddComponent<TestMovement>();
-        });
+        Load(() => TestController.Creature(new Vector3(700, 18)));
         Engine.Step(0.1f);
         Assert.Equal(640, RunData.Distance);
         Assert.Equal(0, RunData.Stars);
@@ -108,15 +77,7 @@ public class RunRulesTests : IDisposable
             wall.SetupCollision(new Vector2(4, 4));
 
             // Touching the wall's left face.
-            var body = new GameObject("Creature");
-            body.transform.position = new Vector3(1.5f, 18);
-            body.AddComponent<Rigidbody2D>().gravityScale = 0;
-            var collider = body.AddComponent<BoxCollider2D>();
-            collider.size = new Vector2(3, 3);
-            var policy = body.AddComponent<CreatureCollisionPolicy>();
-            movement = body.AddComponent<TestMovement>();
-            policy.Init(movement);
-            body.AddComponent<CreatureHitBox>().Init(collider, policy);
+            movement = TestMovement.Creature(new Vector2(1.5f, 18), 3);
         });
         for (int frame = 0; frame < 20; frame++)
             Engine.Step(0.02f);

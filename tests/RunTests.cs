@@ -8,37 +8,33 @@ using System.Text.Json;
 using System.Text.RegularExpressions;
 using MixyCreeps;
 using Xunit;
+using static GameProcess;
 
 public class RunTests
 {
-    private static string Play(GameProcess game, params string[] commands)
+    /// <summary>The player whose saved data the header gives.</summary>
+    private static GameProcess Player()
     {
-        Directory.CreateDirectory(game.DataPath);
-        File.WriteAllText(Path.Combine(game.DataPath, "local.json"), "{\"coins\":150,\"essences\":[\"Fantasy\"],\"unlocked\":[\"Lizard\"]," +
-            "\"selected\":\"Lizard\",\"records\":[{\"id\":\"Lizard\",\"coins\":500,\"distance\":10,\"stars\":0}]}");
-        string[] toRun = { "wait 8", "click PlayButton", "wait 3" };
-        return game.Run(toRun.Concat(commands).ToArray());
+        return new GameProcess(150, new[] { "Fantasy" }, new[] { "Lizard" }, new object[] { new { id = "Lizard", coins = 500, distance = 10, stars = 0 } });
     }
 
-    /// <summary>The finger down ahead of the Lizard, moved up and down so the laser sweeps, a screen after each 2.3 s sweep.</summary>
+    /// <summary>From child selection, where the player opens: play, then the commands.</summary>
+    private static string Play(GameProcess game, params string[] commands)
+    {
+        return game.Run(new[] { "wait 8", "click PlayButton", "wait 3" }.Concat(commands).ToArray());
+    }
+
+    /// <summary>The finger down ahead of the Lizard, moved up and down so the laser sweeps, 2.3 s a sweep.</summary>
     private static string[] Sweep(int sweeps)
     {
         int[] heights = Enumerable.Range(0, 20).Select(i => 540 + 108 * (i <= 5 ? i : i <= 15 ? 10 - i : i - 20)).ToArray();
         return new[] { "down 1000 540" }.Concat(Enumerable.Repeat(heights, sweeps)
-            .SelectMany(sweep => sweep.SelectMany(y => new[] { "move 1000 " + y, "wait 0.1" }).Append("screen"))).ToArray();
+            .SelectMany(sweep => sweep.SelectMany(y => new[] { "move 1000 " + y, "wait 0.1" }))).ToArray();
     }
 
     private static JsonElement Saved(GameProcess game, string field)
     {
         return JsonDocument.Parse(File.ReadAllText(Path.Combine(game.DataPath, "local.json"))).RootElement.GetProperty(field);
-    }
-
-    /// <summary>What the first screen command after the given command's last use printed.</summary>
-    private static string ScreenAfter(string output, string command)
-    {
-        string rest = output.Substring(output.LastIndexOf("> " + command) + 1);
-        rest = rest.Substring(rest.IndexOf("> screen"));
-        return rest.Substring(0, rest.IndexOf("\n> ", 1) < 0 ? rest.Length : rest.IndexOf("\n> ", 1));
     }
 
     private static void Shows(string screen, params string[] lines)
@@ -47,15 +43,10 @@ public class RunTests
             Assert.Contains(line, screen);
     }
 
-    private static int[] Numbers(string output, string pattern)
-    {
-        return Regex.Matches(output, pattern).Select(m => int.Parse(m.Groups[1].Value)).ToArray();
-    }
-
     [Fact]
     public void LoadingARunShowsTheTutorialThenATapStartsTheLizardUnderItsCamera()
     {
-        using var game = new GameProcess();
+        using var game = Player();
         string output = Play(game, "screen", "tap 900 500", "wait 5", "screen");
 
         string loading = ScreenAfter(output, "click PlayButton");
@@ -70,7 +61,7 @@ public class RunTests
     [Fact]
     public void TheShutFirstDoorEndsTheRunAndOnlyBetterRecordsAreKept()
     {
-        using var game = new GameProcess();
+        using var game = Player();
         string output = Play(game, "tap 900 500", "wait 0.5", "down 1900 555", "wait 58", "screen",
             "click GoToChildSelectionButton", "wait 3", "screen");
 
@@ -88,20 +79,22 @@ public class RunTests
     [Fact]
     public void PassingTheLastDoorWinsThroughTheBigChestAndTheCoinsCountUp()
     {
-        using var game = new GameProcess();
-        string output = Play(game, new[] { "tap 900 500", "wait 0.5" }.Concat(Sweep(84)).Concat(new[] { "click GoToMixButton", "wait 3", "screen" }).ToArray());
+        using var game = Player();
+        // The run is won in the 76th sweep: a screen as the popup counts the coins up, one when it is done.
+        string output = Play(game, new[] { "tap 900 500", "wait 0.5" }.Concat(Sweep(77))
+            .Concat(new[] { "screen", "wait 2.3", "screen", "click GoToMixButton", "wait 3", "screen" }).ToArray());
 
         Assert.Contains("Cause Death=Win", output);
-        int coins = Numbers(output, "EndGameRun \\{Creature ID=Lizard, Coins=(\\d+)").Single();
+        float coins = Numbers(output, "EndGameRun \\{Creature ID=Lizard, Coins=(\\d+)").Single();
         Assert.True(coins > Global.BigChestValue);
-        Assert.Equal(coins, Numbers(output, "text CoinCounter: (\\d+)").Last());
         Assert.Equal(3, Regex.Matches(output, "Audio: play OpenDoor").Count);
         Assert.Contains("Audio: play EndMusicWin", output);
 
-        int[] totals = Numbers(output, "text TotalCoins: (\\d+)");
-        Assert.InRange(totals.First(), 151, 150 + coins - 1);
-        Assert.Equal(150 + coins, totals.Last());
-        Shows(output, "image Star3: Star", "image DoorMark3: Star", "button GoToMixButton");
+        string[] popup = Screens(output);
+        Assert.Equal(coins, Numbers(popup[0], "text CoinCounter: (\\d+)").Single());
+        Assert.InRange(Numbers(popup[0], "text TotalCoins: (\\d+)").Single(), 151, 150 + coins - 1);
+        Assert.Equal(150 + coins, Numbers(popup[1], "text TotalCoins: (\\d+)").Single());
+        Shows(popup[1], "image Star3: Star", "image DoorMark3: Star", "button GoToMixButton");
         Assert.Equal(150 + coins, Saved(game, "coins").GetInt32());
         Assert.Equal(3, Saved(game, "records")[0].GetProperty("stars").GetInt32());
         // Go to mix opens the mix panel, not child selection.
@@ -111,8 +104,8 @@ public class RunTests
     [Fact]
     public void PauseStopsTimeTogglesSoundRestartsAndAbandonAsksFirst()
     {
-        using var game = new GameProcess();
-        string output = Play(game, new[] { "tap 900 500", "wait 3", "back", "screen", "wait 2.0", "screen",
+        using var game = Player();
+        string output = Play(game, new[] { "tap 900 500", "wait 3", "back", "screen", "wait 2", "screen",
             "click EffectsButton", "click MusicButton", "click ContinueButton", "wait 1", "screen", "pause", "resume", "screen",
             "click RestartButton", "wait 3", "screen", "tap 900 500", "wait 0.5" }.Concat(Sweep(4))
             .Concat(new[] { "up", "click PauseButton", "click AbandonButton", "screen", "click OkButton", "wait 3", "screen" }).ToArray());
@@ -120,7 +113,7 @@ public class RunTests
         string paused = ScreenAfter(output, "back");
         Assert.Contains("button ContinueButton", paused);
         string bar = Regex.Match(paused, "bar ProgressBar: .*").Value;
-        Assert.Contains(bar, ScreenAfter(output, "wait 2.0"));
+        Assert.Contains(bar, ScreenAfter(output, "wait 2"));
         string resumed = ScreenAfter(output, "click ContinueButton");
         Assert.DoesNotContain("ContinueButton", resumed);
         Assert.DoesNotContain(bar, resumed);
@@ -137,7 +130,7 @@ public class RunTests
     [Fact]
     public void TheEndRunPopupPaysAWatchedVideoAndRetries()
     {
-        using var game = new GameProcess();
+        using var game = Player();
         string output = Play(game, "tap 900 500", "wait 28", "screen", "click VideoButton", "wait 1", "screen",
             "click RewardOkButton", "wait 3", "screen", "click RetryButton", "wait 3", "screen");
 

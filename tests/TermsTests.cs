@@ -8,6 +8,7 @@ using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
 
+[Collection(GameState.Name)]
 public class TermsTests
 {
     [Fact]

@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
+[Collection(GameState.Name)]
 public class TouchInputTests
 {
     private TouchTracking tracking;
