@@ -3,8 +3,8 @@
  *   wait S            run S seconds of frames
  *   tap X Y           a touch down and up at screen pixel (X, Y), origin bottom left
  *   down X Y / move X Y / up     a touch held, moved, lifted
- *   tapon NAME        a tap where the named object is on screen (UI handlers on it get the press)
- *   click NAME        press the named UI button
+ *   tapon NAME        a tap where the named object is on screen
+ *   click NAME        a tap on the named UI button
  *   drag NAME TARGET  a touch dragging the named UI object onto another
  *   tilt X Y Z        the device's tilt from now on (Input.acceleration, in g; flat is 0 0 -1)
  *   back              the device back key
@@ -14,6 +14,9 @@
  *                     bars (how full) and buttons on screen (a button that cannot be pressed is
  *                     marked off)
  *   quit              quits the game
+ * A touch that begins on a UI object taking pointer input (under a pointer handler, such as a
+ * button or a card, or in an open popup) goes to the front-most such object alone, as the UI's
+ * pointer events; any other touch is the game's (Input and the TouchScript gestures).
  * Each command runs the frames it needs; the run stops at the end of input or when the game quits.
  * A line that is no command, or has the wrong arguments, prints `bad command: ...`; a name no
  * active object has prints `no active object named ...`.
@@ -33,6 +36,9 @@ namespace MixyCreeps.Start
         const float FrameTime = 1f / 60f;
         readonly TextReader input;
         Vector2 pointer;
+        bool held;
+        /// <summary>The touch the UI took, while it is held.</summary>
+        PointerEventData uiTouch;
 
         public Host(TextReader input) { this.input = input; }
 
@@ -78,14 +84,14 @@ namespace MixyCreeps.Start
             switch (c[0])
             {
                 case "wait": Frames(Mathf.RoundToInt(n[0] / FrameTime)); break;
-                case "tap": Touch(new Vector2(n[0], n[1]), null); break;
+                case "tap": Touch(new Vector2(n[0], n[1])); break;
                 case "down":
                 case "move": Pointer(new Vector2(n[0], n[1]), true); break;
                 case "up": Pointer(pointer, false); break;
                 case "tapon":
                 case "click":
                     GameObject target = Find(c[1]);
-                    if (target != null) Touch(ScreenPosition(target), target);
+                    if (target != null) Touch(ScreenPosition(target));
                     break;
                 case "drag":
                     GameObject source = Find(c[1]), onto = Find(c[2]);
@@ -100,19 +106,32 @@ namespace MixyCreeps.Start
             }
         }
 
+        /// <summary>
+        /// The finger at the position, held or lifted. A touch that begins on a UI object taking
+        /// pointer input goes to it alone, as the UI's pointer events; any other touch is the game's
+        /// (Input and the gestures).
+        /// </summary>
         void Pointer(Vector2 position, bool pressed)
         {
+            if (pressed && !held)
+            {
+                GameObject ui = UiAt(position);
+                uiTouch = ui != null ? EventSystemHost.Down(ui, position) : null;
+            }
+            else if (uiTouch != null && pressed) EventSystemHost.Move(uiTouch, position);
+            else if (uiTouch != null) EventSystemHost.Up(uiTouch, position);
+            if (uiTouch == null) Engine.SetPointer(position, pressed);
+            if (!pressed) uiTouch = null;
+            held = pressed;
             pointer = position;
-            Engine.SetPointer(position, pressed);
             Frames(1);
         }
 
-        /// <summary>A touch down for one frame, then up; the UI object under it, if any, gets the press.</summary>
-        void Touch(Vector2 position, GameObject ui)
+        /// <summary>A new touch down for one frame, then up (a finger still held is lifted first).</summary>
+        void Touch(Vector2 position)
         {
-            PointerEventData press = ui != null ? EventSystemHost.Down(ui, position) : null;
+            if (held) Pointer(pointer, false);
             Pointer(position, true);
-            if (press != null) EventSystemHost.Up(press, position);
             Pointer(position, false);
         }
 
@@ -120,17 +139,44 @@ namespace MixyCreeps.Start
         void Drag(GameObject source, GameObject target)
         {
             Vector2 from = ScreenPosition(source), to = from;
-            PointerEventData press = EventSystemHost.Down(source, from);
+            if (held) Pointer(pointer, false);
             Pointer(from, true);
             const int steps = 20;
             for (int i = 1; i <= steps; i++)
             {
                 to = Vector2.Lerp(from, ScreenPosition(target), (float)i / steps);
-                EventSystemHost.Move(press, to);
                 Pointer(to, true);
             }
-            EventSystemHost.Up(press, to);
             Pointer(to, false);
+        }
+
+        /// <summary>
+        /// The UI object a touch at the screen point goes to: the front-most active graphic there that
+        /// takes pointer input, being under a pointer handler (a button, a card) or in an open popup;
+        /// null when there is none. Canvases at the root lie over the cameras' canvases, and later
+        /// siblings over earlier ones.
+        /// </summary>
+        static GameObject UiAt(Vector2 point)
+        {
+            GameObject front = null;
+            foreach (Transform root in Engine.AllObjects.Where(g => g.transform.parent == null)
+                .Select(g => g.transform).OrderBy(t => t.GetComponent<Canvas>() != null))
+                foreach (Graphic graphic in root.GetComponentsInChildren<Graphic>())
+                {
+                    if (!graphic.isActiveAndEnabled || !TakesPointer(graphic.gameObject)) continue;
+                    var corners = new Vector3[4];
+                    graphic.Rect().GetWorldCorners(corners);
+                    Vector2 a = ToScreen(graphic.gameObject, corners[0]), b = ToScreen(graphic.gameObject, corners[2]);
+                    if (point.x >= Mathf.Min(a.x, b.x) && point.x <= Mathf.Max(a.x, b.x) && point.y >= Mathf.Min(a.y, b.y) && point.y <= Mathf.Max(a.y, b.y))
+                        front = graphic.gameObject;
+                }
+            return front;
+        }
+
+        static bool TakesPointer(GameObject go)
+        {
+            return ExecuteEvents.GetEventHandler<IPointerDownHandler>(go) != null || ExecuteEvents.GetEventHandler<IPointerClickHandler>(go) != null
+                || ExecuteEvents.GetEventHandler<IDragHandler>(go) != null || go.GetComponentInParent<PopupManager>() != null;
         }
 
         /// <summary>An active object of that name: the player cannot touch what is not there.</summary>
@@ -141,11 +187,7 @@ namespace MixyCreeps.Start
             return found;
         }
 
-        /// <summary>
-        /// Where an object is on the screen: a UI rect's centre, or a world object's position. A
-        /// canvas at the root of the hierarchy is drawn over the screen (its world units are
-        /// pixels); any other is seen through the camera above it, or the main camera.
-        /// </summary>
+        /// <summary>Where an object is on the screen: a UI rect's centre, or a world object's position.</summary>
         public static Vector2 ScreenPosition(GameObject go)
         {
             Vector3 world = go.transform.position;
@@ -155,6 +197,16 @@ namespace MixyCreeps.Start
                 rt.GetWorldCorners(corners);
                 world = (corners[0] + corners[2]) / 2;
             }
+            return ToScreen(go, world);
+        }
+
+        /// <summary>
+        /// A world point of the object on the screen. A canvas at the root of the hierarchy is drawn
+        /// over the screen (its world units are pixels); any other is seen through the camera above
+        /// it, or the main camera.
+        /// </summary>
+        static Vector2 ToScreen(GameObject go, Vector3 world)
+        {
             Canvas canvas = go.GetComponentsInParent<Canvas>().LastOrDefault();
             if (canvas != null && canvas.transform.parent == null) return world;
             Camera camera = canvas != null ? canvas.GetComponentInParent<Camera>() ?? Camera.main : Camera.main;

@@ -76,7 +76,7 @@ public class CreaturesC3TouchTests
     [Fact]
     public void TheUfoFliesTowardTheHeldFinger()
     {
-        string output = PlayCreature("UFO", "screen", "down 1800 1000", "wait 2", "screen", "up");
+        string output = PlayCreature("UFO", "screen", "down 1700 1000", "wait 2", "screen", "up");
 
         var at = Places(output);
         Assert.Contains("Audio: play UFOFlight (loop", output);

@@ -21,13 +21,18 @@ public class LaunchTests
     }
 
     [Fact]
-    public void BackOnChildSelectionAsksToExitAndYesQuits()
+    public void BackOnChildSelectionAsksToExitNoStaysAndYesQuits()
     {
-        using var game = new GameProcess();
-        string output = game.Run("wait 8", "back", "wait 2", "back", "wait 1", "screen", "click OkButton", "screen");
+        // The No button lies over the selected, unlocked card: its press must not reach the carousel.
+        using var game = new GameProcess(0, unlocked: new[] { "Lizard" });
+        string output = game.Run("wait 8", "back", "wait 1", "screen", "click CancelButton", "wait 3", "screen",
+            "back", "wait 1", "click OkButton", "screen");
 
-        Assert.Contains("text ConfirmationText: Quit the game?", output);
-        Assert.Contains("button OkButton", output);
+        Assert.Contains("text ConfirmationText: Quit the game?", Screens(output)[0]);
+        string stayed = ScreenAfter(output, "click CancelButton");
+        Assert.StartsWith("scene groups: mix_select\n", stayed);
+        Assert.Contains("text CreatureName: Lizard", stayed);
+        Assert.DoesNotContain("ConfirmationText", stayed);
         Assert.EndsWith("> click OkButton\n", output);
     }
 

@@ -47,11 +47,13 @@ public class RunTests
     public void LoadingARunShowsTheTutorialThenATapStartsTheLizardUnderItsCamera()
     {
         using var game = Player();
-        string output = Play(game, "screen", "tap 900 500", "wait 5", "screen");
+        string output = Play(game, "screen", "click PauseButton", "click ContinueButton", "wait 1", "screen", "tap 900 500", "wait 5", "screen");
 
         string loading = ScreenAfter(output, "click PlayButton");
         Shows(loading, "scene groups: loading, run\n", "text TutorialText: Hold to fire the laser and break the walls ahead.",
             "text TapToStartText: Tap to start");
+        // A button's press is the button's alone: it does not start the run.
+        Shows(ScreenAfter(output, "click ContinueButton"), "scene groups: loading, run\n", "text TapToStartText: Tap to start");
         Assert.DoesNotContain("LoadingText", loading);
         // 60 units on, the Lizard is still in the view: the camera scrolls with it.
         Shows(ScreenAfter(output, "wait 5"), "scene groups: run\n", "sprite Lizard: Lizard", "bar ProgressBar: 2.");

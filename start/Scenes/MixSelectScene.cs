@@ -5,6 +5,7 @@
  * counter, the gestures, the menu's sounds and music, the confirmation popup and the
  * auto-started loading.
  */
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -96,7 +97,9 @@ namespace MixyCreeps.Start
             goToChildSelection = Build.Button("GoToChildSelectionButton", panel, 800, 450);
             goToChildSelection.gameObject.Add<StandardButtonAnimation>();
 
-            mixing.Set("parentThumbnails", Build.Ui("Inventory", panel, 0, -380, 600, 150))
+            RectTransform inventory = Build.Ui("Inventory", panel, 0, -380, 600, 150);
+            inventory.gameObject.Add<InventoryRow>();
+            mixing.Set("parentThumbnails", inventory)
                 .Set("slotPrefab", GameAssets.InventorySlot)
                 .Set("inputSlots", inputSlots)
                 .Set("mixButton", mix)
@@ -178,6 +181,24 @@ namespace MixyCreeps.Start
                 .Set("text", Build.Label("ConfirmationText", popup, 0, 100));
             Build.Button("OkButton", popup, -200, -150, confirmation.Ok);
             Build.Button("CancelButton", popup, 200, -150, confirmation.Cancel);
+        }
+    }
+
+    /// <summary>
+    /// The layout group the scene gives the essence inventory: its active slots in a row, centred,
+    /// each as wide as its rect (the stand-in engine lays nothing out).
+    /// </summary>
+    public class InventoryRow : MonoBehaviour
+    {
+        void LateUpdate()
+        {
+            RectTransform[] slots = transform.Cast<RectTransform>().Where(slot => slot.gameObject.activeSelf).ToArray();
+            float x = -slots.Sum(slot => slot.sizeDelta.x) / 2;
+            foreach (RectTransform slot in slots)
+            {
+                slot.anchoredPosition = new Vector2(x + slot.sizeDelta.x / 2, 0);
+                x += slot.sizeDelta.x;
+            }
         }
     }
 }
