@@ -109,39 +109,39 @@ public class CreaturesC1ThrowTests
     }
 }
 
-/// <summary>Creatures steered by a held finger; Puppet and SportCar pull through joints, which do not solve here.</summary>
+/// <summary>Creatures steered by a held finger; the Balloon's parts, the Puppet and the SportCar move through joints.</summary>
 public class CreaturesC1SteerTests
 {
     [Fact]
-    public void TheBalloonIsPulledTowardTheFingerAndPopsOnTheCamerasEdge()
+    public void TheBalloonIsPulledTowardTheFingerWithItsHeadAndBodyAndPopsOnTheCamerasEdge()
     {
         string output = PlayCreature("Balloon", "screen", "down 1300 900", "wait 1", "screen", "up", "wait 9");
 
         var at = Places(output);
         Assert.True(at[1].x > at[0].x + 8 && at[1].y > at[0].y + 1, output);
+        // The head hangs under the balloon and the body under the head, wherever the balloon goes.
+        var (head, body) = (SpritePlaces(output, "Head")[1], SpritePlaces(output, "Body")[1]);
+        Assert.True(System.Math.Abs(head.x - at[1].x) < 4 && head.y < at[1].y && System.Math.Abs(body.x - head.x) < 4 && body.y < head.y, output);
         Assert.Contains("Audio: play BalloonOnDown", output);
         Assert.Equal("Item (CameraCollision)", EndCause(output));
     }
 
-    /// <summary>The joint's target does not pull here: the puppet falls, and its eye looks toward the finger.</summary>
     [Fact]
-    public void ThePuppetsEyeLooksTowardTheFinger()
+    public void ThePuppetIsPulledTowardTheFinger()
     {
-        string output = PlayCreature("Puppet", "down 100 300", "wait 1", "screen", "move 1800 300", "wait 1", "screen", "up");
+        string output = PlayCreature("Puppet", "wait 0.5", "screen", "down 1800 900", "wait 1", "screen", "up");
 
-        var (body, eye) = (Places(output), SpritePlaces(output, "Eye"));
-        Assert.True(eye[0].x - body[0].x < 0.5f && eye[1].x - body[1].x > 0.7f, output);
+        var at = Places(output);
+        Assert.True(at[1].x > at[0].x + 20 && at[1].y > at[0].y + 10, output);
     }
 
-    /// <summary>
-    /// Joints do not turn wheels here, so the motors' speed, all the finger changes, shows nowhere:
-    /// this only shows the car plays and takes a held finger without an error, on the floor.
-    /// </summary>
+    /// <summary>Left alone, the car waits for the camera's edge; held right, the motors roll it ahead; held left, they brake it to a stop.</summary>
     [Fact]
-    public void TheSportCarPlaysWithAFingerHeld()
+    public void TheSportCarSpeedsUpOnTheRightAndBrakesOnTheLeft()
     {
-        string output = PlayCreature("SportCar", "down 1800 300", "wait 1", "screen", "up");
+        string output = PlayCreature("SportCar", "wait 0.5", "down 1800 300", "wait 2", "screen", "move 100 300", "wait 2", "screen", "wait 1", "screen", "up");
 
-        Assert.Equal(1.5f, Places(output)[0].y);
+        var at = Places(output);
+        Assert.True(at[0].x > 10 && at[2].x - at[1].x < 0.5f, output);
     }
 }

@@ -58,36 +58,40 @@ public class CreaturesC2Tests
 /// <summary>Creatures pushed, turned or stepped by the finger, and the flyers whose own rules end their runs.</summary>
 public class CreaturesC2SteerTests
 {
-    /// <summary>The joint's target does not pull here: the cat stays where it starts, its eye on the finger.</summary>
     [Fact]
-    public void PizzaCatLooksAtTheFingerAndTheCamerasEdgeEndsItsRun()
+    public void PizzaCatFliesAtTheHeightOfTheFinger()
     {
-        string output = PlayCreature("PizzaCat", "down 600 1000", "wait 0.5", "screen", "move 600 50", "wait 0.5", "screen", "up", "wait 6");
+        string output = PlayCreature("PizzaCat", "down 600 1000", "wait 0.5", "screen", "move 600 300", "wait 0.5", "screen", "up");
 
-        var (cat, eye) = (Places(output), SpritePlaces(output, "Eye"));
-        Assert.Equal((0f, 18f), cat[0]);
-        Assert.True(eye[0].y > cat[0].y && eye[1].y < cat[1].y, output);
-        Assert.Equal("Item (CameraCollision)", EndCause(output));
+        var cat = Places(output);
+        Assert.True(cat[0].y > 25 && cat[1].y < cat[0].y - 10, output);
     }
 
     [Fact]
-    public void PaperDragonClimbsWhileHeldAndEatsWalls()
+    public void PaperDragonClimbsWhileHeldAndEatsWallsItsBodyFollowing()
     {
-        string output = PlayCreature("PaperDragon", "wait 0.5", "screen", "down 1500 900", "wait 1", "screen", "up", "wait 18");
+        string output = PlayCreature("PaperDragon", "wait 0.5", "screen", "down 1500 900", "wait 1", "screen", "up", "wait 3", "screen", "wait 15");
 
         Assert.Contains("Audio: play DragonTurn", output);
-        Assert.True(Places(output)[1].y > Places(output)[0].y + 3, output);
+        var head = Places(output);
+        Assert.True(head[1].y > head[0].y + 3, output);
+        // The last segment, built 10 units behind the head, follows it: far from where it began, close behind the head.
+        var tail = SpritePlaces(output, "Segment4");
+        Assert.True(tail[2].x > tail[0].x + 20 && head[2].x - tail[2].x < 25, output);
         Assert.Contains("Audio: play DemolishWall", output);
     }
 
     [Fact]
-    public void SkateboarderTurnsWhenTheFingerSlidesAndItsWheelsRun()
+    public void SkateboarderRollsOnItsWheelsAndLeansWhenTheFingerSlides()
     {
-        // The wheels read their own body each physics step (issue 10): no exception.
-        string output = PlayCreature("Skateboarder", "wait 0.5", "screen", "down 900 500", "move 1300 500", "wait 0.5", "screen", "up", "wait 2");
+        string output = PlayCreature("Skateboarder", "wait 0.5", "screen", "down 900 500", "move 1300 500", "wait 0.5", "screen", "up", "wait 1", "screen");
 
-        // Turned, the board's box stands up off the floor.
-        Assert.True(Places(output)[1].y > Places(output)[0].y + 1, output);
+        var board = Places(output);
+        var (back, front) = (SpritePlaces(output, "BackWheel")[1], SpritePlaces(output, "FrontWheel")[1]);
+        // Leaning forward lifts the back wheel; the board stays on both, over their middle.
+        Assert.True(back.y > front.y + 0.3f && front.x - back.x > 3, output);
+        Assert.True(System.Math.Abs(board[1].x - (back.x + front.x) / 2) < 1 && board[1].y > (back.y + front.y) / 2, output);
+        Assert.True(board[2].x > board[0].x + 3, output);
     }
 
     [Fact]
@@ -96,15 +100,18 @@ public class CreaturesC2SteerTests
         string output = PlayCreature("Wanyudo", "wait 0.5", "down 700 100", "wait 0.5", "up", "wait 1", "screen");
 
         Assert.Contains("Audio: play WanyudoRepel (loop", output);
-        Assert.True(Places(output)[0].x > 15, output);
+        Assert.True(Places(output)[0].x > 8, output);
     }
 
+    /// <summary>The front foot dragged ahead, then the back one past it: the torso goes along on its legs.</summary>
     [Fact]
-    public void MechaStepsWhereTheFootIsDraggedAndDiesWithAFootOffTheScreen()
+    public void MechaWalksWhereItsFeetAreDragged()
     {
-        string output = PlayCreature("Mecha", "wait 0.5", "down 1500 100", "move 1700 200", "wait 0.5", "up", "wait 12");
+        string output = PlayCreature("Mecha", "wait 0.5", "screen", "down 1140 15", "move 1400 100", "move 1600 100", "wait 0.5", "up", "wait 0.5", "screen",
+            "down 780 15", "move 1200 100", "move 1800 100", "wait 0.5", "up", "wait 0.5", "screen");
 
+        var (torso, front) = (Places(output), SpritePlaces(output, "FrontFoot"));
+        Assert.True(front[1].x > front[0].x + 10 && torso[2].x > torso[0].x + 15, output);
         Assert.Contains("Audio: play MechaStep", output);
-        Assert.Equal("Other", EndCause(output));
     }
 }

@@ -19,6 +19,9 @@ public class CreaturesC3Tests
 
         var at = Places(output);
         Assert.True(at[1].x > at[0].x + 10, output);
+        // The legs hang at its hips as it hops.
+        var leg = SpritePlaces(output, "Forearm")[1];
+        Assert.True(System.Math.Abs(leg.x - at[1].x) < 4 && System.Math.Abs(leg.y - at[1].y) < 4, output);
         Assert.Contains("Audio: play DemolishWall", output);
     }
 
@@ -119,13 +122,14 @@ public class CreaturesC3GestureTests
     }
 
     [Fact]
-    public void TheWheelwayRiderJumpsOnAnUpwardSwipe()
+    public void TheWheelwayRiderRollsTheWayItIsHeldAndJumpsOnAnUpwardSwipe()
     {
-        string output = PlayCreature("WheelwayRider", new[] { "screen", "down 1500 300", "wait 1", "up", "screen" }
+        string output = PlayCreature("WheelwayRider", new[] { "screen", "down 300 300", "wait 1", "screen", "move 1500 300", "wait 3", "up", "screen" }
             .Concat(Swipe(900, 300, 0, 400)).Concat(new[] { "wait 1", "screen" }).ToArray());
 
         var at = Places(output);
-        Assert.True(at[2].y > at[1].y + 5, output);
+        Assert.True(at[1].x < at[0].x - 2 && at[2].x > at[1].x + 5, output);
+        Assert.True(at[3].y > at[2].y + 5, output);
     }
 
     [Fact]

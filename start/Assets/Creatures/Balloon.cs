@@ -2,10 +2,9 @@
  * The Balloon's controller prefab: a balloon the finger steers (BalloonMovement). While a finger
  * is down away from the balloon, impulses pull it toward the finger; with the finger on it, it
  * drifts ahead at the creature's speed. Each touch throws sparks from the head and plays its
- * sound. In the game the head hangs from the balloon and the body from the head on target joints
- * and the strings stretch between them (BallonHeadString); joints do not pull here, so head and
- * body stay where they were built, out of the camera's edges' reach. A balloon is weak: any solid
- * contact pops it and ends the run (WeakCreatureCollisionPolicy).
+ * sound. The head hangs under the balloon and the body from the head on target joints, and the
+ * strings stretch between them (BallonHeadString); head and body are out of the camera's edges'
+ * reach. A balloon is weak: any solid contact pops it and ends the run (WeakCreatureCollisionPolicy).
  */
 using System.Linq;
 using UnityEngine;
@@ -20,10 +19,11 @@ namespace MixyCreeps.Start
             Rigidbody2D rb = Body("Balloon", root.transform, 0, 24, gravityScale: 0, drag: 3);
             rb.Shape<BoxCollider2D>().size = new Vector2(3, 4);
             GameObject balloon = rb.gameObject;
-            GameObject target = Part("Target", balloon.transform, 0, 0);
+            // Where the head hangs under the balloon; the body hangs from the head by its top.
+            GameObject target = Part("Target", balloon.transform, 0, -4.5f);
 
-            GameObject head = Body("Head", root.transform, 0, 18, gravityScale: 0).gameObject;
-            GameObject body = Body("Body", root.transform, 0, 15, gravityScale: 0).gameObject;
+            GameObject head = Body("Head", root.transform, 0, 19.5f, gravityScale: 0).gameObject;
+            GameObject body = Body("Body", root.transform, 0, 17.3f, gravityScale: 0).gameObject;
             foreach (GameObject part in new[] { head, body })
                 part.transform.Shape<BoxCollider2D>(layer: "ignore-camera").size = new Vector2(2, 2);
             Transform[] Pivots(GameObject part, float dy) => new[] { -0.5f, 0.5f }
@@ -39,13 +39,22 @@ namespace MixyCreeps.Start
             var movement = control.Add<BalloonMovement>()
                 .Set("targetToFollow", balloon.transform)
                 .Set("force", 1f)
-                .Set("headTargetJoint", head.Add<TargetJoint2D>())
-                .Set("targetJoint", body.Add<TargetJoint2D>())
+                .Set("headTargetJoint", Hang(head, 0, 19.5f))
+                .Set("targetJoint", Hang(body, 2.2f, 19.5f))
                 .Set("target", target.transform)
                 .Set("targetBody", rb)
                 .Set("sparks", Build.Effect("Sparks", null, 0.5f))
                 .Set("positionSparks", heads);
             return Controller(movement);
+        }
+
+        /// <summary>A target joint holding the part's point `top` above its centre at height y.</summary>
+        static TargetJoint2D Hang(GameObject part, float top, float y)
+        {
+            TargetJoint2D joint = part.Add<TargetJoint2D>();
+            joint.anchor = new Vector2(0, top);
+            joint.target = new Vector2(0, y);
+            return joint;
         }
     }
 }

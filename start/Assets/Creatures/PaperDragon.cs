@@ -1,7 +1,7 @@
 /*
  * The paper dragon: its head flies ahead at the creature's speed, nose up while a finger is down
  * and down otherwise, turning back at the ceiling and the floor; its body segments follow the head
- * through target joints (here joints do not pull, so they stay behind) and pass through things.
+ * through target joints and pass through things.
  * Flying forward it breaks the walls it meets (PaperDragonCollisionPolicy, x speed at least 0)
  * and its jaw eats them; a door ends the run.
  */

@@ -2,7 +2,7 @@
  * The pizza cat: a flying cat held by a target joint that moves ahead at the creature's speed and
  * to the finger's height while a finger is down; its eye looks at the finger and its trail
  * wobbles. Anything solid it touches, the camera's edge too, ends the run
- * (WeakCreatureCollisionPolicy). Here joints do not pull: the cat stays where it starts.
+ * (WeakCreatureCollisionPolicy).
  */
 using UnityEngine;
 

@@ -1,8 +1,7 @@
 /*
  * The Puppet's controller prefab: a marionette whose target joint the finger moves while it is
- * down (PuppetMovement), its eye looking toward the finger (CircleMovement). Joints do not pull
- * here, so the puppet stays where it fell, on the floor: the camera's left edge pushes it ahead
- * until a wall squeezes it or a hazard ends its run (the base policy).
+ * down (PuppetMovement), its eye looking toward the finger (CircleMovement): the joint pulls the
+ * puppet after its target. Hazards and squeezes end its run (the base policy).
  */
 using UnityEngine;
 
@@ -13,7 +12,8 @@ namespace MixyCreeps.Start
         static CreatureController Puppet()
         {
             GameObject body = Mover<CreatureCollisionPolicy, TouchTracking>("Puppet", 12, 3, 5, 1).gameObject;
-            body.Add<TargetJoint2D>();
+            // Held where it hangs until the finger moves the strings.
+            body.Add<TargetJoint2D>().target = new Vector2(0, 12);
             GameObject socket = Build.Obj("EyeSocket", body.transform, 0.6f, 1.5f);
             // Listed on screen: where it looks shows the finger that moves the joint's target.
             GameObject eye = Part("Eye", socket.transform, 0, 0, listed: true);

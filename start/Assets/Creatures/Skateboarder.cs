@@ -1,7 +1,8 @@
 /*
  * The skateboarder: its wheels' motors speed up while they touch the ground (SkateboarderWheel);
  * a finger held and moved right of where it went down tilts the board forward, left of it
- * backward. Here wheel joints do not turn the wheels: the board only tilts.
+ * backward, lifting a wheel off the ground. The wheels hang under the board on their wheel joints,
+ * and their motors roll the board along.
  */
 using UnityEngine;
 
@@ -21,10 +22,14 @@ namespace MixyCreeps.Start
             {
                 Rigidbody2D wheel = Body(x < 0 ? "BackWheel" : "FrontWheel", root.transform, x, 0.6f, mass: 0.2f, turns: true);
                 wheel.Shape<CircleCollider2D>().radius = 0.6f;
-                wheel.gameObject.Add<WheelJoint2D>().motor = new JointMotor2D { maxMotorTorque = 10000 };
+                WheelJoint2D axle = wheel.gameObject.Add<WheelJoint2D>();
+                axle.connectedBody = board;
+                axle.connectedAnchor = new Vector2(x, -0.9f);
+                axle.motor = new JointMotor2D { maxMotorTorque = 10000 };
                 wheel.gameObject.Add<SkateboarderWheel>();
             }
-            return Controller(board.gameObject.Add<SkateboarderMovement>().Set("targetToFollow", board.transform));
+            // Strong enough to lift a wheel off the ground: a lean tips the board on the other.
+            return Controller(board.gameObject.Add<SkateboarderMovement>().Set("targetToFollow", board.transform).Set("force", 100f));
         }
     }
 }

@@ -4,8 +4,7 @@
  * (WheelwayRiderMovement), with the rider riding it and leaning toward the touched side
  * (WheelwayRiderBody). The rider is kinematic: it takes what it touches but walls stop only the
  * wheel. Both are on the internal-creature-collision layer, so they do not push each other. The
- * stand-in physics has no friction: the turning wheel does not roll, and the camera's edge pushes
- * it along.
+ * wheel grips the ground, so turning it rolls the rider along.
  */
 using UnityEngine;
 
@@ -16,10 +15,11 @@ namespace MixyCreeps.Start
         static CreatureController WheelwayRider()
         {
             GameObject root = Root<CreatureCollisionPolicy>("WheelwayRider");
-            Rigidbody2D wheel = Body("Wheel", root.transform, 0, 1.5f, mass: 0.5f, turns: true);
+            // Heavy enough for the ground to hold the turning wheel to a roll, and for a jump as strong.
+            Rigidbody2D wheel = Body("Wheel", root.transform, 0, 1.5f, mass: 5, turns: true);
             wheel.Shape<CircleCollider2D>(layer: "internal-creature-collision").radius = 1.5f;
             wheel.gameObject.Add<TouchTracking>();
-            var movement = wheel.gameObject.Add<WheelwayRiderMovement>().Set("targetToFollow", wheel.transform);
+            var movement = wheel.gameObject.Add<WheelwayRiderMovement>().Set("targetToFollow", wheel.transform).Set("jumpForce", 3000f);
 
             Rigidbody2D rider = Body("Rider", root.transform, 0, 1.5f, turns: true);
             rider.isKinematic = true;

@@ -1,6 +1,8 @@
-// The stand-in engine's 2D physics step (not a Unity API), run each fixed step: it integrates the
-// bodies, pushes dynamic bodies out of the solid colliders they entered, and raises the trigger and
-// collision Enter/Stay/Exit messages for the pairs of colliders whose world boxes touch.
+// The stand-in engine's 2D physics step (not a Unity API), run each fixed step: it applies the
+// forces to the bodies' velocities, solves the joints and the round colliders' grip on them (see
+// Joints.cs and Grip), moves the bodies, pushes dynamic bodies out of the solid colliders they
+// entered, and raises the trigger and collision Enter/Stay/Exit messages for the pairs of colliders
+// whose world boxes touch.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -71,9 +73,14 @@ namespace UnityEngine
         /// <summary>Overlaps smaller than this are not pushed apart.</summary>
         const float Slop = 1e-4f;
         const float AngularDrag = 0.05f;
+        /// <summary>Rounds of the velocity solve over the joints and grips.</summary>
+        const int Iterations = 10;
 
         internal static readonly List<Rigidbody2D> bodies = new List<Rigidbody2D>();
         internal static readonly List<Collider2D> colliders = new List<Collider2D>();
+        internal static readonly List<Joint2D> joints = new List<Joint2D>();
+        /// <summary>The bodies an enabled joint joins in this step: they do not collide.</summary>
+        static readonly HashSet<(Rigidbody2D, Rigidbody2D)> joined = new HashSet<(Rigidbody2D, Rigidbody2D)>();
         static readonly Dictionary<long, Contact> contacts = new Dictionary<long, Contact>();
         static readonly Dictionary<Rigidbody2D, Motion> motions = new Dictionary<Rigidbody2D, Motion>();
         /// <summary>The normals this step's pushes used, by pair, as (the collider pushed along it, normal).</summary>
@@ -89,11 +96,56 @@ namespace UnityEngine
             internal bool trigger;
         }
 
-        /// <summary>A body's move in this step: where it started, its own move and the contacts' push.</summary>
+        /// <summary>
+        /// A body's move in this step: where it started, its own move and the contacts' push; the
+        /// inverse of its mass and of its inertia (zero when kinematic, or for a frozen rotation).
+        /// </summary>
         sealed class Motion
         {
             internal Vector2 start, move, push;
             internal bool dynamic;
+            internal float inverseMass, inverseInertia;
+        }
+
+        /// <summary>
+        /// A round collider of a dynamic, turning body touching a surface (a contact of the last
+        /// step): the wheel does not sink into the surface and grips it, up to its push on it, so
+        /// that a turning wheel rolls its body along and a body moving along the surface turns it.
+        /// </summary>
+        sealed class Grip
+        {
+            internal Rigidbody2D wheel, other;
+            /// <summary>The normal from the surface into the wheel, and the touch point from each body's position.</summary>
+            internal Vector2 normal, r, rOther;
+            float normalImpulse, gripImpulse;
+
+            internal void Solve()
+            {
+                Vector2 tangent = new Vector2(-normal.y, normal.x);
+                float old = normalImpulse;
+                normalImpulse = Mathf.Max(0f, normalImpulse - Vector2.Dot(Relative(), normal) / Resistance(normal));
+                Apply(normal * (normalImpulse - old));
+                old = gripImpulse;
+                gripImpulse = Mathf.Clamp(gripImpulse - Vector2.Dot(Relative(), tangent) / Resistance(tangent), -normalImpulse, normalImpulse);
+                Apply(tangent * (gripImpulse - old));
+            }
+
+            Vector2 Relative() { return PointVelocity(wheel, r) - PointVelocity(other, rOther); }
+
+            /// <summary>The inverse of the mass that an impulse along the direction moves at the touch point.</summary>
+            float Resistance(Vector2 direction)
+            {
+                var (m, i) = InverseMass(wheel);
+                var (mo, io) = InverseMass(other);
+                float c = Cross(r, direction), co = Cross(rOther, direction);
+                return m + mo + i * c * c + io * co * co;
+            }
+
+            void Apply(Vector2 impulse)
+            {
+                Push(wheel, impulse, r);
+                Push(other, -impulse, rOther);
+            }
         }
 
         /// <summary>A touching pair; normal points from b into a.</summary>
@@ -119,7 +171,9 @@ namespace UnityEngine
             motions.Clear();
             pushed.Clear();
             foreach (Rigidbody2D b in live) motions[b] = new Motion { start = b.position, dynamic = !b.isKinematic };
-            foreach (Rigidbody2D b in live) Integrate(b, motions[b], dt);
+            foreach (Rigidbody2D b in live) Accelerate(b, motions[b], dt);
+            SolveVelocities(dt);
+            foreach (Rigidbody2D b in live) Move(b, motions[b], dt);
 
             Shape[] shapes = colliders.Where(c => !c.destroyed).Select(c => new Shape { col = c, body = c.Body, box = c.WorldBox(), trigger = c.isTrigger }).ToArray();
             List<(Shape, Shape)> pairs = Pairs(shapes);
@@ -144,20 +198,25 @@ namespace UnityEngine
             return depth;
         }
 
-        static void Integrate(Rigidbody2D b, Motion m, float dt)
+        static void Accelerate(Rigidbody2D b, Motion m, float dt)
         {
             if (m.dynamic)
             {
                 float mass = Mathf.Max(b.mass, 1e-4f);
+                m.inverseMass = 1f / mass;
+                m.inverseInertia = b.freezeRotation ? 0f : 1f / Inertia(b, mass);
                 b.velocity += (Physics2D.gravity * b.gravityScale + b.force / mass) * dt;
-                if (b.torque != 0f || b.angularImpulse != 0f)
-                    b.angularVelocity += (b.torque * dt + b.angularImpulse) / Inertia(b, mass) * Mathf.Rad2Deg;
+                b.angularVelocity += (b.torque * dt + b.angularImpulse) * m.inverseInertia * Mathf.Rad2Deg;
                 b.angularVelocity /= 1f + dt * AngularDrag;
                 b.velocity /= 1f + dt * b.drag;
             }
             b.force = Vector2.zero;
             b.torque = b.angularImpulse = 0f;
             if (b.freezeRotation) b.angularVelocity = 0f;
+        }
+
+        static void Move(Rigidbody2D b, Motion m, float dt)
+        {
             m.move = b.velocity * dt;
             if (b.angularVelocity != 0f)
             {
@@ -165,6 +224,98 @@ namespace UnityEngine
                 b.transform.eulerAngles = new Vector3(e.x, e.y, e.z + b.angularVelocity * dt);
             }
             if (m.move != Vector2.zero) b.position = m.start + m.move;
+        }
+
+        /// <summary>The enabled joints of live bodies and the grips of the last step's contacts, solved together a few rounds.</summary>
+        static void SolveVelocities(float dt)
+        {
+            Joint2D[] active = joints.Where(j => !j.destroyed && j.isActiveAndEnabled && motions.ContainsKey(j.Body)
+                && (j.connectedBody == null || motions.ContainsKey(j.connectedBody))).ToArray();
+            List<Grip> grips = Grips();
+            joined.Clear();
+            foreach (Joint2D j in active)
+            {
+                j.Prepare(dt);
+                if (j.connectedBody == null) continue;
+                joined.Add((j.Body, j.connectedBody));
+                joined.Add((j.connectedBody, j.Body));
+            }
+            for (int i = 0; i < Iterations; i++)
+            {
+                foreach (Joint2D j in active) j.Solve();
+                foreach (Grip g in grips) g.Solve();
+            }
+        }
+
+        static List<Grip> Grips()
+        {
+            var grips = new List<Grip>();
+            foreach (Contact c in contacts.Values)
+            {
+                if (c.a.trigger || c.b.trigger) continue;
+                foreach ((Shape wheel, Shape other, Vector2 normal) in new[] { (c.a, c.b, c.normal), (c.b, c.a, -c.normal) })
+                {
+                    if (!(wheel.col is CircleCollider2D circle) || circle.destroyed || wheel.body == null
+                        || !motions.TryGetValue(wheel.body, out Motion m) || m.inverseInertia == 0f
+                        || other.body != null && !motions.ContainsKey(other.body)) continue;
+                    Box box = circle.WorldBox();
+                    Vector2 touch = box.Center - normal * ((box.xMax - box.xMin) / 2);
+                    grips.Add(new Grip
+                    {
+                        wheel = wheel.body, other = other.body, normal = normal,
+                        r = touch - wheel.body.position, rOther = other.body != null ? touch - other.body.position : Vector2.zero,
+                    });
+                }
+            }
+            return grips;
+        }
+
+        internal static float Cross(Vector2 a, Vector2 b) { return a.x * b.y - a.y * b.x; }
+
+        /// <summary>The inverse mass and inertia of a body in this step (zero for none, a kinematic body or a frozen rotation).</summary>
+        internal static (float mass, float inertia) InverseMass(Rigidbody2D b)
+        {
+            return b != null && motions.TryGetValue(b, out Motion m) ? (m.inverseMass, m.inverseInertia) : (0f, 0f);
+        }
+
+        /// <summary>Radians a second, counter-clockwise.</summary>
+        internal static float Spin(Rigidbody2D b) { return b == null ? 0f : b.angularVelocity * Mathf.Deg2Rad; }
+
+        /// <summary>The velocity of the point r from the body's position (zero for no body).</summary>
+        internal static Vector2 PointVelocity(Rigidbody2D b, Vector2 r)
+        {
+            float w = Spin(b);
+            return b == null ? Vector2.zero : b.velocity + new Vector2(-w * r.y, w * r.x);
+        }
+
+        /// <summary>An impulse at the point r from the body's position changes its velocity and spin.</summary>
+        internal static void Push(Rigidbody2D b, Vector2 impulse, Vector2 r)
+        {
+            float m = InverseMass(b).mass;
+            if (m == 0f) return;
+            b.velocity += impulse * m;
+            Turn(b, Cross(r, impulse));
+        }
+
+        internal static void Turn(Rigidbody2D b, float angularImpulse)
+        {
+            float i = InverseMass(b).inertia;
+            if (i != 0f) b.angularVelocity += angularImpulse * i * Mathf.Rad2Deg;
+        }
+
+        /// <summary>
+        /// The impulse on body a (and its opposite on b) at the points ra and rb that changes their
+        /// relative velocity by dv, for a joint as soft as gamma (0: rigid).
+        /// </summary>
+        internal static Vector2 PointImpulse(Rigidbody2D a, Vector2 ra, Rigidbody2D b, Vector2 rb, Vector2 dv, float gamma)
+        {
+            var (ma, ia) = InverseMass(a);
+            var (mb, ib) = InverseMass(b);
+            float k11 = ma + mb + ia * ra.y * ra.y + ib * rb.y * rb.y + gamma;
+            float k12 = -ia * ra.x * ra.y - ib * rb.x * rb.y;
+            float k22 = ma + mb + ia * ra.x * ra.x + ib * rb.x * rb.x + gamma;
+            float det = k11 * k22 - k12 * k12;
+            return det == 0f ? Vector2.zero : new Vector2(k22 * dv.x - k12 * dv.y, k11 * dv.y - k12 * dv.x) / det;
         }
 
         /// <summary>A box's moment of inertia over the body's own colliders (a unit box without any).</summary>
@@ -200,10 +351,13 @@ namespace UnityEngine
             return pairs;
         }
 
-        /// <summary>A pair needs a body; a solid pair needs a dynamic one; one body's colliders never touch.</summary>
+        /// <summary>
+        /// A pair needs a body; a solid pair needs a dynamic one; one body's colliders never touch,
+        /// nor do two bodies a joint joins.
+        /// </summary>
         static bool MayTouch(Shape a, Shape b)
         {
-            if (a.body == null && b.body == null || a.body == b.body) return false;
+            if (a.body == null && b.body == null || a.body == b.body || joined.Contains((a.body, b.body))) return false;
             if (!a.trigger && !b.trigger && !IsDynamic(a.body) && !IsDynamic(b.body)) return false;
             return !Physics2D.Ignored(a.col, b.col);
         }
@@ -230,7 +384,9 @@ namespace UnityEngine
             if (qx > Slop && qy > Slop && contacts.TryGetValue(key, out Contact last)) n = last.a.col == a.col ? last.normal : -last.normal;
             else n = Normal(A, B, qy > Slop && qx <= Slop || qx > Slop && qy > Slop && px < py);
             pushed[key] = (a.col, n);
-            float depth = n.x < 0f ? A.xMax - B.xMin : n.x > 0f ? B.xMax - A.xMin : n.y < 0f ? A.yMax - B.yMin : B.yMax - A.yMin;
+            // Pushed out to rest a hair inside, as a solver's allowed slop: a ray as long as the
+            // body's half size reaches what it rests on.
+            float depth = (n.x < 0f ? A.xMax - B.xMin : n.x > 0f ? B.xMax - A.xMin : n.y < 0f ? A.yMax - B.yMin : B.yMax - A.yMin) - Slop / 2;
             Rigidbody2D ra = a.body, rb = b.body;
             Vector2 va = ra != null ? ra.velocity : Vector2.zero, vb = rb != null ? rb.velocity : Vector2.zero;
             bool da = IsDynamic(ra), db = IsDynamic(rb);
