@@ -80,7 +80,7 @@ namespace UnityEngine
         public JointMotor2D motor;
 
         [NonSerialized] Vector2 r, bias;
-        [NonSerialized] float motorImpulse;
+        [NonSerialized] float motorImpulse, maxMotorImpulse;
 
         internal override void Prepare(float dt)
         {
@@ -88,6 +88,7 @@ namespace UnityEngine
             r = connectedBody != null ? anchor - connectedBody.position : Vector2.zero;
             bias = (Body.position - anchor) * (Stiffness / dt);
             motorImpulse = 0f;
+            maxMotorImpulse = motor.maxMotorTorque * dt;
         }
 
         internal override void Solve()
@@ -97,8 +98,8 @@ namespace UnityEngine
             if (turnMass > 0f)
             {
                 float relative = (Simulation2D.Spin(wheel) - Simulation2D.Spin(connectedBody)) + motor.motorSpeed * Mathf.Deg2Rad;
-                float old = motorImpulse, most = motor.maxMotorTorque * Time.fixedDeltaTime;
-                motorImpulse = Mathf.Clamp(motorImpulse - relative / turnMass, -most, most);
+                float old = motorImpulse;
+                motorImpulse = Mathf.Clamp(motorImpulse - relative / turnMass, -maxMotorImpulse, maxMotorImpulse);
                 Simulation2D.Turn(wheel, motorImpulse - old);
                 Simulation2D.Turn(connectedBody, old - motorImpulse);
             }
