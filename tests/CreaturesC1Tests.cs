@@ -4,6 +4,7 @@
 // movement and collision policy say (where `screen` puts it, its sounds). Where its own policy or
 // movement ends the run, the cause sent with LEVEL_END shows it; a creature with the base policy
 // ends as any other (RunTests, RunRulesTests), so its test stops once it has reacted.
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using static GameProcess;
@@ -106,6 +107,19 @@ public class CreaturesC1ThrowTests
         Assert.True(at[1].x > at[0].x + 25 && at[1].y == 0, output);
         Assert.Contains("Audio: play VineWhip", output);
         Assert.Equal("Item (CameraCollision)", EndCause(output));
+    }
+
+    [Fact]
+    public void TheMutantVineStandsOnAWallsSideWithItsFlowerGrowingBackOnTheOpenSide()
+    {
+        // Two whips along the floor, then one to the left side of the first low wall (x 148).
+        string output = PlayCreature("MutantVine", "tap 1500 10", "wait 6", "tap 1900 10", "wait 7", "tap 1900 10", "wait 8.2",
+            "tap 1878 30", "wait 2", "screen");
+
+        var body = Places(output).Single();
+        var flower = SpritePlaces(output, "Flower").Single();
+        Assert.Equal(148, body.x);
+        Assert.True(flower.x < body.x - 4 && flower.y == body.y, output);
     }
 }
 

@@ -45,7 +45,8 @@ public class CreaturesC3Tests
         var at = Places(output);
         Assert.InRange(at[10].x - at[0].x, 38, 44);
         Assert.Equal(1.5f, at[0].y);
-        Assert.True(at.Max(p => p.y) > 10, output);
+        // One jump a landing: the run does not stack them up to the ceiling.
+        Assert.InRange(at.Max(p => p.y), 10, 20);
         // The jaw, 1.5 over the body's centre at rest, rises as the head turns toward the finger, then comes back.
         var jaw = SpritePlaces(output, "Jaw");
         Assert.True(jaw[10].y - at[10].y > 2, output);

@@ -54,6 +54,13 @@ public class LevelGeneratorTests
         }
         Assert.Equal(CellType.Door, chunks[10][0, 4].type);
         Assert.Equal(CellType.BigChest, chunks[33][8, 4].type);
+
+        // Enumerated again after a reset, the level starts over at its first chunk.
+        level.MoveNext();
+        level.MoveNext();
+        level.Reset();
+        Assert.True(level.MoveNext());
+        Assert.Same(chunks[0], level.Current);
     }
 
     [Fact]

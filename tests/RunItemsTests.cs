@@ -1,4 +1,4 @@
-// The run's coins and chests through the game's own code: a coin the creature touches counts once,
+// The run's coins, keys and chests through the game's own code: a coin or key the creature touches counts once,
 // a chest pays only for a key, and the big chest's coins end a won run once the HUD has counted them.
 using System;
 using System.Collections.Generic;
@@ -22,6 +22,7 @@ public class RunItemsTests : IDisposable
     {
         var items = ScriptableObject.CreateInstance<ItemDatabase>();
         items.CoinPrefab = Prefab<Coin>("Coin");
+        items.KeyPrefab = Prefab<Key>("Key");
         items.ChestPrefab = Prefab<Chest>("Chest");
         items.BigChestPrefab = Engine.BuildPrefab(() =>
         {
@@ -92,13 +93,15 @@ public class RunItemsTests : IDisposable
     }
 
     [Fact]
-    public void CoinTouchedByTheCreatureCountsOnceAndGoesBackToItsPool()
+    public void CoinOrKeyTouchedByTheCreatureCountsOnceAndGoesBackToItsPool()
     {
         Coin coin = null;
+        Key key = null;
         Load(() =>
         {
             TestMovement.Creature(new Vector2(5, 5));
             coin = Spawn<Coin>(new Vector2(5, 5));
+            key = Spawn<Key>(new Vector2(5, 5));
         });
         Engine.Step(0.1f);
 
@@ -108,6 +111,11 @@ public class RunItemsTests : IDisposable
         Assert.Equal(1, RunData.Coins);
         Assert.Equal(new[] { "PICK_COIN 1" }, heard);
         Assert.Same(coin, theme.Obtain<Coin>());
+
+        // The key flies to its counter first, then goes back.
+        Assert.Equal(1, RunData.Keys);
+        Engine.Step(0.6f);
+        Assert.Same(key, theme.Obtain<Key>());
     }
 
     [Fact]

@@ -134,11 +134,11 @@ public class RunTests
     {
         using var game = Player();
         string output = Play(game, "tap 900 500", "wait 28", "screen", "click VideoButton", "wait 1", "screen",
-            "click RewardOkButton", "wait 3", "screen", "click RetryButton", "wait 3", "screen");
+            "click RewardOkButton", "wait 3", "screen", "click RetryButton", "wait 3", "screen", "tap 900 500", "wait 28");
 
         // Left idle, the Lizard is pushed by the camera's left edge against a wall.
         Assert.Contains("Cause Death=Squeezed", output);
-        string popup = ScreenAfter(output, "wait 28");
+        string popup = Screens(output)[0];
         Shows(popup, "text TotalCoins: 150", "button VideoButton");
         Assert.DoesNotContain("GoToMixButton", popup);
         Shows(output, "Analytics: Available Video", "Advertisement: video rewardedVideoZone Finished",
@@ -147,5 +147,8 @@ public class RunTests
         Assert.Contains("text TotalCoins: 200", ScreenAfter(output, "click RewardOkButton"));
         Assert.Equal(200, Saved(game, "coins").GetInt32());
         Assert.Contains("text TapToStartText: Tap to start", ScreenAfter(output, "click RetryButton"));
+        // The retried run adds the time since the first run's end to the played time, not all the session's again.
+        float[] played = Numbers(output, "Total Played Time=([\\d.]+)"), runs = Numbers(output, "EndGameRun .*, Time=([\\d.]+)");
+        Assert.InRange(played[1] - played[0], runs[1], runs[1] + 10);
     }
 }

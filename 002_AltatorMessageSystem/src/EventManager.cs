@@ -81,7 +81,7 @@ namespace Altator.MessageSystem
             // unsubscribes during the call does not alter the dictionary mid-enumeration.
             foreach (KeyValuePair<object, OnEvent> item in ListenerGroup)
             {
-                if (!item.Value.Equals(null))
+                if (item.Value != null)
                     Event += item.Value;
             }
 

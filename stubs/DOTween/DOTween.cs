@@ -36,6 +36,11 @@ namespace DG.Tweening
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { return Set(t, x => x.easeType = ease); }
 
+        public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween
+        {
+            return Set(t, x => { x.easeType = ease; x.easeOvershootOrAmplitude = overshoot; });
+        }
+
         public static T SetDelay<T>(this T t, float delay) where T : Tween { return Set(t, x => x.delay = delay); }
 
         /// <summary>-1 loops forever (inside a Sequence it plays once).</summary>

@@ -205,7 +205,7 @@ namespace MixyCreeps
             flower.transform.localScale = Vector3.zero;
 
             var angle = targetAngle;
-            var localAngle = Mathf.Abs((int)targetAngle);
+            var localAngle = -(int)targetAngle;
 
             var increasingX = Mathf.RoundToInt(Mathf.Sin(localAngle * Mathf.Deg2Rad)) * flowerOffsetY;
             var increasingY = Mathf.RoundToInt(Mathf.Cos(localAngle * Mathf.Deg2Rad)) * flowerOffsetY;

@@ -9,7 +9,7 @@ namespace MixyCreeps
             base.Activate();
 
             children.Shuffle();
-            int activeQuantity = Random.Range(0, children.Length);
+            int activeQuantity = Random.Range(0, children.Length + 1);
             for (int i = 0; i < activeQuantity; i++)
             {
                 children[i].Activate();

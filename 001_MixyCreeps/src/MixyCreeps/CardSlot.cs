@@ -38,6 +38,11 @@ namespace MixyCreeps
 
         public virtual void SetCard(ParentCard card)
         {
+            if (Card != null && Card.Slot == this)
+            {
+                Card.Slot = null;
+            }
+
             if (card == null)
             {
                 Card = null;

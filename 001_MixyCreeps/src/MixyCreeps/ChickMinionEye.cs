@@ -19,7 +19,7 @@ namespace MixyCreeps
 
         void Update ()
         {
-            targetAngle += speedMovement * Time.deltaTime % 360.0f;
+            targetAngle = (targetAngle + speedMovement * Time.deltaTime) % (2 * Mathf.PI);
             float rad = radiusMovement * transform.localScale.x;
             Vector3 target = new Vector2(Mathf.Cos(targetAngle + targetAngleMod), Mathf.Sin(targetAngle + targetAngleMod)) * rad;
             target.z = transform.localPosition.z;

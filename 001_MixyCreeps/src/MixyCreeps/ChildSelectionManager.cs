@@ -201,7 +201,7 @@ namespace MixyCreeps
 
                 int? clickedCardIndex = GetClickedCardIndex(e.Touch);
 
-                if (scrollingSpeed < thresholdSpeed && Mathf.Abs(startTouchX - e.Touch.Position.x) < tapDistanceThreshold * TouchManager.Instance.DPI)
+                if (Mathf.Abs(scrollingSpeed) < thresholdSpeed && Mathf.Abs(startTouchX - e.Touch.Position.x) < tapDistanceThreshold * TouchManager.Instance.DPI)
                 {
                     if (clickedCardIndex != null)
                     {

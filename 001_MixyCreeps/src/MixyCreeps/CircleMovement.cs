@@ -23,7 +23,7 @@ namespace MixyCreeps
             if (touchTracking.currentTouch != null)
             {
                 Vector2 clickPosition = Camera.main.ScreenToWorldPoint(touchTracking.currentTouch.touchPoint.Position);
-                clickPosition = transform.InverseTransformPoint(clickPosition);
+                clickPosition = transform.parent.InverseTransformPoint(clickPosition);
                 Vector2 clickDirection = clickPosition - (Vector2)transform.localPosition;
 
                 direction = MathExtension.Angle(clickDirection, false);

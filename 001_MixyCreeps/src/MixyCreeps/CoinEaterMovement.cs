@@ -55,7 +55,7 @@ namespace MixyCreeps
         {
             SwipeGesture gesture = (SwipeGesture)sender;
 
-            float swipeMagnitude = gesture.ScreenSwipeVector.magnitude;
+            float swipeMagnitude = (Camera.main.ScreenToWorldPoint(gesture.ScreenSwipeVector) - Camera.main.ScreenToWorldPoint(Vector2.zero)).magnitude;
 
             if (swipeMagnitude > size)
             {

@@ -68,7 +68,7 @@ namespace MixyCreeps
             Image icon = Instantiate(CreatureDatabase.GetParentDataFromName(parentName).Icon.Asset).GetComponent<Image>();
             icon.transform.SetParent(parent, false);
 
-            icon.color = Color.white;
+            icon.color = new Color(1f, 1f, 1f, 0f);
             icon.DOFade(1f, FadeInDuration).SetEase(Ease.OutExpo);
             icon.DOFade(1f, FadeInDuration).SetEase(Ease.OutExpo);
 

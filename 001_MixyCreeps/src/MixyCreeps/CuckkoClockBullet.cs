@@ -148,7 +148,7 @@ namespace MixyCreeps
 
         internal void Destroy()
         {
-            Destroy(turboBar);
+            Destroy(turboBar.gameObject);
         }
 
         internal void Shoot(Vector2 position, float angle, float force)

@@ -13,6 +13,7 @@ namespace MixyCreeps
         [SerializeField] private float offsetGroundDetection = 11;
         [SerializeField] private float timeFrequencyJump = 1;
         TouchTapping touchTapping;
+        bool wasOnGround;
 
         void Awake()
         {
@@ -23,8 +24,10 @@ namespace MixyCreeps
 
         private void FixedUpdate()
         {
-            if (IsOnGround(mainRb2d.transform.position))
+            bool onGround = IsOnGround(mainRb2d.transform.position);
+            if (onGround && !wasOnGround)
                 StartCoroutine(PutJump(timeFrequencyJump));
+            wasOnGround = onGround;
 
             Vector2 velocity = mainRb2d.velocity;
             velocity.x = speed;

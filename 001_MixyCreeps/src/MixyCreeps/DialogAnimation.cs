@@ -26,9 +26,8 @@ namespace MixyCreeps
             backgroundImage.DOFade(0, 0.25f).SetEase(Ease.Linear).OnComplete(() =>
             {
                 gameObject.SetActive(false);
+                callback();
             });
-
-            callback();
         }
     }
 }

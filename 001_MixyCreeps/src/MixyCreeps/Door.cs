@@ -34,6 +34,7 @@ namespace MixyCreeps
 		private SpriteRenderer DoorTop;
 		private SpriteRenderer DoorBottom;
 		private int id;
+		private Sequence openSequence;
 
 		public class Pool : Pool<Door> 
 		{
@@ -89,8 +90,8 @@ namespace MixyCreeps
 	
 		public override void OnObtain() {
 			base.OnObtain();
-			DoorTop.sprite = doorSprites.Sprites[id].Top;
-			DoorBottom.sprite = doorSprites.Sprites[id].Bottom;
+			DoorTop.sprite = doorSprites.Sprites[id % doorSprites.Sprites.Length].Top;
+			DoorBottom.sprite = doorSprites.Sprites[id % doorSprites.Sprites.Length].Bottom;
 		}
 
 		public override void OnFree() {
@@ -121,7 +122,7 @@ namespace MixyCreeps
 			var time = actualLength / cameraBehaviour.Speed;
 			var doorOpeningTime = 1 * time;
 
-			var sequence = DOTween.Sequence();
+			var sequence = openSequence = DOTween.Sequence();
 			sequence.Append(key.transform
 				                .DOMove(star.transform.position, doorOpeningTime * .25f, false)
 				                .SetEase(Ease.OutExpo))
@@ -168,6 +169,7 @@ namespace MixyCreeps
 
 		private void Close() {
 			isOpenned = false;
+			openSequence?.Kill();
 			upperCol.enabled = true;
 			lowerCol.enabled = true;
 			upperCol.transform.localScale =

@@ -55,10 +55,9 @@ namespace MixyCreeps
 					.Insert(.0f, transform.DOScale(0.75f, duration).SetEase(Ease.InBack))
 					.AppendCallback(() => {
 						EventManager.Instance.PostNotification("PICK_KEY", this, 1);
-						sequence
-						.AppendCallback(() => {
-							Destroy();
-						});
+					})
+					.AppendCallback(() => {
+						Destroy();
 					});
 				EventManager.Instance.PostNotification(EventNames.TRIGGER_FX, this, FX_CLIP.KEY_PICKUP);
 			}

@@ -102,7 +102,7 @@ namespace MixyCreeps
 
             // Generate particle
             float rand = Random.Range(0.0f, 1.0f);
-            if (rand > particleProvability)
+            if (rand > particleProvability && minionList.Count > 0)
             {
                 featherInstance = (ParticleSystem)Instantiate(feather);
 

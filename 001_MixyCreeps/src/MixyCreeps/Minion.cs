@@ -255,9 +255,9 @@ namespace MixyCreeps
                 }
                 else
                 {
-                    body.color = new Color(160.0f, 0.0f, 0.0f, 1.0f);
-                    wingLeft.color = new Color(255.0f, 0.0f, 0.0f, 1.0f);
-                    wingRight.color = new Color(255.0f, 0.0f, 0.0f, 1.0f);
+                    body.color = new Color(160.0f / 255.0f, 0.0f, 0.0f, 1.0f);
+                    wingLeft.color = new Color(1.0f, 0.0f, 0.0f, 1.0f);
+                    wingRight.color = new Color(1.0f, 0.0f, 0.0f, 1.0f);
                 }
             }
         }  

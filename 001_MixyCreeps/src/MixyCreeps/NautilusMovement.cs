@@ -92,7 +92,7 @@ namespace MixyCreeps
                             addDelayedImpulse = false;
                         }
                     }
-                    else if (angle < targetAngle)
+                    else
                     {
                         angle += angleVariation;
                         if (angle > targetAngle)

@@ -32,7 +32,7 @@ namespace MixyCreeps
             if (touchTracking.currentTouch != null)
             {
                 Vector2 worldPos = Camera.main.ScreenToWorldPoint(touchTracking.currentTouch.touchPoint.Position);
-                worldPos = transform.InverseTransformPoint(worldPos);
+                worldPos = transform.parent.InverseTransformPoint(worldPos);
                 Vector2 dif = worldPos - (Vector2)transform.localPosition;
 
                 angle = MathExtension.Angle(dif, false);

@@ -52,7 +52,7 @@ namespace MixyCreeps
                 {
                     // A camera is kept only if its direct parent is the main camera's object;
                     // deeper children are destroyed.
-                    if ((cam.transform.parent == null || cam.transform.parent.gameObject != mainCamera.gameObject))
+                    if ((mainCamera == null || cam.transform.parent == null || cam.transform.parent.gameObject != mainCamera.gameObject))
                     {
                         Destroy(cam.gameObject);
                     }

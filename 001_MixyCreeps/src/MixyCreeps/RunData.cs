@@ -32,7 +32,7 @@ namespace MixyCreeps
 
                 if (DoorPositions != null)
                 {
-                    foreach (int doorPosition in DoorPositions)
+                    foreach (float doorPosition in DoorPositions)
                     {
                         if (Distance > doorPosition)
                         {

@@ -1,7 +1,7 @@
 /*
  * Plays a named clip on an AudioSource from GetFreeAudio, routing it to the effects or music mixer
  * group and applying that group's saved mute and volume before playback. Awake sets a single
- * static instance and OnDestroy clears it, so callers reach the manager through Instance. When a
+ * static instance and its OnDestroy clears it, so callers reach the manager through Instance. When a
  * callback is given, a coroutine runs it after the clip's length.
  */
 using UnityEngine;
@@ -31,8 +31,9 @@ namespace MixyCreeps
 
         private void OnDestroy()
         {
-            // Clears the static reference so Instance returns null once this object is destroyed.
-            instance = null;
+            // Clears the static reference so Instance returns null once the live manager is destroyed.
+            if (instance == this)
+                instance = null;
         }
 
         /// <summary>

@@ -17,8 +17,7 @@ namespace MixyCreeps
                 if (star.activeSelf)
                 {
                     star.transform.localScale = Vector3.zero;
-                    DOTween.defaultEaseOvershootOrAmplitude = 5.0f;
-                    star.transform.DOScale(1.0f, 0.5f).SetEase(Ease.OutBack).SetDelay(index*0.5f);
+                    star.transform.DOScale(1.0f, 0.5f).SetEase(Ease.OutBack, 5.0f).SetDelay(index*0.5f);
 
                 }
                 index++;

@@ -26,6 +26,8 @@ namespace MixyCreeps {
         {
             switch (conditionType)
             {
+                case ConditionType.None:
+                    return true;
                 case ConditionType.SpeedX:
                     return creatureMovement.TargetToFollow.GetComponent<Rigidbody2D>().velocity.x >= conditionValue;
                 case ConditionType.SpeedY:

@@ -131,15 +131,15 @@ namespace MixyCreeps
 		void StartDissapear()
 		{				
 			DOTween.Sequence()
-				.Append(transform.DOScale(1.25f, disapearCount * 0.15f)).SetEase(Ease.OutQuad)
+				.Append(transform.DOScale(1.25f, disapearCount * 0.15f).SetEase(Ease.OutQuad))
 				.Append(transform.DOScale(0.0f, disapearCount * 0.35f)).OnComplete(() => Transport());
 		}
 
 		void StartAppear(float time)
 		{
 			DOTween.Sequence()
-				.Append(transform.DOScale(1.25f, time * 0.75f)).SetEase(Ease.OutQuad)
-				.Append(transform.DOScale(1.00f,time * 0.25f)).SetEase(Ease.OutBounce).OnComplete(() => DoReady());
+				.Append(transform.DOScale(1.25f, time * 0.75f).SetEase(Ease.OutQuad))
+				.Append(transform.DOScale(1.00f,time * 0.25f).SetEase(Ease.OutBounce)).OnComplete(() => DoReady());
 		}
 
 		void DoReady()
@@ -151,6 +151,7 @@ namespace MixyCreeps
 			}
 			else
 			{
+				bufferEntry = false;
 				state = State.Ready;
 			}
 		}

@@ -31,7 +31,7 @@ namespace MixyCreeps.Start
             var movement = body.gameObject.Add<CuteRexMovement>()
                 .Set("targetToFollow", body.transform)
                 .Set("speed", 10f)
-                .Set("jumpForce", 18f)
+                .Set("jumpForce", 800f)
                 .Set("offsetGroundDetection", 1.2f);
             return Controller(movement);
         }

@@ -28,7 +28,7 @@ namespace MixyCreeps.Start
             GameObject pivot = Build.Obj("TentaclePivot", head.transform, 0, 0.5f);
             Part("Tentacle", pivot.transform, 0, 0.5f).GetComponent<SpriteRenderer>().enabled = false;
 
-            GameObject flower = Part("Flower", vine.transform, 0, 6);
+            GameObject flower = Part("Flower", vine.transform, 0, 6, listed: true);
             Build.Obj("Leaves", flower.transform).Add<ParticleSystem>();
 
             var movement = vine.Add<AlienVineMovement>()

@@ -105,6 +105,7 @@ namespace MixyCreeps.Analytics
             DataCenter.AnalyticsData.TotalCollectedCoins += (int)Params[1];
             var sessionLenght = Time.time - timeSession;
             DataCenter.AnalyticsData.TotalPlayedTime += sessionLenght;
+            timeSession = Time.time;
 
             string eventFormattedTotalData = "TotalData";
             dataEndGameRun = new Dictionary<string, object>();

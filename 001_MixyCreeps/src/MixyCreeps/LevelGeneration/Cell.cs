@@ -26,7 +26,7 @@ namespace MixyCreeps.LevelGeneration
 
 		public static bool IsBonus(CellType type)
 		{
-			return type == CellType.Coin || type == CellType.Key || type == CellType.Chest;
+			return type == CellType.Coin || type == CellType.Key || type == CellType.Chest || type == CellType.BigChest;
 		}
 
 		public static bool IsObstacle(CellType type)

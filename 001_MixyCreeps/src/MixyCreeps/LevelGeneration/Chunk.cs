@@ -151,7 +151,7 @@ namespace MixyCreeps.LevelGeneration
                 }
                 else
                 {
-                    verticalTop = Mathf.Min(break_point / 2, this.size.y - (int)pathPoint.y);
+                    verticalTop = Mathf.Min(break_point / 2, this.size.y - 1 - (int)pathPoint.y);
                     verticalBottom = break_point - verticalTop;
                 }
 

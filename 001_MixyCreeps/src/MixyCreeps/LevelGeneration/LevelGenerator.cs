@@ -470,9 +470,9 @@ namespace MixyCreeps.LevelGeneration
       get
       {
         var length = 0;
-        foreach (var chunk in chunks)
+        foreach (var chunk in chunks.Skip(generationParameters.startingChunk))
           length += chunk.size.x;
-        return length - generationParameters.startingChunk;
+        return length;
       }
     }
 
@@ -536,7 +536,7 @@ namespace MixyCreeps.LevelGeneration
 
     public void Reset()
     {
-      position = generationParameters.startingChunk;
+      position = generationParameters.startingChunk - 1;
     }
 
     /// <summary>
