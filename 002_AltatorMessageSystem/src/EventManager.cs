@@ -35,7 +35,7 @@ namespace Altator.MessageSystem
         /// <summary> 
         /// AddListener
         /// </summary>
-        public void AddListener(string Event_Type, object Recevier, OnEvent Listener)
+        public void AddListener(string Event_Type, object Receiver, OnEvent Listener)
         {
             Dictionary<object, OnEvent> ListenerGroup = null;
 
@@ -43,12 +43,12 @@ namespace Altator.MessageSystem
             {
                 // Dictionary.Add throws if this receiver already has a callback for this event
                 // type, so each receiver holds at most one per type.
-                ListenerGroup.Add(Recevier, Listener);
+                ListenerGroup.Add(Receiver, Listener);
                 return;
             }
 
             ListenerGroup = new Dictionary<object, OnEvent>();
-            ListenerGroup.Add(Recevier, Listener);
+            ListenerGroup.Add(Receiver, Listener);
 
             Listeners.Add(Event_Type, ListenerGroup);
         }
@@ -56,13 +56,13 @@ namespace Altator.MessageSystem
         /// <summary>
         /// Remove specific event
         /// </summary>
-        public void RemoveListener(string Event_Type, object Receviers)
+        public void RemoveListener(string Event_Type, object Receiver)
         {
             Dictionary<object, OnEvent> ListenerGroup = null;
             if (Listeners.TryGetValue(Event_Type, out ListenerGroup))
             {
                 // An unknown receiver is ignored, and an emptied inner dictionary is kept.
-                ListenerGroup.Remove(Receviers);
+                ListenerGroup.Remove(Receiver);
             }
         }
 
