@@ -141,9 +141,8 @@ namespace MixyCreeps
             }
         }
 
-        private void SetAngle(Vector2 obj)
+        private void SetAngle(Vector2 hookPosition)
         {
-            var hookPosition = obj;
             var delta =  hookPosition - (Vector2)transform.position;
 
             var angle = delta.Angle(true);

@@ -72,7 +72,7 @@ namespace MixyCreeps
         public event SelectedEventHandler OnCardSelected;
         public event NextEventHandler OnNextCard;
 
-        private void FireOnCarSelected(CreatureCard creatureCard)
+        private void FireOnCardSelected(CreatureCard creatureCard)
         {
             if (OnCardSelected != null)
                 OnCardSelected(creatureCard);
@@ -295,10 +295,10 @@ namespace MixyCreeps
             RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.Position), Vector3.forward, float.PositiveInfinity, Layers.CHILD_SELECTION.Mask);
             if (hit)
             {
-                var Guise = hit.collider.GetComponentInParent<CreatureCard>();
+                var card = hit.collider.GetComponentInParent<CreatureCard>();
 
-                if(Guise != null)
-                    return cards.IndexOf(Guise);
+                if(card != null)
+                    return cards.IndexOf(card);
             }
 
             return null;
@@ -366,7 +366,7 @@ namespace MixyCreeps
 
             if (cards[ScrollPositionToCardIndex()].IsUnlocked)
             {
-                FireOnCarSelected(cards[GetCreatureindex()]);
+                FireOnCardSelected(cards[GetCreatureindex()]);
             }
 
             idx = GetCreatureindex();

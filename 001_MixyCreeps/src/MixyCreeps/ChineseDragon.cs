@@ -59,8 +59,8 @@ namespace MixyCreeps
             mainRb2d = head.GetComponent<Rigidbody2D>();
             col = head.GetComponent<PolygonCollider2D>();
             groundYOffset = (col.bounds.max.y - col.bounds.min.y) * 0.8f;
-            var getChild = bodyParts.GetComponentsInChildren<ChineseDragonBody>().Length;
-            for (int i = 0; i < getChild; i++)
+            var bodyCount = bodyParts.GetComponentsInChildren<ChineseDragonBody>().Length;
+            for (int i = 0; i < bodyCount; i++)
             {
                 if (i == 0)
                 {

@@ -54,9 +54,9 @@ namespace MixyCreeps
             tapped = true;
             EventManager.Instance.PostNotification(EventNames.TRIGGER_FX, this, FX_CLIP.FLAPPY_HORN_FLAP);
             wing.Flutt();
-            float l = UnityEngine.Random.Range(0, 1000);
+            float roll = UnityEngine.Random.Range(0, 1000);
 
-            if (l > 700)
+            if (roll > 700)
             {
                 featherInstance = Instantiate(feather);
                 featherInstance.transform.SetPosition(new Vector2(mainRb2d.position.x + 5, mainRb2d.position.y + 2));

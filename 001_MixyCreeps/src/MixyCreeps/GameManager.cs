@@ -161,14 +161,14 @@ namespace MixyCreeps
             {
                 case CreatureMetadata.CameraType.AutoScroll:
                     // add camera auto scroll
-                    CameraAutoScroll cameraFollow = parentObject.AddComponent<CameraAutoScroll>();
-                    cameraFollow.Init(creatureController, creatureController.CreatureData.Metadata.Asset, playedCreature.transform.position);
-                    cameraBehaviour = cameraFollow;
+                    CameraAutoScroll cameraAutoScroll = parentObject.AddComponent<CameraAutoScroll>();
+                    cameraAutoScroll.Init(creatureController, creatureController.CreatureData.Metadata.Asset, playedCreature.transform.position);
+                    cameraBehaviour = cameraAutoScroll;
                     break;
                 case CreatureMetadata.CameraType.Follow:
-                    CameraFollow cameraAutoscroll = parentObject.AddComponent<CameraFollow>();
-                    cameraAutoscroll.Init(creatureController, creatureController.CreatureData.Metadata.Asset.CameraOffset, playedCreature.transform.position);
-                    cameraBehaviour = cameraAutoscroll;
+                    CameraFollow cameraFollow = parentObject.AddComponent<CameraFollow>();
+                    cameraFollow.Init(creatureController, creatureController.CreatureData.Metadata.Asset.CameraOffset, playedCreature.transform.position);
+                    cameraBehaviour = cameraFollow;
                     break;
             }
 

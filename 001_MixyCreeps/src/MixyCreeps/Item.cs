@@ -30,7 +30,7 @@ namespace MixyCreeps
 			foreach (var dispatcher in collisionDispatchers) {
 				dispatcher.TriggerEnter2D += OnItemEntersTrigger;
 				dispatcher.CollisionEnter2D += OnItemStartColliding;
-				dispatcher.TriggerExit2D += OnItemExistsTrigger;
+				dispatcher.TriggerExit2D += OnItemExitsTrigger;
 				dispatcher.CollisionExit2D += OnItemFinishColliding;
 			}
 		}
@@ -41,7 +41,7 @@ namespace MixyCreeps
 				} else {
 					dispatcher.TriggerEnter2D -= OnItemEntersTrigger;
 					dispatcher.CollisionEnter2D -= OnItemStartColliding;
-					dispatcher.TriggerExit2D -= OnItemExistsTrigger;
+					dispatcher.TriggerExit2D -= OnItemExitsTrigger;
 					dispatcher.CollisionExit2D -= OnItemFinishColliding;
 				}
 			}
@@ -74,7 +74,7 @@ namespace MixyCreeps
 			OnEndReact(collision.collider.GetComponent<CreatureHitBox>(), true, self, collision.contacts);
 		}
 
-		protected virtual void OnItemExistsTrigger(Collider2D collider, Collider2D self) {
+		protected virtual void OnItemExitsTrigger(Collider2D collider, Collider2D self) {
 			OnEndReact(collider.GetComponent<CreatureHitBox>(), false, self);
 		}
 

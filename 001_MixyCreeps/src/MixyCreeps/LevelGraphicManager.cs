@@ -58,7 +58,7 @@ namespace MixyCreeps
         {
             if (!IsReady) return;
 
-            Rect worldSpaceSameraRect = Camera.main.WorldSpaceCameraRect();
+            Rect worldSpaceCameraRect = Camera.main.WorldSpaceCameraRect();
 
             // Runs once: the landscape and the tile cursors are set up on the first frame a theme
             // is ready.
@@ -67,13 +67,13 @@ namespace MixyCreeps
                 SpawnLandscape();
                 isStarting = false;
 
-                currentBackgroundX = worldSpaceSameraRect.xMin;
-                currentCeilingX = worldSpaceSameraRect.xMin;
-                currentFloorX = worldSpaceSameraRect.xMin;
+                currentBackgroundX = worldSpaceCameraRect.xMin;
+                currentCeilingX = worldSpaceCameraRect.xMin;
+                currentFloorX = worldSpaceCameraRect.xMin;
             }
 
             // fill the background with tiles while under the camera
-            while (currentBackgroundX <= worldSpaceSameraRect.xMax)
+            while (currentBackgroundX <= worldSpaceCameraRect.xMax)
             {
                 Background nextBackground = SpawnNextBackground(new Vector2(currentBackgroundX, 0));
                 // Each fill loop relies on tiles having a positive width, otherwise its cursor
@@ -82,14 +82,14 @@ namespace MixyCreeps
             }
 
             // fill the ceiling with tiles while under the camera
-            while (currentCeilingX <= worldSpaceSameraRect.xMax)
+            while (currentCeilingX <= worldSpaceCameraRect.xMax)
             {
                 Ceiling nextCeiling = SpawnNextCeiling(new Vector2(currentCeilingX, 0));
                 currentCeilingX += nextCeiling.Size.x;
             }
 
             // fill the ground with tiles while under the camera
-            while (currentFloorX <= worldSpaceSameraRect.xMax + 20)
+            while (currentFloorX <= worldSpaceCameraRect.xMax + 20)
             {
                 // The floor row is kept 20 units further ahead than the background and ceiling
                 // rows.

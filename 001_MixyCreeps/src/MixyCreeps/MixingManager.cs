@@ -130,15 +130,15 @@ namespace MixyCreeps
     internal void Swap(ParentCard fromCard, CardSlot toSlot)
     {
       CardSlot fromSlot = fromCard.Slot;
-      ParentCard twoCard = toSlot.Card;
+      ParentCard toCard = toSlot.Card;
 
-      if (twoCard != null)
-        twoCard.Slot = null;
+      if (toCard != null)
+        toCard.Slot = null;
       if (fromCard != null)
         fromCard.Slot = null;
 
       if (fromSlot != null)
-        fromSlot.SetCard(twoCard);
+        fromSlot.SetCard(toCard);
       if (toSlot != null)
         toSlot.SetCard(fromCard);
 

@@ -6,7 +6,7 @@ namespace MixyCreeps
         {
             base.Activate();
 
-            children.WeightedRandom(children => children.Weight).Activate();
+            children.WeightedRandom(child => child.Weight).Activate();
         }
     }
 }

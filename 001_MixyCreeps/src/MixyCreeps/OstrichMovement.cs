@@ -30,18 +30,18 @@ namespace MixyCreeps
 		protected override void OnEnable ()
 		{
 			base.OnEnable ();
-			touchTracking.OnStartTracking += TouchTapping_OnStartTracking;
-			touchTracking.OnEndTracking += TouchTapping_OnEndTracking;
+			touchTracking.OnStartTracking += TouchTracking_OnStartTracking;
+			touchTracking.OnEndTracking += TouchTracking_OnEndTracking;
 		}
 
 		protected override void OnDisable ()
 		{
-			touchTracking.OnStartTracking -= TouchTapping_OnStartTracking;
-			touchTracking.OnEndTracking -= TouchTapping_OnEndTracking;
+			touchTracking.OnStartTracking -= TouchTracking_OnStartTracking;
+			touchTracking.OnEndTracking -= TouchTracking_OnEndTracking;
 			base.OnDisable ();
 		}
 
-		private void TouchTapping_OnStartTracking(TouchTracking.TrackedTouch obj)
+		private void TouchTracking_OnStartTracking(TouchTracking.TrackedTouch obj)
 		{
 			if(IsOnGround(mainRb2d.transform.position)) 
 			{
@@ -53,7 +53,7 @@ namespace MixyCreeps
 			}
 		}
 
-		private void TouchTapping_OnEndTracking(TouchTracking.TrackedTouch obj)
+		private void TouchTracking_OnEndTracking(TouchTracking.TrackedTouch obj)
 		{
 			if(mainRb2d.velocity.y > 0) 
 			{

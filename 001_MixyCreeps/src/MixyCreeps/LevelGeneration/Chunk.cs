@@ -55,11 +55,11 @@ namespace MixyCreeps.LevelGeneration
             cells = new Cell[size.x, size.y];
             // Every cell starts as its own Cell of type None, so later in-place type changes
             // affect only that cell.
-            for (int y = 0; y < size.x; y++)
+            for (int x = 0; x < size.x; x++)
             {
-                for (int x = 0; x < size.y; x++)
+                for (int y = 0; y < size.y; y++)
                 {
-                    cells[y, x] = new Cell(CellType.None);
+                    cells[x, y] = new Cell(CellType.None);
                 }
             }
             this.startPoint = startPoint;

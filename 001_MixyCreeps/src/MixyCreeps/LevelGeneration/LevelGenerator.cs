@@ -256,12 +256,12 @@ namespace MixyCreeps.LevelGeneration
       // When chestCount is at most n-1, the slice starts at chestCount and takes n-chestCount
       // items, which is every candidate after the chosen keys. For example, chestCount 2 with n 26
       // gives 2 keys and 24 chest candidates.
-      var count_1 = Mathf.Min(chestCount, remainingChunks.Count - 1);
-      var count_2 = Mathf.Max(0, remainingChunks.Count - chestCount);
-      var remainingChestChunks = remainingChunks.GetRange(count_1, count_2);
+      var sliceStart = Mathf.Min(chestCount, remainingChunks.Count - 1);
+      var sliceCount = Mathf.Max(0, remainingChunks.Count - chestCount);
+      var remainingChestChunks = remainingChunks.GetRange(sliceStart, sliceCount);
       remainingChestChunks.Sort();
       // Removing the slice leaves only the key chunks in remainingChunks.
-      remainingChunks.RemoveRange(count_1, count_2);
+      remainingChunks.RemoveRange(sliceStart, sliceCount);
 
       remainingChunks.Sort();
       return new KeyChestDistribution(remainingChunks, remainingChestChunks);

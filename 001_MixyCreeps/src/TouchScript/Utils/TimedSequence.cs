@@ -34,51 +34,51 @@ namespace TouchScript.Utils
         // Returns all elements appered since 'time' moment in order of occurance
         public IList<T> FindElementsLaterThan(float time)
         {
-            var vn = new List<T>();
+            var elements = new List<T>();
             // Stops at the first item not later than time, so older entries past it are never
             // reached.
             for (var i = points.Count - 1; i >= 0; i--)
             {
-                if (timestamps[i] > time) vn.Add(points[i]);
+                if (timestamps[i] > time) elements.Add(points[i]);
                 else break;
             }
             // Items are collected newest first, and reversing restores insertion order.
-            vn.Reverse();
-            return vn;
+            elements.Reverse();
+            return elements;
         }
 
         public IList<T> FindElementsLaterThan(float time, out float lastTime)
         {
-            var vn = new List<T>();
+            var elements = new List<T>();
             int i;
             for (i = points.Count - 1; i >= 0; i--)
             {
-                if (timestamps[i] > time) vn.Add(points[i]);
+                if (timestamps[i] > time) elements.Add(points[i]);
                 else break;
             }
-            vn.Reverse();
+            elements.Reverse();
             // lastTime is the earliest returned timestamp, or time itself when nothing matched;
             // e.g. stamps 1, 2, 3 with time 1.5 return the last two items and lastTime 2.
             if (i < points.Count - 1) lastTime = timestamps[i+1];
             else lastTime = time;
-            return vn;
+            return elements;
         }
 
         public IList<T> FindElementsLaterThan(float time, System.Predicate<T> predicate)
         {
-            var vn = new List<T>();
+            var elements = new List<T>();
             for (var i = points.Count - 1; i >= 0; i--)
             {
                 if (timestamps[i] > time)
                 {
                     // An item the predicate rejects does not end the scan; only an older timestamp
                     // does.
-                    if (predicate(points[i])) vn.Add(points[i]);
+                    if (predicate(points[i])) elements.Add(points[i]);
                 }
                 else break;
             }
-            vn.Reverse();
-            return vn;
+            elements.Reverse();
+            return elements;
         }
     }
 }
