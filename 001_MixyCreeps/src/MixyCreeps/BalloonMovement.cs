@@ -92,7 +92,7 @@ namespace MixyCreeps
         {
             for(int i = 0; i < positionSparks.Length; i++)
             {
-                sparksInstance = (ParticleSystem)Instantiate(sparks);
+                sparksInstance = Instantiate(sparks);
                 sparksInstance.transform.SetPosition(positionSparks[i].position);
             }
         }

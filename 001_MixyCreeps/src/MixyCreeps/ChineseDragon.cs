@@ -179,7 +179,7 @@ namespace MixyCreeps
         {
             var height = groundYOffset;
 
-            Debug.DrawLine(mainRb2d.transform.position, (Vector3)((Vector2)mainRb2d.transform.position + Vector2.up * height), Color.blue, 1);
+            Debug.DrawLine(mainRb2d.transform.position, (Vector2)mainRb2d.transform.position + Vector2.up * height, Color.blue, 1);
 
             return mainRb2d.transform.position.y + height >= 36;
         }
@@ -188,7 +188,7 @@ namespace MixyCreeps
         {
             var height = groundYOffset;
 
-            Debug.DrawLine(mainRb2d.transform.position, (Vector3)((Vector2)mainRb2d.transform.position + Vector2.down * height), Color.yellow, 1);
+            Debug.DrawLine(mainRb2d.transform.position, (Vector2)mainRb2d.transform.position + Vector2.down * height, Color.yellow, 1);
 
             return mainRb2d.transform.position.y - height <= 0;
         }

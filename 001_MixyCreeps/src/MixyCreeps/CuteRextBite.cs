@@ -52,7 +52,7 @@ namespace MixyCreeps
         {
             if (actState == ActionState.Idle)
             {
-                Vector2 tapPosition = (Vector2)Camera.main.ScreenToWorldPoint(obj);
+                Vector2 tapPosition = Camera.main.ScreenToWorldPoint(obj);
                 Vector2 dir = tapPosition - (Vector2)this.transform.position;
                 targetAngle = Mathf.Clamp(dir.Angle(), -maxRotationAngle, maxRotationAngle);
                 angle = 0;

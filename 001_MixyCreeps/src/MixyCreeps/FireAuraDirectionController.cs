@@ -20,7 +20,7 @@ namespace MixyCreeps
 
         public void Run()
         {
-            transform.SetPosition((Vector2)birdBullet.transform.position);
+            transform.SetPosition(birdBullet.transform.position);
             var angle = MathExtension.Angle(birdBullet.velocity, true);
             transform.eulerAngles = new Vector3(0, 0, angle);
             float per = (bullet.rb2d.velocity.magnitude - bullet.fastSpeed) / (bullet.maxSpeed - bullet.fastSpeed);

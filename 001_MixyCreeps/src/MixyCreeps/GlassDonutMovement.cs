@@ -51,7 +51,7 @@ namespace MixyCreeps
 
         private void TouchTapping_OnBegan(Vector2 obj)
         {
-            if (IsOnGround((Vector2)col.transform.position) || countJump < (numberJumps - 1))
+            if (IsOnGround(col.transform.position) || countJump < (numberJumps - 1))
             {
                 Jump();
             }
@@ -64,7 +64,7 @@ namespace MixyCreeps
 
         private void TouchTapping_OnEnd(Vector2 obj, float duration)
         {
-            if (IsOnGround((Vector2)col.transform.position) == false)
+            if (IsOnGround(col.transform.position) == false)
             {
                 if (mainRb2d.velocity.y > jumpShortSpeed)
                 {
@@ -83,7 +83,7 @@ namespace MixyCreeps
 
         private void Update()
         {
-            if (IsOnGround((Vector2)col.transform.position))
+            if (IsOnGround(col.transform.position))
             {
                 if (collisionEnter == false)
                 {

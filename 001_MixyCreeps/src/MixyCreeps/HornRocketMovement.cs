@@ -213,7 +213,7 @@ namespace MixyCreeps
                 int currentTime = (int)(totalCountDown - countTime);
                 if (lastTime != currentTime)
                 {
-                    lastTime = (int)currentTime;
+                    lastTime = currentTime;
                     countdownDisplay.transform.localScale = Vector3.zero;
                     countdownDisplay.transform.DOScale(1, .5f).SetEase(Ease.OutBack);
                 }

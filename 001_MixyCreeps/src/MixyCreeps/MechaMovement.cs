@@ -289,7 +289,7 @@ namespace MixyCreeps
                             closestDistance = result.distance;
                         }
                     
-                        Debug.DrawLine(rayOrigin.position, (Vector3)((Vector2)rayOrigin.position + dir * 4.0f), Color.red, 0, true);
+                        Debug.DrawLine(rayOrigin.position, (Vector2)rayOrigin.position + dir * 4.0f, Color.red, 0, true);
                     }
 
                 }

@@ -104,7 +104,7 @@ namespace MixyCreeps
             float rand = Random.Range(0.0f, 1.0f);
             if (rand > particleProvability && minionList.Count > 0)
             {
-                featherInstance = (ParticleSystem)Instantiate(feather);
+                featherInstance = Instantiate(feather);
 
                 featherInstance.transform.SetPosition(new Vector2(minionList[0].transform.position.x + 5f, minionList[0].transform.position.y + 2f));
             }

@@ -39,7 +39,7 @@ namespace MixyCreeps
 
         private void TouchTapping_OnBegan(Vector2 obj)
         {
-            Vector2 worldPosition = (Vector2)Camera.main.ScreenToWorldPoint(obj);
+            Vector2 worldPosition = Camera.main.ScreenToWorldPoint(obj);
 
             Vector2 dif = (worldPosition - (Vector2)(transform.position));
 

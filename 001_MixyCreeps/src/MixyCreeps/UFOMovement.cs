@@ -52,7 +52,7 @@ namespace MixyCreeps
 			if(touchTracking.currentTouch != null)
 			{
 				var fingerPosition = (Vector2)Camera.main.ScreenToWorldPoint(touchTracking.currentTouch.touchPoint.Position);
-				Vector2 MixyPosition = (Vector2)mainRb2d.transform.position;
+				Vector2 MixyPosition = mainRb2d.transform.position;
 				var deltaDistance = fingerPosition - MixyPosition;
 
 				// MixyPosition lags behind finger position, so we determine the maximum delta-distance for maximum attraction force to also feel responsive.

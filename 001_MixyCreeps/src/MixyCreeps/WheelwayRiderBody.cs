@@ -58,9 +58,7 @@ namespace MixyCreeps
 
 			interpolation += Time.deltaTime;
 			interpolation = Mathf.Clamp01(interpolation);
-			var A = Quaternion.Slerp(startAngle, targetAngle, Mathf.Pow(interpolation, 0.5f) * (2 - interpolation));
-
-			transform.rotation = A;
+			transform.rotation = Quaternion.Slerp(startAngle, targetAngle, Mathf.Pow(interpolation, 0.5f) * (2 - interpolation));
 		}
 	}
 }

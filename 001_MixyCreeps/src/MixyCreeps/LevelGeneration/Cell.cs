@@ -89,11 +89,11 @@ namespace MixyCreeps.LevelGeneration
 		{
 			// The lookup converts the colour to Color32, so it matches only on exact 0–255 channel
 			// values.
-			return ColorMapping.map.GetByFirst((Color32)color);
+			return ColorMapping.map.GetByFirst(color);
 		}
         public static Color GetColorFromType(CellType type)
         {
-            return (Color)ColorMapping.map.GetBySecond(type);
+            return ColorMapping.map.GetBySecond(type);
         }
     }
 }

@@ -333,8 +333,7 @@ namespace MixyCreeps.LevelGeneration
             int height = Random.Range(1, maxSize.y);
             int x = Random.Range(0, size.x - width);
             int y = Random.Range(0, size.y - height);
-            Rect rect = new Rect(x, y, width, height);
-            return rect;
+            return new Rect(x, y, width, height);
         }
 
         private Rect GetRandomNonFloatingRect(DiscreteVector2 maxSize)
