@@ -78,7 +78,7 @@ namespace MixyCreeps
                 Debug.DrawRay(flower.transform.position, direction, Color.blue, 1.0f);
                 
                 var position = colliderHit2D.point;
-                position.y = Mathf.Clamp(colliderHit2D.point.y, 0, 36);
+                position.y = Mathf.Clamp(colliderHit2D.point.y, Global.GroundY, Global.CeilY);
                 
                 var target = new Target
                 {

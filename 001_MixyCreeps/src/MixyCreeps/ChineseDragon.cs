@@ -181,7 +181,7 @@ namespace MixyCreeps
 
             Debug.DrawLine(mainRb2d.transform.position, (Vector2)mainRb2d.transform.position + Vector2.up * height, Color.blue, 1);
 
-            return mainRb2d.transform.position.y + height >= 36;
+            return mainRb2d.transform.position.y + height >= Global.CeilY;
         }
 
         protected override bool IsOnGround(Vector2 position)
@@ -190,7 +190,7 @@ namespace MixyCreeps
 
             Debug.DrawLine(mainRb2d.transform.position, (Vector2)mainRb2d.transform.position + Vector2.down * height, Color.yellow, 1);
 
-            return mainRb2d.transform.position.y - height <= 0;
+            return mainRb2d.transform.position.y - height <= Global.GroundY;
         }
         
         public override void OnCollision(Item item)

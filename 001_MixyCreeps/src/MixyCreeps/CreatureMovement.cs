@@ -131,8 +131,8 @@ namespace MixyCreeps
         {
             var cameraRect = Camera.main.WorldSpaceCameraRect();
             // we don't take the upper and lower part of the screen, which are reserved for the gui
-            cameraRect.yMin = 0f;
-            cameraRect.yMax = 36f;
+            cameraRect.yMin = Global.GroundY;
+            cameraRect.yMax = Global.CeilY;
             return cameraRect.Contains(position);
         }
 

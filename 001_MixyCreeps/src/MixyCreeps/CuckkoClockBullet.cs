@@ -90,7 +90,7 @@ namespace MixyCreeps
             {
                 turboBar.Penalty(dt, penaltyBar);
 
-                float l_angle = Mathf.LerpAngle(-maxAngle, maxAngle, Mathf.Clamp01(1 - transform.position.y / 36)) + verticalBoost;
+                float l_angle = Mathf.LerpAngle(-maxAngle, maxAngle, Mathf.Clamp01(1 - transform.position.y / Global.CeilY)) + verticalBoost;
 
                 angle = Mathf.LerpAngle(angle, l_angle, dt * angleLerpSpeed);
 
@@ -140,7 +140,7 @@ namespace MixyCreeps
             if (UnityEngine.Random.value > 0.5f)
                 rb2d.AddTorque(forceTorqueMine);
 
-            float l_angle = 35 - rb2d.transform.position.y * 70 / 36;
+            float l_angle = 35 - rb2d.transform.position.y * 70 / Global.CeilY;
             Vector2 direcction = l_angle.Direction();
             rb2d.AddForce(direcction * forceImpulseMine, ForceMode2D.Impulse);
             

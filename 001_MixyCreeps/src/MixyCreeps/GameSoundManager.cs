@@ -59,8 +59,8 @@ namespace MixyCreeps
             EventManager.Instance.AddListener("OPEN_POPUP", this, delegate (object sender, object[] @params)
             {
                 // The first parameter is cast to int, so this event must pass an int there; only
-                // id 4 affects the music.
-                if ((int)@params[0] == 4)
+                // the pause popup affects the music.
+                if ((int)@params[0] == (int)Popup.Pause)
                 {
                     PauseBgMusic();
                 }
@@ -68,7 +68,7 @@ namespace MixyCreeps
 
             EventManager.Instance.AddListener("CLOSE_POPUP", this, delegate (object sender, object[] @params)
             {
-                if ((int)@params[0] == 4)
+                if ((int)@params[0] == (int)Popup.Pause)
                 {
                     ResumeBgMusic();
                 }
@@ -88,7 +88,7 @@ namespace MixyCreeps
         {
             DeactivateLoopingFX();
 
-            if (((CauseOfEndLevel)Params[0]).CauseType != 0)
+            if (((CauseOfEndLevel)Params[0]).CauseType != CauseType.Win)
             {
                 PlayEndMusicDie();
                 return;

@@ -153,7 +153,7 @@ namespace MixyCreeps
 
             var heightLevel = MainRb2d.position.y;
 
-            var fall = Mathf.Clamp01((maxFallingHeight - heightLevel) / (36 - col.radius * 2));
+            var fall = Mathf.Clamp01((maxFallingHeight - heightLevel) / (Global.CeilY - col.radius * 2));
             var punchScale = new Vector3(.3f, -.3f, 1) * Mathf.Pow(fall, 0.5f);
             punchScale.z = 1;
 

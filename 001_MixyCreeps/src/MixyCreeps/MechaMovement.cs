@@ -139,7 +139,7 @@ namespace MixyCreeps
             if (touchTracking.currentTouch != null && currentFoot != null) 
             {
                 Vector2 real_touchPos = Camera.main.ScreenToWorldPoint(touchTracking.currentTouch.touchPoint.Position);
-                real_touchPos.y = Mathf.Clamp(real_touchPos.y, 0, 36);
+                real_touchPos.y = Mathf.Clamp(real_touchPos.y, Global.GroundY, Global.CeilY);
 
                 Vector2 touchPos = real_touchPos;
 

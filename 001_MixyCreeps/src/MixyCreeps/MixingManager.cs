@@ -73,7 +73,7 @@ namespace MixyCreeps
       {
         isInitialized = true;
 
-        CreateInventorySlots(4);
+        CreateInventorySlots(Global.MaxEssenceCount);
 
         FillBaseSlots();
 

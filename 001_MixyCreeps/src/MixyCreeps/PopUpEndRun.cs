@@ -115,7 +115,7 @@ namespace MixyCreeps
             {
                 GiveReward();
                 dialogAnimation.gameObject.SetActive(true);
-                dialogAnimation.GetComponentInChildren<Text>().text = "+" + 50;
+                dialogAnimation.GetComponentInChildren<Text>().text = "+" + Global.VideoCoinReward;
                 dialogAnimation.ShowPanel();
             } 
             AnalyticsManager.hasVideo = false;
@@ -138,7 +138,7 @@ namespace MixyCreeps
         }
         void GiveReward()
         {
-            DataCenter.LocalData.TotalCoins += 50;
+            DataCenter.LocalData.TotalCoins += Global.VideoCoinReward;
         }
 
         private void OnFinish(bool adShown)
@@ -150,7 +150,7 @@ namespace MixyCreeps
         public void CloseRewardPanel()
         {
             dialogAnimation.ClosePannel(() => { Debug.Log("Close reward"); });
-            DisplayCoinGained(DataCenter.LocalData.TotalCoins - 50); 
+            DisplayCoinGained(DataCenter.LocalData.TotalCoins - Global.VideoCoinReward); 
         }
     }
 }

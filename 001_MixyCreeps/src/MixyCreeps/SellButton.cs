@@ -167,7 +167,7 @@ namespace MixyCreeps
         }
         private IEnumerator SpawnCoins(int quantity)
         {
-            int limit = 10;
+            int limit = Global.MaxSpawnCoinPerEssence;
             int coinsToSpawn = Math.Min(quantity, limit);
             int baseValuePerCoins = quantity / limit;
             int overflowCount = quantity % limit;
